@@ -1,0 +1,14 @@
+using UnityEngine;
+using TabTale;
+
+namespace Game
+{
+	public class GamePopupBGItemView : GameView 
+	{
+
+		public void SetBGSize()
+		{
+			
+		}
+	}
+}

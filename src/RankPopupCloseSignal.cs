@@ -1,0 +1,10 @@
+using UnityEngine;
+using strange.extensions.signal.impl;
+
+/// <summary>
+/// Signal with no payload, raised when the rank popup closes.
+/// </summary>
+public class RankPopupCloseSignal : Signal
+{
+	
+}
