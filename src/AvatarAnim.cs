@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
+using ZenmeNia;
 
 /// <summary>
 /// Loops through the sprites from StartFarme, wraps to 0 (not StartFarme), and plays a sound on

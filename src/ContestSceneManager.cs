@@ -416,7 +416,7 @@ public class ContestSceneManager : GameGenericSceneBase
                 string battler = GameRoleDB.GamePlayersName[Random.Range(0, GameRoleDB.GamePlayersName.Length)];
                 var data = GlobalData.RandomVideoData(false, curDanceType, battler);
                 LeanTween.moveLocalY(mainCamera.gameObject, 4f, 0.5f).setOnComplete(()=> {
-                    var jsonStr = JsonMapper.ToJson(data, false);
+                    var jsonStr = JsonMapper.ToJson(data);
                     videoRecordModel.ShowVideoPopup(jsonStr);
                     willShowVote = true;
                     PauseSound();

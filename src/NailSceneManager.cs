@@ -173,12 +173,12 @@ public class NailSceneManager : GameGenericSceneBase
         shapingData.SetPartSkinColor(nailHand.GetComponentInChildren<SkinnedMeshRenderer>(), globalData.curRoleInfos.skincolor);
     }
   
-    public static void PlayParticle(Vector3 pos, string prefabs, TallenorAudioID audio = TallenorAudioID.Nail_01)
+    public static void PlayParticle(Vector3 position, string particleName, TallenorAudioID audio = TallenorAudioID.Nail_01)
     {
-        GameObject effectObj = TallenorLoad.Instantiate(prefabs, TallenorMainController.Canvas_UI.transform, TallenorLoad.TransStayOption.Non);
+        GameObject effectObj = TallenorLoad.Instantiate(particleName, TallenorMainController.Canvas_UI.transform, TallenorLoad.TransStayOption.Non);
         // The effect lives on the UI canvas, so the scene position is converted to UI world space
         // first.
-        effectObj.transform.position = CCTool.GetSceneToUIWorldPos(pos);
+        effectObj.transform.position = CCTool.GetSceneToUIWorldPos(position);
 
         TallenorAudio.PlaySound(audio);
     }

@@ -123,7 +123,7 @@ public class ShowSceneManager : GameGenericSceneBase
 			yield return new WaitForEndOfFrame();
 		}
 		yield return StartCoroutine(ProcessBeforeSceneCheck());
-		TaskRecordData pHaveCompleteData = GameTaskManager.Instance.CheckTaskStatus(isStart: false);
+		TaskRecordData pHaveCompleteData = GameTaskManager.Instance.CheckTaskStatus(false);
 		RectTransform pRectTrans = taskUiParent.GetComponent<RectTransform>();
 		bool isHaveTask = pHaveCompleteData != null;
 		// The task panel slides in from x = -220 to 0 over 0.4 s while tasks are checked, then
@@ -422,7 +422,7 @@ public class ShowSceneManager : GameGenericSceneBase
 				GameFlurry.DeltaDNA_TutorialStepCompleted("Performance_move_start", 25);
 			}
 			ResumeSound();
-			stageDesignControl.EnableSound(enable: true);
+			stageDesignControl.EnableSound(true);
 			TallenorMainController.Instance.TouchEnable = false;
 			LeanTween.moveLocal(mainCamera.gameObject, moveDesignCamPos, 0.5f);
 			LeanTween.rotateLocal(mainCamera.gameObject, moveDesignCamEulr, 0.5f).setOnComplete((System.Action)delegate
@@ -444,7 +444,7 @@ public class ShowSceneManager : GameGenericSceneBase
 		case ContestStep.ViewVideo:
 		{
 			GameVideoRecordModel model = TallenorRoot.GetInstance<GameVideoRecordModel>();
-			GameVideoData videoData = GlobalData.RandomVideoData(isFinalVideo: true, curDanceType, GameRoleDB.GamePlayersName[Random.Range(0, GameRoleDB.GamePlayersName.Length)]);
+			GameVideoData videoData = GlobalData.RandomVideoData(true, curDanceType, GameRoleDB.GamePlayersName[Random.Range(0, GameRoleDB.GamePlayersName.Length)]);
 			string pVideoJsonData = JsonMapper.ToJson(videoData);
 			model.ShowVideoPopup(pVideoJsonData);
 			break;
@@ -492,12 +492,12 @@ public class ShowSceneManager : GameGenericSceneBase
 			if (stageDesignControl.SoundEnable)
 			{
 				PauseSound();
-				stageDesignControl.EnableSound(enable: false);
+				stageDesignControl.EnableSound(false);
 			}
 			else
 			{
 				ResumeSound();
-				stageDesignControl.EnableSound(enable: true);
+				stageDesignControl.EnableSound(true);
 			}
 			break;
 		case "ShowCurSkill":
@@ -595,7 +595,7 @@ public class ShowSceneManager : GameGenericSceneBase
 	{
 		if (stageData.havePickedSong)
 		{
-			musicManager.MusicSetLoop(isLoop: true);
+			musicManager.MusicSetLoop(true);
 			musicManager.MusicPlayBySongInfo(stageData.pickedSongInfo);
 		}
 		else
@@ -622,7 +622,7 @@ public class ShowSceneManager : GameGenericSceneBase
 		{
 			if (baseVideoRecordModel.videoMusicControl != null)
 			{
-				baseVideoRecordModel.videoMusicControl.PauseSceneMusic(bPause: false);
+				baseVideoRecordModel.videoMusicControl.PauseSceneMusic(false);
 			}
 		}
 		else
@@ -781,7 +781,7 @@ public class ShowSceneManager : GameGenericSceneBase
 		LeanTween.moveX(judgeAnim.gameObject, 0.55f, 0.5f);
 		yield return new WaitForSeconds(0.5f);
 		judgeAnim.Play("intro_talk_speak");
-		TalkDialogManager pTalkManager = TalkDialogManager.CreateDialogManager(talkUiPanel, enableMask: true);
+		TalkDialogManager pTalkManager = TalkDialogManager.CreateDialogManager(talkUiPanel, true);
 		pTalkManager.transform.localPosition = new Vector3(-330f, -260f, 0f);
 		pTalkManager.showTip = true;
 		pTalkManager.SetTextContent("The judges’ panel is calculating your scores. Vote for others while you wait!");
@@ -814,7 +814,7 @@ public class ShowSceneManager : GameGenericSceneBase
 	private IEnumerator ShowTaskNoteBook()
 	{
 		GlobalData.curCompleteScene = TallenorSceneID.Show;
-		TaskRecordData pHaveCompleteData = GameTaskManager.Instance.CheckTaskStatus(isStart: false);
+		TaskRecordData pHaveCompleteData = GameTaskManager.Instance.CheckTaskStatus(false);
 		RectTransform pRectTrans = taskUiParent.GetComponent<RectTransform>();
 		bool isHaveTask = pHaveCompleteData != null;
 		if (isHaveTask)

@@ -1,0 +1,10 @@
+/// <summary>
+/// Dance effect kinds.
+/// </summary>
+public enum EffectType
+{
+    LightShadow,
+    SceneEffect,
+    BodyEffect,
+    Interactive
+}

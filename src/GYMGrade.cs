@@ -1,0 +1,9 @@
+/// <summary>
+/// Gym difficulty grade.
+/// </summary>
+public enum GYMGrade
+{
+    Easy,
+    Normal,
+    Hard
+}

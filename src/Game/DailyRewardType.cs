@@ -1,0 +1,11 @@
+namespace Game
+{
+    public enum DailyRewardType
+    {
+        XP,
+        Ticket,
+        Tickets3,
+        Dress,
+        Makeup
+    }
+}

@@ -1,0 +1,8 @@
+namespace Game
+{
+    public class GameBattleScore
+    {
+        public int minOpponentTotalScore;
+        public int maxOpponentTotalScore;
+    }
+}

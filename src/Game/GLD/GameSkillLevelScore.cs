@@ -1,0 +1,7 @@
+namespace Game
+{
+    public class GameSkillLevelScore
+    {
+        public int skillScore;
+    }
+}

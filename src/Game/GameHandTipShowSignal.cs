@@ -1,0 +1,11 @@
+using strange.extensions.signal.impl;
+
+namespace Game
+{
+    /// <summary>
+    /// Asks the scene to show the tutorial hand tip.
+    /// </summary>
+    public class GameHandTipShowSignal : Signal
+    {
+    }
+}

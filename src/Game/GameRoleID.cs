@@ -1,0 +1,15 @@
+namespace Game
+{
+    public enum GameRoleID
+    {
+        Ava,
+        Mary,
+        Judi,
+        Cate,
+        Coach,
+        Judge,
+        Jonny,
+        Teammate,
+        ClinicModel
+    }
+}

@@ -1,0 +1,12 @@
+namespace Game
+{
+    /// <summary>
+    /// What opened a store, for analytics.
+    /// </summary>
+    public enum StoreTrigger
+    {
+        click,
+        offerTimer,
+        uncontrolled,
+    }
+}

@@ -1,0 +1,45 @@
+namespace Game
+{
+	/// <summary>The game's named sounds and music; TallenorAudio plays each by its name.</summary>
+	public enum TallenorAudioID
+	{
+		None,
+		Bgm_Activities,
+		Bgm_DU_SPA,
+		Bgm_Map,
+		Bgm_Studio_Ballet,
+		Bgm_Studio_Hiphop,
+		Bgm_Studio_Jazz,
+		Bgm_Studio_Latin,
+		Button_Click_01,
+		Button_Click_02,
+		Button_Click_03,
+		Button_Click_05,
+		Button_Click_06,
+		Button_Click_07,
+		Button_Click_12,
+		Button_Click_15,
+		Button_Click_16,
+		Button_Click_17,
+		Button_Click_19,
+		DanceStudio_ButtonFoot,
+		DanceStudio_ButtonHand,
+		DanceStudio_ButtonJump,
+		DanceStudio_ButtonMiss,
+		DanceStudio_ButtonRotate,
+		DanceStudio_GO,
+		DanceStudio_GYM_Star_A,
+		DanceStudio_GYM_Star_B,
+		DanceStudio_GYM_Star_C,
+		DanceStudio_Miss,
+		Dance_Alright,
+		Dance_Battle_Applause,
+		Dance_BigCheer,
+		Dance_CardsIn,
+		Dance_CheerLoop,
+		Dance_Cheering,
+		Dialogue_Burst,
+		Nail_01,
+		Nail_02
+	}
+}

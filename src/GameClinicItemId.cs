@@ -1,0 +1,14 @@
+/// <summary>
+/// Clinic tools.
+/// </summary>
+public enum GameClinicItemId
+{
+    Stethoscope,
+    Thermometer,
+    Perspective,
+    Injector,
+    Spray,
+    Cotton,
+    Pill,
+    IceBag
+}

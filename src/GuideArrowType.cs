@@ -1,0 +1,7 @@
+/// <summary>
+/// Side of a guide circle its arrow tip points from.
+/// </summary>
+public enum GuideArrowType
+{
+    Up
+}

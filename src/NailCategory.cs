@@ -1,0 +1,13 @@
+/// <summary>
+/// Nail salon item categories.
+/// </summary>
+public enum NailCategory
+{
+    Shape,
+    Polish,
+    Sticker,
+    Pattern,
+    Rhinestone,
+    Bracelets,
+    Ring
+}

@@ -1,0 +1,9 @@
+namespace TabTale
+{
+	public interface IBackButtonService
+	{
+		void AddListener(IBackButtonListener listener);
+
+		void RemoveListener(IBackButtonListener listener);
+	}
+}

@@ -1,0 +1,9 @@
+using strange.extensions.signal.impl;
+
+namespace ZenmeNia
+{
+	/// <summary>A pinch changed.</summary>
+	public class PinchGestureSignal : Signal<PinchGesture>
+	{
+	}
+}

@@ -1,0 +1,15 @@
+namespace ZenmeNia
+{
+	public class ProgressModule : TallenorModuleBase
+	{
+		protected override void InitDatas()
+		{
+			Bind<ProgressData>();
+		}
+
+		protected override void CleanDatas()
+		{
+			Unbind<ProgressData>();
+		}
+	}
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// The colours a brush paints with, taken from a texture laid over the brush's own area or
+	/// over the whole canvas.
+	/// </summary>
+	public class TallenorMakeupPattern
+	{
+		public enum FillMode
+		{
+			BrushArea,
+			CanvasArea,
+		}
+
+		private readonly Texture2D m_Texture;
+		private readonly FillMode m_FillMode;
+
+		public TallenorMakeupPattern(Texture2D texture, FillMode fillMode)
+		{
+			m_Texture = texture;
+			m_FillMode = fillMode;
+		}
+
+		/// <summary>
+		/// The colour at a canvas position (canvasUV) that lies at brushUV within the brush.
+		/// </summary>
+		public Color GetColor(Vector2 canvasUV, Vector2 brushUV)
+		{
+			if (m_Texture == null || m_Texture.width <= 0 || m_Texture.height <= 0)
+			{
+				return Color.white;
+			}
+			Vector2 uv = m_FillMode == FillMode.BrushArea ? brushUV : canvasUV;
+			return m_Texture.GetPixel((int)(uv.x * (m_Texture.width - 1)), (int)(uv.y * (m_Texture.height - 1)));
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace ZenmeNia
+{
+	/// <summary>
+	/// Why a mini store was opened.
+	/// </summary>
+	public enum TallenorMiniStoreOpenType
+	{
+		ItemClickMiniStore,
+	}
+}

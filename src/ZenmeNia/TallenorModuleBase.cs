@@ -1,0 +1,89 @@
+using strange.extensions.command.impl;
+using strange.extensions.injector.impl;
+using strange.extensions.signal.impl;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// A module: its own bindings, set up in the Init phases and taken down in the Clean phases in reverse.
+	/// </summary>
+	public class TallenorModuleBase
+	{
+		private readonly InjectionBinder m_Binder = new InjectionBinder();
+
+		internal void Init()
+		{
+			TallenorRoot.AddBinder(m_Binder);
+			InitSignals();
+			InitObjects();
+			InitDatas();
+			InitSubModules();
+		}
+
+		internal void Clean()
+		{
+			CleanSubModules();
+			CleanDatas();
+			CleanObjects();
+			CleanSignals();
+			TallenorRoot.RemoveBinder(m_Binder);
+		}
+
+		protected virtual void InitSignals()
+		{
+		}
+
+		protected virtual void InitObjects()
+		{
+		}
+
+		protected virtual void InitDatas()
+		{
+		}
+
+		protected virtual void InitSubModules()
+		{
+		}
+
+		protected virtual void CleanSubModules()
+		{
+		}
+
+		protected virtual void CleanDatas()
+		{
+		}
+
+		protected virtual void CleanObjects()
+		{
+		}
+
+		protected virtual void CleanSignals()
+		{
+		}
+
+		protected void Bind<T>()
+		{
+			m_Binder.Bind(typeof(T), typeof(T));
+		}
+
+		protected void BindValue<T>(T value)
+		{
+			m_Binder.BindValue(typeof(T), value);
+		}
+
+		protected InjectionBinding BindType<TKey, TValue>() where TValue : TKey
+		{
+			return m_Binder.Bind(typeof(TKey), typeof(TValue));
+		}
+
+		protected void BindCommand<TSignal, TCommand>() where TSignal : BaseSignal where TCommand : Command
+		{
+			TallenorRoot.BindCommand(TallenorRoot.GetInstance<TSignal>(), typeof(TCommand));
+		}
+
+		protected void Unbind<T>()
+		{
+			TallenorRoot.Unbind(m_Binder, typeof(T));
+		}
+	}
+}

@@ -1,0 +1,29 @@
+namespace ZenmeNia
+{
+	/// <summary>
+	/// A dress item as one role's wardrobe offers it: its lock, price and place in its category.
+	/// </summary>
+	public class TallenorRoleDressItemHolder
+	{
+		public TallenorRoleDressItemHolder(TallenorDressItemHolder linkedDressItemHolder, TallenorLockType lockType, int price, int order)
+		{
+			LinkedDressItemHolder = linkedDressItemHolder;
+			this.lockType = lockType;
+			this.price = price;
+			this.order = order;
+		}
+
+		public TallenorDressItemHolder LinkedDressItemHolder { get; private set; }
+
+		public string id
+		{
+			get { return LinkedDressItemHolder.id; }
+		}
+
+		public TallenorLockType lockType { get; private set; }
+
+		public int price { get; private set; }
+
+		public int order { get; private set; }
+	}
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// A character in a scene: its animation, dress, body and shadow. While IsDressRecordActive,
+	/// each change of its dress is saved as the player's outfit.
+	/// </summary>
+	public class TallenorRoleEntity : MonoBehaviour
+	{
+		public bool IsDressRecordActive { get; set; }
+
+		public TallenorRoleHolder RoleHolder { get; private set; }
+
+		public CCCharacterAnimation Animation { get; private set; }
+
+		public TallenorRoleDress Dress { get; private set; }
+
+		public TallenorRoleBody Body { get; private set; }
+
+		public TallenorRoleShadow Shadow { get; private set; }
+
+		public void Init(TallenorRoleHolder roleHolder)
+		{
+			RoleHolder = roleHolder;
+			Animation = TallenorLoad.GetOrAddComponent<CCCharacterAnimation>(gameObject);
+			Dress = new TallenorRoleDress(this);
+			Body = new TallenorRoleBody(this);
+			GameObject shadow = new GameObject("shadow");
+			shadow.transform.SetParent(transform, false);
+			Shadow = shadow.AddComponent<TallenorRoleShadow>();
+			Shadow.FollowTarget = transform;
+		}
+	}
+}

@@ -1,0 +1,185 @@
+using strange.extensions.command.impl;
+using strange.extensions.injector.impl;
+using strange.extensions.signal.impl;
+using TabTale;
+using UnityEngine;
+
+namespace ZenmeNia
+{
+	/// <summary>
+	/// The game's start, on the first scene's root object: when the engine wakes it, it sets up the
+	/// framework's and the game's bindings, registers the scenes and sub-modules, then starts the game.
+	/// When it is destroyed everything is cleaned in reverse.
+	/// </summary>
+	public class TallenorStartModule : MonoBehaviour
+	{
+		private readonly InjectionBinder m_Binder = new InjectionBinder();
+
+		protected virtual void Awake()
+		{
+			DontDestroyOnLoad(gameObject);
+			TallenorRoot.Reset();
+			TallenorRoot.AddBinder(m_Binder);
+			TallenorLoad.GetOrAddComponent<TallenorMainController>(gameObject);
+			RunPhase("InitSignals", InitSignals);
+			RunPhase("InitObjects", InitObjects);
+			RunPhase("InitDatas", InitDatas);
+			RunPhase("InitSceneModuleDatas", InitSceneModuleDatas);
+			RunPhase("InitSubModules", InitSubModules);
+			RunPhase("StartGame", StartGame);
+		}
+
+		protected virtual void OnDestroy()
+		{
+			TallenorMainController.Instance.CleanSceneModule();
+			RunPhase("CleanSubModules", CleanSubModules);
+			RunPhase("CleanDatas", CleanDatas);
+			RunPhase("CleanObjects", CleanObjects);
+			RunPhase("CleanSignals", CleanSignals);
+			TallenorRoot.RemoveBinder(m_Binder);
+		}
+
+		private static void RunPhase(string name, System.Action phase)
+		{
+			Debug.Log("TallenorStartModule: " + name);
+			phase();
+		}
+
+		/// <summary>The framework's own signals and the publisher SDK's, which views and popups have injected.</summary>
+		protected virtual void InitSignals()
+		{
+			Bind<PsdkSessionStartSignal>();
+			Bind<LocationShownSignal>();
+			Bind<LocationClosedSignal>();
+			Bind<IAPPurchaseDoneSignal>();
+			Bind<RequestRewardedAdsSignal>();
+			Bind<RewardedAdResultSignal>();
+			Bind<UpdateRvStatusSignal>();
+			Bind<RequestShowAchievementsSignal>();
+			Bind<RequestShowLeaderboardSignal>();
+			Bind<TallenorUIButtonClickSignal>();
+			Bind<TallenorPopupClosedSignal>();
+			Bind<TallenorRemovePopupSignal>();
+			Bind<DownEventSignal>();
+			Bind<UpEventSignal>();
+			Bind<DragGestureSignal>();
+			Bind<PinchGestureSignal>();
+			Bind<TapGestureSignal>();
+			Bind<TwoFingerDragGestureSignal>();
+		}
+
+		/// <summary>The framework's services and the publisher SDK's.</summary>
+		protected virtual void InitObjects()
+		{
+			Bind<NetworkCheck>();
+			BindType<ISocialService, SocialService>();
+			BindType<IRateUsService, RateUsService>();
+			Bind<AchievementsConfigModel>();
+			Bind<LeaderboardConfigModel>();
+			BindValue<TallenorMainController>(TallenorMainController.Instance);
+			BindValue<IModalityManager>(TallenorMainController.Instance.popManager);
+			BackButtonService backButtonService = new BackButtonService();
+			BindValue<BackButtonService>(backButtonService);
+			BindValue<IBackButtonService>(backButtonService);
+			Bind<SoundManager>();
+		}
+
+		/// <summary>The framework's saved records and the roles.</summary>
+		protected virtual void InitDatas()
+		{
+			Bind<TallenorGlobalRecordModel>();
+			Bind<TallenorDressStateModel>();
+			Bind<TallenorRoleControl>();
+		}
+
+		/// <summary>Registers each scene with AddSceneModuleData.</summary>
+		protected virtual void InitSceneModuleDatas()
+		{
+		}
+
+		protected virtual void InitSubModules()
+		{
+		}
+
+		public virtual void StartGame()
+		{
+		}
+
+		protected virtual void CleanSubModules()
+		{
+		}
+
+		protected virtual void CleanDatas()
+		{
+			Unbind<TallenorRoleControl>();
+			Unbind<TallenorDressStateModel>();
+			Unbind<TallenorGlobalRecordModel>();
+		}
+
+		protected virtual void CleanObjects()
+		{
+			Unbind<SoundManager>();
+			Unbind<IBackButtonService>();
+			Unbind<BackButtonService>();
+			Unbind<IModalityManager>();
+			Unbind<TallenorMainController>();
+			Unbind<LeaderboardConfigModel>();
+			Unbind<AchievementsConfigModel>();
+			Unbind<IRateUsService>();
+			Unbind<ISocialService>();
+			Unbind<NetworkCheck>();
+		}
+
+		protected virtual void CleanSignals()
+		{
+			Unbind<TwoFingerDragGestureSignal>();
+			Unbind<TapGestureSignal>();
+			Unbind<PinchGestureSignal>();
+			Unbind<DragGestureSignal>();
+			Unbind<UpEventSignal>();
+			Unbind<DownEventSignal>();
+			Unbind<TallenorRemovePopupSignal>();
+			Unbind<TallenorPopupClosedSignal>();
+			Unbind<TallenorUIButtonClickSignal>();
+			Unbind<RequestShowLeaderboardSignal>();
+			Unbind<RequestShowAchievementsSignal>();
+			Unbind<UpdateRvStatusSignal>();
+			Unbind<RewardedAdResultSignal>();
+			Unbind<RequestRewardedAdsSignal>();
+			Unbind<IAPPurchaseDoneSignal>();
+			Unbind<LocationClosedSignal>();
+			Unbind<LocationShownSignal>();
+			Unbind<PsdkSessionStartSignal>();
+		}
+
+		protected void AddSceneModuleData(TallenorSceneModuleData data)
+		{
+			TallenorMainController.Instance.AddSceneModuleData(data);
+		}
+
+		protected void Bind<T>()
+		{
+			m_Binder.Bind(typeof(T), typeof(T));
+		}
+
+		protected void BindValue<T>(T value)
+		{
+			m_Binder.BindValue(typeof(T), value);
+		}
+
+		protected InjectionBinding BindType<TKey, TValue>() where TValue : TKey
+		{
+			return m_Binder.Bind(typeof(TKey), typeof(TValue));
+		}
+
+		protected void BindCommand<TSignal, TCommand>() where TSignal : BaseSignal where TCommand : Command
+		{
+			TallenorRoot.BindCommand(TallenorRoot.GetInstance<TSignal>(), typeof(TCommand));
+		}
+
+		protected void Unbind<T>()
+		{
+			TallenorRoot.Unbind(m_Binder, typeof(T));
+		}
+	}
+}

@@ -1,0 +1,13 @@
+// Stands in for the FingerGestures library's drag gesture: a plain holder of what the input code sets.
+using UnityEngine;
+
+public class DragGesture
+{
+    public ContinuousGesturePhase Phase { get; set; }
+
+    /// <summary>Screen movement since the previous update.</summary>
+    public Vector2 DeltaMove { get; set; }
+
+    /// <summary>Screen position of the finger.</summary>
+    public Vector2 Position { get; set; }
+}

@@ -1,0 +1,7 @@
+// Stands in for the publisher SDK's A/B-test group of the player.
+public enum ABTestType
+{
+    None,
+    ATest,
+    BTest
+}

@@ -1,0 +1,10 @@
+// Stand-in for the engine's BaseEventData: base of the input events.
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem)
+        {
+        }
+    }
+}

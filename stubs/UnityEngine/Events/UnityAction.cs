@@ -1,0 +1,5 @@
+// Stand-in for the engine's UnityAction callback delegate.
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+}

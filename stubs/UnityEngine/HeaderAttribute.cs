@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.HeaderAttribute ([Header("...")]): an editor-only label, no effect at run time.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public sealed class HeaderAttribute : Attribute
+    {
+        public readonly string header;
+
+        public HeaderAttribute(string header)
+        {
+            this.header = header;
+        }
+    }
+}

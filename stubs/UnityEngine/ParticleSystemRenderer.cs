@@ -1,0 +1,7 @@
+// Stand-in for the engine's ParticleSystemRenderer.
+namespace UnityEngine
+{
+    public class ParticleSystemRenderer : Renderer
+    {
+    }
+}

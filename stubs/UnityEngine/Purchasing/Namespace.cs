@@ -1,0 +1,8 @@
+// Stand-in for the engine's UnityEngine.Purchasing namespace: the scripts import it but use none of its
+// types. A namespace without a type is not seen from another assembly, so it holds an internal marker.
+namespace UnityEngine.Purchasing
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

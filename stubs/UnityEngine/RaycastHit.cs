@@ -1,0 +1,11 @@
+// Stand-in for the engine's RaycastHit (no physics engine here, so hits are never produced).
+namespace UnityEngine
+{
+    public struct RaycastHit
+    {
+        public Collider collider { get; set; }
+        public Vector3 point { get; set; }
+        public Vector2 textureCoord { get; set; }
+        public Transform transform { get { return collider != null ? collider.transform : null; } }
+    }
+}

@@ -1,0 +1,28 @@
+// Stand-in for UnityEngine.SceneManagement.SceneManager: no scene files exist. Loading a scene ends the
+// old scene's objects at once, except those kept with DontDestroyOnLoad, and raises sceneLoaded; the
+// scene's own scripts are put in place by the host.
+using System;
+
+namespace UnityEngine.SceneManagement
+{
+    public class SceneManager
+    {
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+
+        public static void LoadScene(string sceneName)
+        {
+            Debug.Log("SceneManager.LoadScene: " + sceneName);
+            EngineWorld.UnloadScene();
+            Action<Scene, LoadSceneMode> handler = sceneLoaded;
+            if (handler != null)
+            {
+                handler(new Scene { name = sceneName }, LoadSceneMode.Single);
+            }
+        }
+
+        internal static void Reset()
+        {
+            sceneLoaded = null;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+// Stand-in for the engine's UI Toggle: changing isOn calls the onValueChanged listeners.
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Toggle : Selectable
+    {
+        public class ToggleEvent : UnityEvent<bool>
+        {
+        }
+
+        private bool m_IsOn;
+
+        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set
+            {
+                if (m_IsOn != value)
+                {
+                    m_IsOn = value;
+                    onValueChanged.Invoke(value);
+                }
+            }
+        }
+    }
+}

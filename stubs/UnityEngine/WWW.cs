@@ -1,0 +1,65 @@
+// Stand-in for the engine's WWW download: file:// addresses are read from disk at once; there is no
+// network here, so any other address ends with an error.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        private Texture2D m_Texture;
+
+        public WWW(string url)
+        {
+            this.url = url;
+            if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+            {
+                error = "No network access: " + url;
+                Debug.Log("WWW: " + error);
+                return;
+            }
+            try
+            {
+                bytes = File.ReadAllBytes(Uri.UnescapeDataString(url.Substring("file://".Length)));
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+            }
+        }
+
+        public string url { get; private set; }
+        public byte[] bytes { get; private set; }
+        public string error { get; private set; }
+        public bool isDone { get { return true; } }
+
+        public override bool keepWaiting { get { return false; } }
+
+        public string text
+        {
+            get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); }
+        }
+
+        public Texture2D texture
+        {
+            get
+            {
+                if (m_Texture == null)
+                {
+                    m_Texture = new Texture2D(2, 2, TextureFormat.RGBA32, false);
+                    if (bytes != null)
+                    {
+                        m_Texture.LoadImage(bytes);
+                    }
+                }
+                return m_Texture;
+            }
+        }
+
+        public Texture2D textureNonReadable { get { return texture; } }
+
+        public void Dispose()
+        {
+        }
+    }
+}

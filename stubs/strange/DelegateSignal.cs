@@ -1,0 +1,89 @@
+// Stands in for StrangeIoC's typed signal base: a list of listeners (some one-shot) called in order on Dispatch.
+using System;
+using System.Collections.Generic;
+
+namespace strange.extensions.signal.impl
+{
+	public abstract class DelegateSignal<TDelegate> : BaseSignal where TDelegate : class
+	{
+		private readonly List<TDelegate> m_Listeners = new List<TDelegate>();
+		private readonly List<TDelegate> m_OnceListeners = new List<TDelegate>();
+		private readonly TDelegate m_Empty;
+
+		/// <param name="empty">A listener that does nothing: listener starts from it, so it is never null.</param>
+		protected DelegateSignal(TDelegate empty)
+		{
+			m_Empty = empty;
+		}
+
+		/// <summary>The listeners combined into one delegate, after one that does nothing.</summary>
+		public TDelegate listener
+		{
+			get
+			{
+				Delegate combined = m_Empty as Delegate;
+				foreach (TDelegate item in m_Listeners)
+				{
+					combined = Delegate.Combine(combined, item as Delegate);
+				}
+				foreach (TDelegate item in m_OnceListeners)
+				{
+					combined = Delegate.Combine(combined, item as Delegate);
+				}
+				return combined as TDelegate;
+			}
+		}
+
+		public void AddListener(TDelegate callback)
+		{
+			if (callback != null && !m_Listeners.Contains(callback))
+			{
+				m_Listeners.Add(callback);
+			}
+		}
+
+		public void AddOnce(TDelegate callback)
+		{
+			if (callback != null && !m_OnceListeners.Contains(callback))
+			{
+				m_OnceListeners.Add(callback);
+			}
+		}
+
+		public void RemoveListener(TDelegate callback)
+		{
+			m_Listeners.Remove(callback);
+			m_OnceListeners.Remove(callback);
+		}
+
+		public void RemoveAllListeners()
+		{
+			m_Listeners.Clear();
+			m_OnceListeners.Clear();
+		}
+
+		/// <summary>
+		/// Calls every listener registered when the dispatch starts, skipping one removed by an earlier listener.
+		/// </summary>
+		protected void Invoke(Action<TDelegate> call, object[] values)
+		{
+			TDelegate[] current = m_Listeners.ToArray();
+			TDelegate[] once = m_OnceListeners.ToArray();
+			foreach (TDelegate item in current)
+			{
+				if (m_Listeners.Contains(item))
+				{
+					call(item);
+				}
+			}
+			foreach (TDelegate item in once)
+			{
+				if (m_OnceListeners.Remove(item))
+				{
+					call(item);
+				}
+			}
+			InvokeBaseListeners(values);
+		}
+	}
+}

@@ -1,0 +1,31 @@
+// Stands in for StrangeIoC's injection binding: what a key type resolves to (a value, or a type made once).
+using System;
+
+namespace strange.extensions.injector.impl
+{
+	public class InjectionBinding
+	{
+		public InjectionBinding(Type key, Type valueType, object value)
+		{
+			Key = key;
+			ValueType = valueType;
+			Value = value;
+		}
+
+		public Type Key { get; private set; }
+
+		public Type ValueType { get; private set; }
+
+		/// <summary>The bound value, or the singleton once it has been made.</summary>
+		public object Value { get; set; }
+
+		public bool IsCrossContext { get; private set; }
+
+		/// <summary>Marks the binding as shared with other contexts (every binding in force is seen by all modules here).</summary>
+		public InjectionBinding CrossContext()
+		{
+			IsCrossContext = true;
+			return this;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+// Stands in for StrangeIoC's [PostConstruct] attribute: the method runs after injection.
+using System;
+
+[AttributeUsage(AttributeTargets.Method)]
+public class PostConstruct : Attribute
+{
+}
