@@ -28,7 +28,9 @@ public static class Program
 		}
 
 		EngineHost.Start(dataFolder);
-		new GameObject("GameStartModule").AddComponent<GameStartModule>();
+		GameObject root = new GameObject("GameStartModule");
+		root.AddComponent<GameABTestControl>();
+		root.AddComponent<GameStartModule>();
 		EngineHost.RunSeconds(1f);
 
 		if (sceneName != null)

@@ -2,29 +2,30 @@ using UnityEngine;
 
 namespace TabTale
 {
-	/// <summary>On a modal's root: closing destroys the modal and tells its handle.</summary>
+	/// <summary>On a modal's root: closing destroys the modal; once it is gone its handle tells it has closed.</summary>
 	public class AppModalView : MonoBehaviour
 	{
+		private bool m_Closing;
+
 		internal AppModalHandle Handle { get; set; }
 
 		internal ModalityManager Manager { get; set; }
 
-		private bool m_Closed;
-
 		public void Close()
 		{
-			if (m_Closed)
+			if (!m_Closing)
 			{
-				return;
+				m_Closing = true;
+				Destroy(gameObject);
 			}
-			m_Closed = true;
-			Destroy(gameObject);
-			if (Manager != null)
-			{
-				Manager.OnClosed(this);
-			}
+		}
+
+		/// <summary>A modal view put on an object by other means than the modality manager has no handle.</summary>
+		private void OnDestroy()
+		{
 			if (Handle != null)
 			{
+				Manager.OnClosed(this);
 				Handle.OnClosed();
 			}
 		}

@@ -22,6 +22,7 @@ namespace TabTale
 		public void Save()
 		{
 			string path = GetFilePath();
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.WriteAllText(path, JsonMapper.ToJson(_data));
 		}
 

@@ -39,7 +39,7 @@ namespace ZenmeNia
 			for (int i = 0; i < roles.Count; i++)
 			{
 				string roleId = (string)roles[i]["id"];
-				m_Roles[roleId] = new TallenorRoleHolder(roleId, (string)roles[i]["dressId"]);
+				m_Roles[roleId] = new TallenorRoleHolder((string)roles[i]["dressId"]);
 			}
 			JsonData roleItems = config["roleItems"];
 			for (int i = 0; i < roleItems.Count; i++)
@@ -74,7 +74,7 @@ namespace ZenmeNia
 			TallenorRoleHolder holder;
 			if (!m_Roles.TryGetValue(roleId, out holder))
 			{
-				holder = new TallenorRoleHolder(roleId, roleId);
+				holder = new TallenorRoleHolder(roleId);
 				m_Roles.Add(roleId, holder);
 			}
 			return holder;

@@ -42,10 +42,6 @@ namespace ZenmeNia
 			{
 				m_PopupKey = name;
 			}
-			if (m_ScaleParent == null)
-			{
-				m_ScaleParent = gameObject;
-			}
 			TallenorMainController.OnPopupOpened(this);
 			base.Awake();
 		}

@@ -13,7 +13,7 @@ namespace ZenmeNia
 	public class TallenorMainController : TallenorModuleContainer
 	{
 		private const string k_MiniStorePopup = "Popup/MiniStorePopup";
-		private const string k_MainStorePopup = "Popup/StorePopup";
+		private const string k_MainStorePopup = "MainStore";
 
 		private static readonly List<TallenorGenericPopupBase> s_OpenPopups = new List<TallenorGenericPopupBase>();
 
@@ -105,8 +105,8 @@ namespace ZenmeNia
 
 		/// <summary>
 		/// Closes the popups, loads the registered engine scene (the old scene's objects end while its
-		/// module's bindings are still in force), cleans the old scene module and sets up the new one, if
-		/// the scene has one.
+		/// module's bindings are still in force), makes it the current scene of the global data, cleans the
+		/// old scene module and sets up the new one, if the scene has one.
 		/// </summary>
 		public static void EnterScene(TallenorSceneID sceneId)
 		{
@@ -120,6 +120,7 @@ namespace ZenmeNia
 			Instance.popManager.CloseAllModals();
 			s_OpenPopups.Clear();
 			SceneManager.LoadScene(data.sceneName);
+			TallenorRoot.GetInstance<GameGlobalData>().CurSceneID = sceneId;
 			Instance.CleanSceneModule();
 			if (data.moduleType != null)
 			{
@@ -159,7 +160,7 @@ namespace ZenmeNia
 			ShowPopup(k_MiniStorePopup);
 		}
 
-		/// <summary>The main store, opened from a button at position.</summary>
+		/// <summary>The main store, opened from a button at position, at the product storeId.</summary>
 		public void ShowMainStorePopup(Vector3 position, TallenorStoreID storeId = TallenorStoreID.FullGame)
 		{
 			Debug.Log("ShowMainStorePopup " + storeId);

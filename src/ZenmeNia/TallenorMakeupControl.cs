@@ -8,8 +8,8 @@ namespace ZenmeNia
 	/// <summary>
 	/// Puts makeup on a role's face. SetCategoryData picks the category worked on, SetItemData
 	/// its shade; each category's shade goes on through its own executor, on the body renderer
-	/// of the category's paint layer. Every stroke point dispatches the paint signal, and the end
-	/// of a stroke the paint-end signal.
+	/// of the category's paint layer. Every point painted dispatches the paint signal, the end of
+	/// a stroke the paint-end signal.
 	/// </summary>
 	public class TallenorMakeupControl : GameView
 	{
@@ -25,11 +25,13 @@ namespace ZenmeNia
 		[Inject]
 		public TallenorMakeupPaintEndSignal paintEndSignal { get; set; }
 
+
 		protected TallenorMakeupCategoryData m_CurrCategoryData;
 		protected TallenorMakeupItemData m_CurrItemData;
 		protected TallenorMakeupExecutor m_CurrControlExecutor;
 
 		private TallenorRoleBody m_Body;
+		private bool m_InStroke;
 		private readonly Dictionary<TallenorMakeupCategory, TallenorMakeupExecutor> m_Executors = new Dictionary<TallenorMakeupCategory, TallenorMakeupExecutor>();
 		private readonly Dictionary<Material, Dictionary<string, TallenorMakeupPaintKit>> m_PaintKits = new Dictionary<Material, Dictionary<string, TallenorMakeupPaintKit>>();
 
@@ -86,17 +88,22 @@ namespace ZenmeNia
 				return;
 			}
 			m_CurrControlExecutor.Paint(uv);
+			m_InStroke = true;
 			paintSignal.Dispatch(uv, m_CurrItemData.Category);
 			PlayPaintEffect();
 		}
 
 		public void PaintEnd()
 		{
-			if (m_CurrControlExecutor == null || m_CurrItemData == null)
+			if (!m_InStroke)
 			{
 				return;
 			}
-			m_CurrControlExecutor.PaintEnd();
+			m_InStroke = false;
+			if (m_CurrControlExecutor != null)
+			{
+				m_CurrControlExecutor.PaintEnd();
+			}
 			paintEndSignal.Dispatch(m_CurrItemData.Category);
 			PlayPaintEndEffect();
 			PlayFaceEffect();

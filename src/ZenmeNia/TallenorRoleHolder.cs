@@ -5,13 +5,10 @@ namespace ZenmeNia
 	/// </summary>
 	public class TallenorRoleHolder
 	{
-		public TallenorRoleHolder(string id, string dressId)
+		public TallenorRoleHolder(string dressId)
 		{
-			this.id = id;
 			this.dressId = dressId;
 		}
-
-		public string id { get; private set; }
 
 		public string dressId { get; private set; }
 	}

@@ -25,37 +25,17 @@ namespace ZenmeNia
 
 		public ScrollRect ScrollRect
 		{
-			get
-			{
-				if (m_ScrollRect == null)
-				{
-					m_ScrollRect = TallenorLoad.GetOrAddComponent<ScrollRect>(gameObject);
-				}
-				return m_ScrollRect;
-			}
+			get { return m_ScrollRect; }
 		}
 
 		public GridLayoutGroup GridGroup
 		{
-			get
-			{
-				if (m_GridGroup == null)
-				{
-					m_GridGroup = GetComponentInChildren<GridLayoutGroup>(true);
-				}
-				if (m_GridGroup == null)
-				{
-					GameObject grid = new GameObject("Grid", typeof(RectTransform));
-					grid.transform.SetParent(transform, false);
-					m_GridGroup = grid.AddComponent<GridLayoutGroup>();
-				}
-				return m_GridGroup;
-			}
+			get { return m_GridGroup; }
 		}
 
 		public GameObject DragRootObj
 		{
-			get { return m_DragRootObj != null ? m_DragRootObj : gameObject; }
+			get { return m_DragRootObj; }
 		}
 
 		public DragMoveType DragType
@@ -65,26 +45,22 @@ namespace ZenmeNia
 
 		public void SetGridEnable(bool enable)
 		{
-			GridGroup.enabled = enable;
+			m_GridGroup.enabled = enable;
 		}
 
 		/// <summary>Removes every item of the grid (destroyed at the end of the frame).</summary>
 		public void Clear()
 		{
-			GridGroup.transform.RemoveAllChildren();
+			m_GridGroup.transform.RemoveAllChildren();
 		}
 
 		/// <summary>Sizes the grid to its items along the scroll direction.</summary>
 		public void InitSize()
 		{
-			GridLayoutGroup grid = GridGroup;
-			RectTransform rect = grid.GetComponent<RectTransform>();
-			if (rect == null)
-			{
-				return;
-			}
+			GridLayoutGroup grid = m_GridGroup;
+			RectTransform rect = (RectTransform)grid.transform;
 			int count = grid.transform.childCount;
-			RectOffset padding = grid.padding ?? new RectOffset();
+			RectOffset padding = grid.padding;
 			if (m_DragType == DragMoveType.Vertical)
 			{
 				rect.SetHeight(padding.top + padding.bottom + count * grid.cellSize.y + Mathf.Max(0, count - 1) * grid.spacing.y);
@@ -108,7 +84,7 @@ namespace ZenmeNia
 
 		public void OnDrag(PointerEventData eventData)
 		{
-			Transform content = GridGroup.transform;
+			Transform content = m_GridGroup.transform;
 			Vector3 pos = content.localPosition;
 			if (m_DragType == DragMoveType.Vertical)
 			{

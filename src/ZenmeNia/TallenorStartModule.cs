@@ -15,7 +15,7 @@ namespace ZenmeNia
 	{
 		private readonly InjectionBinder m_Binder = new InjectionBinder();
 
-		protected virtual void Awake()
+		private void Awake()
 		{
 			DontDestroyOnLoad(gameObject);
 			TallenorRoot.Reset();
@@ -29,7 +29,7 @@ namespace ZenmeNia
 			RunPhase("StartGame", StartGame);
 		}
 
-		protected virtual void OnDestroy()
+		private void OnDestroy()
 		{
 			TallenorMainController.Instance.CleanSceneModule();
 			RunPhase("CleanSubModules", CleanSubModules);

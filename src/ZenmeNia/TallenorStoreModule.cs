@@ -1,16 +1,18 @@
+using Game;
 using TabTale;
 
 namespace ZenmeNia
 {
 	/// <summary>
-	/// The store: the saved inventory and settings, the product keys, the store control and the
-	/// signal that owned products changed.
+	/// The store: the saved inventory and settings, the product keys, the store control, and the
+	/// signals of a tap on a product and of a change in what the player owns.
 	/// </summary>
 	public class TallenorStoreModule : TallenorModuleBase
 	{
 		protected override void InitSignals()
 		{
 			Bind<TallenorStoreUpdateStateSignal>();
+			Bind<StoreClickSignal>();
 		}
 
 		protected override void InitDatas()
@@ -31,6 +33,7 @@ namespace ZenmeNia
 
 		protected override void CleanSignals()
 		{
+			Unbind<StoreClickSignal>();
 			Unbind<TallenorStoreUpdateStateSignal>();
 		}
 	}

@@ -11,7 +11,7 @@ namespace ZenmeNia
 	{
 		private const float k_MoveBackTime = 0.2f;
 
-		/// <summary>What moves with the finger; the button itself when not set.</summary>
+		/// <summary>What moves with the finger.</summary>
 		[SerializeField]
 		protected Transform m_DragTrans;
 
@@ -22,15 +22,6 @@ namespace ZenmeNia
 		protected bool m_InDrag;
 		protected Vector3 m_StartLocalPos;
 		private Transform m_DragParent;
-
-		protected override void Awake()
-		{
-			if (m_DragTrans == null)
-			{
-				m_DragTrans = transform;
-			}
-			base.Awake();
-		}
 
 		public void OnBeginDrag(PointerEventData eventData)
 		{

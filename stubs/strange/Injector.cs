@@ -109,12 +109,6 @@ namespace strange.extensions.injector.impl
 
 		private static object Construct(Type type)
 		{
-			if (typeof(Component).IsAssignableFrom(type))
-			{
-				GameObject holder = new GameObject(type.Name);
-				UnityEngine.Object.DontDestroyOnLoad(holder);
-				return holder.AddComponent(type);
-			}
 			return Activator.CreateInstance(type, true);
 		}
 	}

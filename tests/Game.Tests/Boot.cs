@@ -19,7 +19,9 @@ namespace Game.Tests
 		public static GameStartModule Start(string dataFolder = null)
 		{
 			EngineHost.Start(dataFolder ?? NewDataFolder());
-			GameStartModule start = new GameObject("GameStartModule").AddComponent<GameStartModule>();
+			GameObject root = new GameObject("GameStartModule");
+			root.AddComponent<GameABTestControl>();
+			GameStartModule start = root.AddComponent<GameStartModule>();
 			EngineHost.RunFrames(5);
 			return start;
 		}
