@@ -28,6 +28,7 @@ public static class Program
 		}
 
 		EngineHost.Start(dataFolder);
+		SceneScripts.PlaceOnLoad();
 		GameObject root = new GameObject("GameStartModule");
 		root.AddComponent<GameABTestControl>();
 		root.AddComponent<GameStartModule>();

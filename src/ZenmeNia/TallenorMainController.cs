@@ -119,7 +119,6 @@ namespace ZenmeNia
 			Debug.Log("EnterScene " + sceneId + " (" + data.sceneName + ")");
 			Instance.popManager.CloseAllModals();
 			s_OpenPopups.Clear();
-			SceneManager.LoadScene(data.sceneName);
 			TallenorRoot.GetInstance<GameGlobalData>().CurSceneID = sceneId;
 			Instance.CleanSceneModule();
 			if (data.moduleType != null)
@@ -130,6 +129,8 @@ namespace ZenmeNia
 				Debug.Log("Scene module " + data.moduleType.Name);
 				module.Init();
 			}
+			// The engine loads the scene after this call returns, so its scripts wake with the new module's bindings.
+			SceneManager.LoadScene(data.sceneName);
 		}
 
 		internal void CleanSceneModule()

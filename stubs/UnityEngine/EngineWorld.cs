@@ -679,8 +679,10 @@ namespace UnityEngine
         }
 
         /// <summary>Ends every object with its OnDisable/OnDestroy calls (the host stops).</summary>
+        /// <summary>Quits: the loaded scene's objects end first, then those kept with DontDestroyOnLoad.</summary>
         internal static void Shutdown()
         {
+            UnloadScene();
             foreach (GameObject r in SceneRoots())
             {
                 DestroyNow(r);
@@ -943,7 +945,7 @@ namespace UnityEngine
         /// <summary>Gives a new script's empty serialized fields what the engine's loading would have given
         /// them: "" for strings, empty arrays and lists, new [Serializable] objects, and a blank placeholder
         /// for a reference to an engine object (a child object named after the field for game objects,
-        /// transforms and engine components). References to script types and [HideInInspector] fields
+        /// transforms and engine components, see ScriptPlaceholder for scripts). [HideInInspector] fields
         /// (run-time state, not set by a scene) stay as they are.</summary>
         private static void FillSerializedFields(object target, int depth)
         {
@@ -985,11 +987,17 @@ namespace UnityEngine
             }
         }
 
+        private static int s_ScriptPlaceholderDepth;
+
         private static Object Placeholder(GameObject owner, Type type, string fieldName)
         {
-            if (!IsEngineType(type) || type.IsAbstract)
+            if (type.IsAbstract)
             {
                 return null;
+            }
+            if (!IsEngineType(type))
+            {
+                return ScriptPlaceholder(owner, type, fieldName);
             }
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
@@ -1004,6 +1012,55 @@ namespace UnityEngine
                 return AddComponent(go, type, false);
             }
             return CreateBlank(type, fieldName);
+        }
+
+        /// <summary>A script that the scene would have referenced: the one already in the owner's scene
+        /// object tree, else a child object named after the field holding a new one (its own fields filled
+        /// the same way, two levels deep at most).</summary>
+        private static Object ScriptPlaceholder(GameObject owner, Type type, string fieldName)
+        {
+            if (!typeof(Component).IsAssignableFrom(type))
+            {
+                return null;
+            }
+            Component existing = FindInTree(owner.transform.root, type);
+            if (existing != null || s_ScriptPlaceholderDepth >= 2)
+            {
+                return existing;
+            }
+            GameObject go = new GameObject(fieldName, owner.m_IsAsset);
+            RemoveRef(s_Roots, go);
+            go.transform.m_Parent = owner.transform;
+            owner.transform.m_Children.Add(go.transform);
+            s_ScriptPlaceholderDepth++;
+            try
+            {
+                return AddComponent(go, type, true);
+            }
+            finally
+            {
+                s_ScriptPlaceholderDepth--;
+            }
+        }
+
+        private static Component FindInTree(Transform t, Type type)
+        {
+            foreach (Component c in t.gameObject.m_Components)
+            {
+                if (type.IsInstanceOfType(c))
+                {
+                    return c;
+                }
+            }
+            foreach (Transform child in t.m_Children)
+            {
+                Component found = FindInTree(child, type);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         /// <summary>A blank instance of an engine asset type (texture, sprite, material, clip ...).</summary>
