@@ -21,15 +21,19 @@ public class CCGuideManager : MonoBehaviour
 	{
 		GameObject guide = new GameObject("CCGuideManager");
 		guide.transform.SetParent(parent, false);
-		CCGuideManager manager = guide.AddComponent<CCGuideManager>();
+		return guide.AddComponent<CCGuideManager>();
+	}
+
+	/// <summary>The finger and the hand, also for a guide that a scene holds rather than one made by Create.</summary>
+	private void Awake()
+	{
 		GameObject finger = new GameObject("Finger");
-		finger.transform.SetParent(guide.transform, false);
-		manager.m_Drag = finger.AddComponent<CCGuideDrag>();
+		finger.transform.SetParent(transform, false);
+		m_Drag = finger.AddComponent<CCGuideDrag>();
 		finger.SetActive(false);
-		manager.m_Hand = new GameObject("Hand");
-		manager.m_Hand.transform.SetParent(guide.transform, false);
-		manager.m_Hand.SetActive(false);
-		return manager;
+		m_Hand = new GameObject("Hand");
+		m_Hand.transform.SetParent(transform, false);
+		m_Hand.SetActive(false);
 	}
 
 	public void ShowFinger(Vector3 start, Vector3 end)

@@ -19,7 +19,8 @@ public class CountryJsonData
     private List<string> specialCountryList;
     private CountryJsonData()
     {
-
+        jd = JsonMapper.ToObject(Resources.Load<TextAsset>(path).text);
+        recordStateModel = ZenmeNia.TallenorRoot.GetInstance<GameRecordStateModel>();
     }
 
     public static CountryJsonData Instance

@@ -8,7 +8,8 @@ using ZenmeNia;
 /// Lock state of an item button. An item is locked by a purchase (IAP: the mini store of its
 /// product opens), by a rewarded video (RV: a watched ad releases it for the session, shown as
 /// "get free"), or until a semester is reached. Owning the item's product unlocks it either way.
-/// Work is what a tap on the item does: a free or released item goes on to OnReleased.
+/// Work is what a tap on the item does: a free or released item goes on to OnReleased. The labels
+/// follow UpdateRvStatusSignal, which tells that rewarded-video releases were cleared.
 /// </summary>
 public class GameButtonStateControl : TallenorLockableStateControl
 {
@@ -32,17 +33,19 @@ public class GameButtonStateControl : TallenorLockableStateControl
     private TallenorLockableItemData m_ItemData;
     private ITallenorLockableStateModel m_StateModel;
     private GameElementData m_RequestedAd;
+    private UpdateRvStatusSignal m_RvStatusSignal;
 
     public GameObject LockLabel
     {
         get { return m_LockLabel; }
     }
 
+    /// <summary>The item may be used: it is free, a watched video released it, or its product is owned.</summary>
     public bool IsPurchased
     {
         get
         {
-            if (m_ItemData == null || m_ItemData.lockType == TallenorLockType.Non)
+            if (m_ItemData == null || m_ItemData.lockType == TallenorLockType.Non || m_StateModel.IsReleased(m_ItemData.itemId))
             {
                 return true;
             }
@@ -78,7 +81,20 @@ public class GameButtonStateControl : TallenorLockableStateControl
     {
         m_ItemData = pItemData;
         m_StateModel = pStateModel;
+        if (m_RvStatusSignal == null)
+        {
+            m_RvStatusSignal = TallenorRoot.GetInstance<UpdateRvStatusSignal>();
+            m_RvStatusSignal.AddListener(UpdateLabels);
+        }
         UpdateLabels();
+    }
+
+    private void OnDestroy()
+    {
+        if (m_RvStatusSignal != null)
+        {
+            m_RvStatusSignal.RemoveListener(UpdateLabels);
+        }
     }
 
     public void Work()

@@ -11,6 +11,9 @@ public class GymData
     [Inject]
     public GameGLDData gameGLDData { get; set; }
 
+    [Inject]
+    public GameRecordStateModel recordStateModel { get; set; }
+
     public GymCharacterController m_CharacterControl;
 
     public GymFitnessSkillGLDData gymFitnessSkillGLDData;
@@ -62,6 +65,15 @@ public class GymData
     private static readonly Rect ButtonArea = new Rect(-380f, -220f, 760f, 440f);
     private const float MinButtonDistance = 160f;
     private Vector2 m_LastButtonPos = new Vector2(float.MaxValue, float.MaxValue);
+
+    /// <summary>
+    /// The design data of the player's level is there from the start, for whichever view starts first.
+    /// </summary>
+    [PostConstruct]
+    public void PostConstruct()
+    {
+        InitGymData(recordStateModel.fitnessLevel);
+    }
 
     /// <summary>
     /// Picks the design data of the player's fitness level and clears the round's counters.

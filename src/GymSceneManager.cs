@@ -423,6 +423,7 @@ public class GymSceneManager : GameGenericSceneBase
         base.SceneCompleteFinished();
         // Puts the star bar back at its resting place after the completion sequence.
         m_StarBar.transform.localPosition = new Vector3(-100, -50, 0);
+        StartCoroutine(CheckStory());
     }
 
     public override int GetSceneCompleteXP()

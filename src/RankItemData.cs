@@ -34,7 +34,7 @@ public class RankItemData
     {
         get
         {
-            if (m_AllVideosData == null)
+            if (m_AllVideosData == null || m_AllVideosData.rankVideoData.Count == 0)
             {
                 ChangeRankListForDance();
             }

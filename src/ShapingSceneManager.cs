@@ -290,13 +290,13 @@ public class ShapingSceneManager : GameGenericSceneBase
     }
 
     /// <summary>
-    /// Only the "RoleSelectPopup" key triggers a reload; the select button opens
-    /// "RoleSelectedPopup", so the two keys do not match as written.
+    /// Closing the girl choice ("RoleSelectedPopup", opened by the select button) reloads the
+    /// character.
     /// </summary>
     protected override void OnPopupClose(string key)
     {
         base.OnPopupClose(key);
-        if (key == "RoleSelectPopup")
+        if (key == "RoleSelectedPopup")
         {
             // The old character is hidden and the category buttons destroyed before initCharacter
             // rebuilds them, otherwise the category list would be created twice.

@@ -12,8 +12,8 @@ public class SpaCategoryControl : TabTale.GameView
     [SerializeField]
     private List<SpaCategory> m_Categories = new List<SpaCategory>()
     {
-        SpaCategory.Steam, SpaCategory.Cleanser, SpaCategory.Pimple, SpaCategory.PimpleSwab,
-        SpaCategory.Concealer, SpaCategory.Pouch, SpaCategory.Mask, SpaCategory.Nosestrip
+        SpaCategory.Steam, SpaCategory.Cleanser, SpaCategory.Mask, SpaCategory.Nosestrip,
+        SpaCategory.Pimple, SpaCategory.PimpleSwab, SpaCategory.Pouch, SpaCategory.Concealer
     };
 
     /// <summary>

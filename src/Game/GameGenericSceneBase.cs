@@ -16,8 +16,8 @@ namespace Game
     /// the scene (SceneComplete); when the scene lets stars fly, its XP flies into the semester bar
     /// and the finished-star popup plays, whose own completion signal (or its absence from the
     /// loaded popup) leads to SceneCompleteFinished; otherwise SceneCompleteFinished follows at
-    /// once. Leaving the scene
-    /// runs PlayEnd.
+    /// once. Leaving the scene (its objects end, before the next scene's module is set up) runs
+    /// PlayEnd.
     /// </summary>
     public class GameGenericSceneBase : GameView, IBackButtonListener
     {
@@ -126,12 +126,13 @@ namespace Game
             m_CurDeltaDNAEntryType = GameFlurry.m_CurDeltaDNAEntryType;
             GameFlurry.m_CurDeltaDNAExitType = DeltaDNAExitType.map;
             gameGlobalData.SetEnterSceneCounts(m_SceneID);
+            // Waits from here, so the entry checks (the scene lock first) run whatever the set-up does.
+            StartCoroutine(WaitLoadingFinished());
 
             initScene();
             initCharacter();
             initUI();
             PlayStart();
-            StartCoroutine(WaitLoadingFinished());
         }
 
         private IEnumerator WaitLoadingFinished()
@@ -295,6 +296,7 @@ namespace Game
 
         protected virtual void PlayStart()
         {
+            Time.timeScale = gameGlobalData.CurTimeScale;
             TallenorAudio.PlayBgMusic(gameGlobalData.GetSceneBG(m_SceneID));
         }
 

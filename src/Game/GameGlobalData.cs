@@ -1041,7 +1041,7 @@ namespace Game
 
         public GameVideoData RandomVideoData(bool pIsShow = false, DanceType pDanceType = DanceType.None, string pName = "TempRoleName") {
             GameVideoData gvdvVideoData = new GameVideoData();
-            gvdvVideoData.m_SceneId = pIsShow ? TallenorSceneID.Showcase : TallenorSceneID.Club;
+            gvdvVideoData.m_SceneId = pIsShow ? TallenorSceneID.Show : TallenorSceneID.Contest;
 
             DanceType pType = DanceType.Ballet;
             if (pDanceType == DanceType.None) {
@@ -1077,8 +1077,8 @@ namespace Game
 
             //场景数据
             GameSceneVideoData sceneStageData = new GameSceneVideoData();
-            // A show video gets only a random rival track, from dance_01 to dance_05. Club videos
-            // get teammate faces and per-style music instead.
+            // A show video gets only a random rival track, from dance_01 to dance_05. Contest
+            // videos get teammate faces and per-style music instead.
             if (pIsShow) {
                 sceneStageData.m_BattlerMusicName = string.Format("bgm/dance_{0:D2}", UnityEngine.Random.Range(1, 6));
             } else {

@@ -22,7 +22,11 @@ namespace TabTale
 		public IModalHandle Add(AppModalHandle handle, bool overlay, bool persistent)
 		{
 			GameObject prefab = Resources.Load<GameObject>(handle.Path);
+			bool active = prefab.activeSelf;
+			// The copy wakes only once it is named after its path (a popup's key is its name) and handled.
+			prefab.SetActive(false);
 			GameObject modal = Object.Instantiate(prefab, m_Root, false);
+			prefab.SetActive(active);
 			modal.name = System.IO.Path.GetFileName(handle.Path);
 			handle.Parent = modal;
 			AppModalView view = modal.GetComponent<AppModalView>();
@@ -33,6 +37,7 @@ namespace TabTale
 			view.Handle = handle;
 			view.Manager = this;
 			m_Open.Add(view);
+			modal.SetActive(active);
 			return handle;
 		}
 

@@ -9,8 +9,8 @@ namespace ZenmeNia
 	/// The dress and role config. An item id names its category as its last word before the
 	/// numbers ("ballet_skirts_002_001" is a "skirts" item, "hair_013_001" a "hair" item), unless
 	/// the config lists it under another category; the config gives each category its cover
-	/// layer, each role its wardrobe, and each wardrobe its items by dance group with their locks
-	/// and prices.
+	/// layer, each role its wardrobe, and each wardrobe its items by dance group with their locks,
+	/// prices and the semester some of them wait for.
 	/// </summary>
 	public class TallenorAssetConfigHolder
 	{
@@ -46,7 +46,8 @@ namespace ZenmeNia
 			{
 				JsonData entry = roleItems[i];
 				AddRoleItem((string)entry["dressId"], (string)entry["group"], GetItemHolder((string)entry["id"]),
-					(TallenorLockType)Enum.Parse(typeof(TallenorLockType), (string)entry["lockType"]), (int)entry["price"]);
+					(TallenorLockType)Enum.Parse(typeof(TallenorLockType), (string)entry["lockType"]), (int)entry["price"],
+					entry.ContainsKey("semester") ? (int)entry["semester"] : 0);
 			}
 		}
 
@@ -117,7 +118,7 @@ namespace ZenmeNia
 			return list[UnityEngine.Random.Range(0, list.Count)];
 		}
 
-		private void AddRoleItem(string dressId, string group, TallenorDressItemHolder item, TallenorLockType lockType, int price)
+		private void AddRoleItem(string dressId, string group, TallenorDressItemHolder item, TallenorLockType lockType, int price, int semester)
 		{
 			string categoryId = item.ParentHolder.id;
 			string key = RoleItemKey(dressId, group, categoryId);
@@ -133,7 +134,7 @@ namespace ZenmeNia
 				}
 				m_GroupCategories[groupKey].Add(categoryId);
 			}
-			list.Add(new TallenorRoleDressItemHolder(item, lockType, price, list.Count));
+			list.Add(new TallenorRoleDressItemHolder(item, lockType, price, list.Count, semester));
 		}
 
 		private TallenorDressCategoryHolder GetCategoryHolder(string categoryId)

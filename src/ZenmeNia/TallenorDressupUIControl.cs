@@ -7,7 +7,8 @@ namespace ZenmeNia
 {
 	/// <summary>
 	/// The dress-up panel: a button per category of the player's wardrobe for the scene's dance,
-	/// and the items of the category picked. The panel slides out of sight while the role talks.
+	/// and the items of the category picked, locked until their semester. The panel slides out of
+	/// sight while the role talks.
 	/// </summary>
 	public class TallenorDressupUIControl : GameView
 	{
@@ -28,6 +29,9 @@ namespace ZenmeNia
 
 		[Inject]
 		public TallenorAssetControl assetControl { get; set; }
+
+		[Inject]
+		public GameRecordStateModel recordStateModel { get; set; }
 
 		[Inject]
 		public TallenorDressupCategoryBtnClickSignal categoryBtnClickSignal { get; set; }
@@ -99,6 +103,8 @@ namespace ZenmeNia
 			foreach (TallenorRoleDressItemHolder item in assetControl.ConfigHolder.GetRoleItemHolders(dressId, m_SceneID, categoryId))
 			{
 				TallenorDressupItemButton itemButton = TallenorDressupItemButton.Create(ItemPrefabPath, item, m_ItemParent);
+				itemButton.IsSemesterLock = item.semester > recordStateModel.CurSemester;
+				itemButton.SemesterNum = item.semester;
 				itemButton.InitStateControl();
 			}
 		}

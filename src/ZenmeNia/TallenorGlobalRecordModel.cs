@@ -6,7 +6,8 @@ namespace ZenmeNia
 	/// <summary>
 	/// Saved play record: how many sessions the player has started (this one included), minutes
 	/// played since install, and whether the first-time flow is over. Created once per run, which
-	/// counts the session. The running session's minutes are saved with each change.
+	/// counts the session. The running session's minutes are saved with each change and when the
+	/// game ends (TallenorStartModule).
 	/// </summary>
 	public class TallenorGlobalRecordModel : StateModel<TallenorGlobalRecordData>
 	{

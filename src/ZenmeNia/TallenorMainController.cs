@@ -77,6 +77,7 @@ namespace ZenmeNia
 			m_MainCamera = CreateChild("MainCamera").AddComponent<Camera>();
 			m_MainCamera.tag = "MainCamera";
 			m_CanvasUI = CreateChild("Canvas_UI").AddComponent<Canvas>();
+			CreateChild("DialogCanvas Camera").AddComponent<Camera>();
 			popManager = new ModalityManager(m_CanvasUI.transform);
 			PluginManager = new TallenorPluginManager();
 			AdsControl = new TallenorAdsControl();
@@ -104,9 +105,10 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// Closes the popups, loads the registered engine scene (the old scene's objects end while its
-		/// module's bindings are still in force), makes it the current scene of the global data, cleans the
-		/// old scene module and sets up the new one, if the scene has one.
+		/// Leaves the scene in force and enters the registered scene sceneId: the popups close, the old
+		/// scene's objects end while its module and scene id are still in force, the new scene becomes the
+		/// current one of the global data, the old scene module is cleaned, the new one (if the scene has
+		/// one) is set up, and then the engine scene loads, so its scripts wake with the new bindings.
 		/// </summary>
 		public static void EnterScene(TallenorSceneID sceneId)
 		{
@@ -119,6 +121,7 @@ namespace ZenmeNia
 			Debug.Log("EnterScene " + sceneId + " (" + data.sceneName + ")");
 			Instance.popManager.CloseAllModals();
 			s_OpenPopups.Clear();
+			EndScene();
 			TallenorRoot.GetInstance<GameGlobalData>().CurSceneID = sceneId;
 			Instance.CleanSceneModule();
 			if (data.moduleType != null)
@@ -126,11 +129,18 @@ namespace ZenmeNia
 				TallenorSceneModuleBase module = (TallenorSceneModuleBase)System.Activator.CreateInstance(data.moduleType);
 				module.Data = data;
 				Instance.m_SceneModule = module;
-				Debug.Log("Scene module " + data.moduleType.Name);
 				module.Init();
 			}
-			// The engine loads the scene after this call returns, so its scripts wake with the new module's bindings.
 			SceneManager.LoadScene(data.sceneName);
+		}
+
+		/// <summary>The objects of the scene in force end now (not those kept across scenes).</summary>
+		internal static void EndScene()
+		{
+			foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+			{
+				DestroyImmediate(root);
+			}
 		}
 
 		internal void CleanSceneModule()

@@ -1,6 +1,7 @@
 using strange.extensions.command.impl;
 using strange.extensions.injector.impl;
 using strange.extensions.signal.impl;
+using UnityEngine;
 
 namespace ZenmeNia
 {
@@ -13,6 +14,7 @@ namespace ZenmeNia
 
 		internal void Init()
 		{
+			Debug.Log(GetType().Name + ": Init (signals, objects, datas, sub-modules)");
 			TallenorRoot.AddBinder(m_Binder);
 			InitSignals();
 			InitObjects();
@@ -22,6 +24,7 @@ namespace ZenmeNia
 
 		internal void Clean()
 		{
+			Debug.Log(GetType().Name + ": Clean (sub-modules, datas, objects, signals)");
 			CleanSubModules();
 			CleanDatas();
 			CleanObjects();

@@ -15,7 +15,6 @@ namespace ZenmeNia
 		{
 			T module = new T();
 			m_Modules.Add(module);
-			Debug.Log("AddModule " + typeof(T).Name);
 			module.Init();
 		}
 
@@ -24,7 +23,6 @@ namespace ZenmeNia
 			TallenorModuleBase module = m_Modules.Find(m => m is T);
 			if (module != null)
 			{
-				Debug.Log("RemoveModule " + typeof(T).Name);
 				module.Clean();
 				m_Modules.Remove(module);
 			}

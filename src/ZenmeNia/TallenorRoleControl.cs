@@ -3,8 +3,8 @@ using UnityEngine;
 namespace ZenmeNia
 {
 	/// <summary>
-	/// Creates roles. The player's role (CurRole) is made once, in the saved outfit, and kept
-	/// across scenes; its dress changes are saved. Temporary roles belong to the scene that makes
+	/// Creates roles. The player's role (CurRole) is made once, in the saved outfit and look, and
+	/// kept across scenes; its dress changes are saved. Temporary roles belong to the scene that makes
 	/// them.
 	/// </summary>
 	public class TallenorRoleControl
@@ -36,6 +36,7 @@ namespace ZenmeNia
 					Object.DontDestroyOnLoad(m_CurRole.gameObject);
 					m_CurRole.Dress.AddDressItem(DressRecord.DressIds);
 					m_CurRole.IsDressRecordActive = true;
+					TallenorRoot.GetInstance<ShapingRoleData>().SetRoleData(m_CurRole, TallenorRoot.GetInstance<Game.GameGlobalData>().curRoleInfos);
 				}
 				return m_CurRole;
 			}

@@ -1,16 +1,18 @@
 namespace ZenmeNia
 {
 	/// <summary>
-	/// A dress item as one role's wardrobe offers it: its lock, price and place in its category.
+	/// A dress item as one role's wardrobe offers it: its lock, price, place in its category and
+	/// the semester it waits for (0: none).
 	/// </summary>
 	public class TallenorRoleDressItemHolder
 	{
-		public TallenorRoleDressItemHolder(TallenorDressItemHolder linkedDressItemHolder, TallenorLockType lockType, int price, int order)
+		public TallenorRoleDressItemHolder(TallenorDressItemHolder linkedDressItemHolder, TallenorLockType lockType, int price, int order, int semester)
 		{
 			LinkedDressItemHolder = linkedDressItemHolder;
 			this.lockType = lockType;
 			this.price = price;
 			this.order = order;
+			this.semester = semester;
 		}
 
 		public TallenorDressItemHolder LinkedDressItemHolder { get; private set; }
@@ -25,5 +27,7 @@ namespace ZenmeNia
 		public int price { get; private set; }
 
 		public int order { get; private set; }
+
+		public int semester { get; private set; }
 	}
 }

@@ -23,11 +23,15 @@ namespace ZenmeNia
 		public void Init(TallenorRoleHolder roleHolder)
 		{
 			RoleHolder = roleHolder;
+			TallenorLoad.GetOrAddComponent<Animator>(gameObject);
 			Animation = TallenorLoad.GetOrAddComponent<CCCharacterAnimation>(gameObject);
 			Dress = new TallenorRoleDress(this);
 			Body = new TallenorRoleBody(this);
+			// The role's own head model is worn as its "head" item, onto which scenes lay extra material layers.
+			Dress.AddDressItem("head");
 			GameObject shadow = new GameObject("shadow");
 			shadow.transform.SetParent(transform, false);
+			shadow.AddComponent<MeshRenderer>();
 			Shadow = shadow.AddComponent<TallenorRoleShadow>();
 			Shadow.FollowTarget = transform;
 		}

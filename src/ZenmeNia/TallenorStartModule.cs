@@ -9,11 +9,13 @@ namespace ZenmeNia
 	/// <summary>
 	/// The game's start, on the first scene's root object: when the engine wakes it, it sets up the
 	/// framework's and the game's bindings, registers the scenes and sub-modules, then starts the game.
-	/// When it is destroyed everything is cleaned in reverse.
+	/// When it is destroyed the minutes played are saved, the scene in force ends and everything is
+	/// cleaned in reverse.
 	/// </summary>
 	public class TallenorStartModule : MonoBehaviour
 	{
 		private readonly InjectionBinder m_Binder = new InjectionBinder();
+		private TallenorSceneModuleData m_FirstScene;
 
 		private void Awake()
 		{
@@ -31,6 +33,10 @@ namespace ZenmeNia
 
 		private void OnDestroy()
 		{
+			TallenorGlobalRecordModel globalRecord = TallenorRoot.GetInstance<TallenorGlobalRecordModel>();
+			globalRecord.GameDuration = globalRecord.GameDuration;
+			// The scene in force ends (its PlayEnd reads the bindings) before any binding goes.
+			TallenorMainController.EndScene();
 			TallenorMainController.Instance.CleanSceneModule();
 			RunPhase("CleanSubModules", CleanSubModules);
 			RunPhase("CleanDatas", CleanDatas);
@@ -92,7 +98,7 @@ namespace ZenmeNia
 			Bind<TallenorRoleControl>();
 		}
 
-		/// <summary>Registers each scene with AddSceneModuleData.</summary>
+		/// <summary>Registers each scene with AddSceneModuleData; the first one registered is the game's first scene.</summary>
 		protected virtual void InitSceneModuleDatas()
 		{
 		}
@@ -101,8 +107,13 @@ namespace ZenmeNia
 		{
 		}
 
+		/// <summary>Enters the first scene registered.</summary>
 		public virtual void StartGame()
 		{
+			if (m_FirstScene != null)
+			{
+				TallenorMainController.EnterScene(m_FirstScene.sceneId);
+			}
 		}
 
 		protected virtual void CleanSubModules()
@@ -154,6 +165,10 @@ namespace ZenmeNia
 
 		protected void AddSceneModuleData(TallenorSceneModuleData data)
 		{
+			if (m_FirstScene == null)
+			{
+				m_FirstScene = data;
+			}
 			TallenorMainController.Instance.AddSceneModuleData(data);
 		}
 

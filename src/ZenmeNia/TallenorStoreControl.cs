@@ -19,6 +19,9 @@ namespace ZenmeNia
 		[Inject]
 		public TallenorStoreUpdateStateSignal storeUpdateStateSignal { get; set; }
 
+		[Inject]
+		public IAPPurchaseDoneSignal purchaseDoneSignal { get; set; }
+
 		public bool IsPurchased(TallenorStoreID storeID)
 		{
 			return inventoryStateModel.GetQuantity(configData.GetStoreKey(storeID)) > 0;
@@ -35,11 +38,12 @@ namespace ZenmeNia
 
 		/// <summary>
 		/// Asks the billing service to sell the product. No billing service answers here, so the
-		/// product stays unpaid.
+		/// product stays unpaid and the purchase is reported as failed.
 		/// </summary>
 		public void Purchase(TallenorStoreID storeID)
 		{
 			Debug.Log("StoreControl: purchase of " + configData.GetStoreKey(storeID) + " asked: billing is not available, nothing was bought");
+			purchaseDoneSignal.Dispatch(new PurchaseIAPResult(new InAppPurchasableItem(), PurchaseIAPResultCode.Failed, BillerErrors.BILLING_UNAVAILABLE));
 		}
 
 		/// <summary>
@@ -51,6 +55,7 @@ namespace ZenmeNia
 			TallenorStoreControl control = TallenorRoot.GetInstance<TallenorStoreControl>();
 			control.inventoryStateModel.SetQuantity(control.configData.GetStoreKey(storeID), 1);
 			control.storeUpdateStateSignal.Dispatch();
+			control.purchaseDoneSignal.Dispatch(new PurchaseIAPResult(new InAppPurchasableItem(), PurchaseIAPResultCode.Success, BillerErrors.NO_ERROR));
 		}
 	}
 }

@@ -3,6 +3,7 @@ namespace TabTale
 {
     public enum BillerErrors
     {
-        NO_ERROR
+        NO_ERROR,
+        BILLING_UNAVAILABLE
     }
 }

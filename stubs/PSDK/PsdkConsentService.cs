@@ -1,28 +1,29 @@
 // Stands in for the publisher SDK's consent service (personalised ads or not): keeps the player's
-// choice for the session, starts without consent and logs what was asked.
+// choice on the device (PlayerPrefs), starts without consent and logs what was asked.
 using UnityEngine;
 
 namespace TabTale.Plugins.PSDK
 {
     public class PsdkConsentService
     {
-        private ConsentType m_Consent = ConsentType.NPA;
+        private const string k_ConsentKey = "PsdkConsent";
 
         public ConsentType GetConsent()
         {
-            return m_Consent;
+            return (ConsentType)PlayerPrefs.GetInt(k_ConsentKey, (int)ConsentType.NPA);
         }
 
         public void SetConsent(ConsentType consent)
         {
             Debug.Log("PSDK consent: set to " + consent);
-            m_Consent = consent;
+            PlayerPrefs.SetInt(k_ConsentKey, (int)consent);
+            PlayerPrefs.Save();
         }
 
         public void ForgetUser()
         {
             Debug.Log("PSDK consent: forget the user");
-            m_Consent = ConsentType.NPA;
+            PlayerPrefs.DeleteKey(k_ConsentKey);
         }
 
         /// <summary>The privacy-policy option comes from the SDK's remote settings, absent here: false.</summary>

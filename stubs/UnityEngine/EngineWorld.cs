@@ -187,6 +187,11 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = go;
             go.m_Components.Add(c);
+            if (c is ParticleSystem && go.GetComponent<ParticleSystemRenderer>() == null)
+            {
+                // As in the engine, a particle system comes with its renderer.
+                AddComponent(go, typeof(ParticleSystemRenderer), fillFields);
+            }
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
@@ -678,7 +683,6 @@ namespace UnityEngine
             s_DelayedDestroy.Clear();
         }
 
-        /// <summary>Ends every object with its OnDisable/OnDestroy calls (the host stops).</summary>
         /// <summary>Quits: the loaded scene's objects end first, then those kept with DontDestroyOnLoad.</summary>
         internal static void Shutdown()
         {
@@ -945,11 +949,14 @@ namespace UnityEngine
         /// <summary>Gives a new script's empty serialized fields what the engine's loading would have given
         /// them: "" for strings, empty arrays and lists, new [Serializable] objects, and a blank placeholder
         /// for a reference to an engine object (a child object named after the field for game objects,
-        /// transforms and engine components, see ScriptPlaceholder for scripts). [HideInInspector] fields
+        /// transforms and engine components, see ScriptPlaceholder for scripts). An object of the field's name
+        /// already below the owner (a prefab's, written before its owner) is the one referred to; for an array,
+        /// its children are the elements (see NamedArray). [HideInInspector] fields
         /// (run-time state, not set by a scene) stay as they are.</summary>
         private static void FillSerializedFields(object target, int depth)
         {
             Component owner = target as Component;
+            List<object> taken = new List<object>();
             foreach (FieldInfo f in SerializedFields(target.GetType()))
             {
                 if (f.DeclaringType.Assembly == typeof(Object).Assembly || f.IsDefined(typeof(HideInInspector), false)
@@ -965,7 +972,7 @@ namespace UnityEngine
                 }
                 else if (t.IsArray)
                 {
-                    value = Array.CreateInstance(t.GetElementType(), 0);
+                    value = (owner != null ? NamedArray(owner, t.GetElementType(), f.Name) : null) ?? Array.CreateInstance(t.GetElementType(), 0);
                 }
                 else if (IsList(t))
                 {
@@ -973,7 +980,8 @@ namespace UnityEngine
                 }
                 else if (owner != null && typeof(Object).IsAssignableFrom(t))
                 {
-                    value = Placeholder(owner.gameObject, t, f.Name);
+                    value = Placeholder(owner.gameObject, t, f.Name, taken);
+                    taken.Add(value);
                 }
                 else if (depth < 3 && t.IsClass && IsSerializableClass(t) && t.GetConstructor(Type.EmptyTypes) != null)
                 {
@@ -989,7 +997,7 @@ namespace UnityEngine
 
         private static int s_ScriptPlaceholderDepth;
 
-        private static Object Placeholder(GameObject owner, Type type, string fieldName)
+        private static Object Placeholder(GameObject owner, Type type, string fieldName, List<object> taken)
         {
             if (type.IsAbstract)
             {
@@ -997,10 +1005,21 @@ namespace UnityEngine
             }
             if (!IsEngineType(type))
             {
-                return ScriptPlaceholder(owner, type, fieldName);
+                return ScriptPlaceholder(owner, type, fieldName, taken);
             }
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
+                // An object named after the field below its owner (written before the owner in a prefab file)
+                // is the one it refers to.
+                Transform named = FindNamed(owner.transform, fieldName);
+                if (named != null)
+                {
+                    if (type == typeof(GameObject))
+                    {
+                        return named.gameObject;
+                    }
+                    return named.gameObject.GetComponent(type) ?? AddComponent(named.gameObject, type, false);
+                }
                 GameObject go = new GameObject(fieldName, owner.m_IsAsset);
                 RemoveRef(s_Roots, go);
                 go.transform.m_Parent = owner.transform;
@@ -1014,16 +1033,23 @@ namespace UnityEngine
             return CreateBlank(type, fieldName);
         }
 
-        /// <summary>A script that the scene would have referenced: the one already in the owner's scene
-        /// object tree, else a child object named after the field holding a new one (its own fields filled
+        /// <summary>A script that the scene would have referenced: the one on an object named after the field
+        /// below the owner, else the one already in the owner's scene object tree (not one that another field
+        /// of the same script already refers to), else a child object named after the field holding a new one (its own fields filled
         /// the same way, two levels deep at most).</summary>
-        private static Object ScriptPlaceholder(GameObject owner, Type type, string fieldName)
+        private static Object ScriptPlaceholder(GameObject owner, Type type, string fieldName, List<object> taken)
         {
             if (!typeof(Component).IsAssignableFrom(type))
             {
                 return null;
             }
-            Component existing = FindInTree(owner.transform.root, type);
+            Transform named = FindNamed(owner.transform, fieldName);
+            Component existing = named != null ? named.gameObject.GetComponent(type) : null;
+            if (existing != null)
+            {
+                return existing;
+            }
+            existing = FindInTree(owner.transform.root, type, taken);
             if (existing != null || s_ScriptPlaceholderDepth >= 2)
             {
                 return existing;
@@ -1043,18 +1069,51 @@ namespace UnityEngine
             }
         }
 
-        private static Component FindInTree(Transform t, Type type)
+        private static Component FindInTree(Transform t, Type type, List<object> taken)
         {
             foreach (Component c in t.gameObject.m_Components)
             {
-                if (type.IsInstanceOfType(c))
+                if (type.IsInstanceOfType(c) && !taken.Contains(c))
                 {
                     return c;
                 }
             }
             foreach (Transform child in t.m_Children)
             {
-                Component found = FindInTree(child, type);
+                Component found = FindInTree(child, type, taken);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>An array of game objects or components whose elements are the children of the object named
+        /// after the field below the owner (written before the owner in a prefab file), in their order; a
+        /// component element is the child's own, else the first one below the child (an element in its own holder).</summary>
+        private static Array NamedArray(Component owner, Type elementType, string fieldName)
+        {
+            Transform named = FindNamed(owner.transform, fieldName);
+            if (named == null || !(elementType == typeof(GameObject) || typeof(Component).IsAssignableFrom(elementType)))
+            {
+                return null;
+            }
+            Array items = Array.CreateInstance(elementType, named.m_Children.Count);
+            for (int i = 0; i < items.Length; i++)
+            {
+                GameObject child = named.m_Children[i].gameObject;
+                items.SetValue(elementType == typeof(GameObject) ? child
+                    : (object)(child.GetComponent(elementType) ?? FindInTree(child.transform, elementType, new List<object>()) ?? AddComponent(child, elementType, false)), i);
+            }
+            return items;
+        }
+
+        private static Transform FindNamed(Transform t, string name)
+        {
+            foreach (Transform child in t.m_Children)
+            {
+                Transform found = child.name == name ? child : FindNamed(child, name);
                 if (found != null)
                 {
                     return found;

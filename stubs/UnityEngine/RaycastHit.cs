@@ -1,4 +1,4 @@
-// Stand-in for the engine's RaycastHit (no physics engine here, so hits are never produced).
+// Stand-in for the engine's RaycastHit: what a ray met (see Physics).
 namespace UnityEngine
 {
     public struct RaycastHit

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources: loads from the Resources folder beside the program
 // (AppContext.BaseDirectory/Resources/). Anything not there comes back as a blank placeholder of the
-// asked type, never null, so missing art never stops a job. Loaded assets are kept and shared.
+// asked type, never null, so missing art never stops a job. Loaded assets are kept and shared. Paths
+// match whatever the case of their folders and names, as in the engine.
 //
 // Text assets: <path>.txt, .json, .bytes, .xml or .csv.
 //
@@ -13,7 +14,10 @@
 // from the file are created), then optionally ':' and component type names separated by spaces or
 // commas (full or short name, looked up in every loaded assembly). A leading '!' makes the object
 // start inactive. Serialized fields are not written in the file; the stand-in gives empty ones their
-// blank placeholders.
+// blank placeholders, except a field=value entry after the types, which sets that text, number, flag or
+// enum field of the line's components (e.g. a popup's key: m_PopupKey=ReportCard). An object named after a
+// reference field, written before the script's line, is the one that field refers to; for an array field,
+// that object's children are its elements.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -67,9 +71,29 @@ namespace UnityEngine
             get { return Path.Combine(AppContext.BaseDirectory, "Resources"); }
         }
 
+        /// <summary>The file path of a resource path, whose folders and name the engine matches whatever their case.</summary>
+        private static string MatchCase(string path)
+        {
+            string dir = Root;
+            string[] parts = path.Split('/');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                string exact = Path.Combine(dir, parts[i]);
+                string found = null;
+                if (Directory.Exists(dir) && !Directory.Exists(exact))
+                {
+                    string part = parts[i];
+                    string[] entries = i < parts.Length - 1 ? Directory.GetDirectories(dir) : Directory.GetFiles(dir);
+                    found = Array.Find(entries, e => string.Equals(i < parts.Length - 1 ? Path.GetFileName(e) : Path.GetFileNameWithoutExtension(e), part, StringComparison.OrdinalIgnoreCase));
+                }
+                dir = found == null ? exact : (i < parts.Length - 1 ? found : Path.Combine(dir, Path.GetFileNameWithoutExtension(found)));
+            }
+            return dir;
+        }
+
         private static Object Find(string path, Type type)
         {
-            string file = Path.Combine(Root, path);
+            string file = MatchCase(path);
             if (type.IsAssignableFrom(typeof(TextAsset)))
             {
                 foreach (string ext in k_TextExtensions)
@@ -141,18 +165,48 @@ namespace UnityEngine
                 {
                     continue;
                 }
+                List<Component> added = new List<Component>();
                 foreach (string typeName in line.Substring(colon + 1).Split(new[] { ' ', ',', '\t' }, StringSplitOptions.RemoveEmptyEntries))
                 {
+                    if (typeName.IndexOf('=') > 0)
+                    {
+                        SetField(added, typeName, name);
+                        continue;
+                    }
                     Type type = FindType(typeName);
                     if (type == null)
                     {
                         Debug.LogError("Prefab " + name + ": no component type named " + typeName);
                         continue;
                     }
-                    EngineWorld.AddComponent(t.gameObject, type, true);
+                    added.Add(EngineWorld.AddComponent(t.gameObject, type, true));
                 }
             }
             return root ?? new GameObject(name, true);
+        }
+
+        /// <summary>field=value: sets that serialized field (text, number, flag or enum) of the line's last
+        /// component that has it.</summary>
+        private static void SetField(List<Component> added, string setting, string prefabName)
+        {
+            int eq = setting.IndexOf('=');
+            string fieldName = setting.Substring(0, eq);
+            string text = setting.Substring(eq + 1);
+            for (int i = added.Count - 1; i >= 0; i--)
+            {
+                for (Type t = added[i] == null ? null : added[i].GetType(); t != null; t = t.BaseType)
+                {
+                    System.Reflection.FieldInfo f = t.GetField(fieldName, System.Reflection.BindingFlags.Instance
+                        | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                    if (f != null)
+                    {
+                        f.SetValue(added[i], f.FieldType.IsEnum ? Enum.Parse(f.FieldType, text)
+                            : Convert.ChangeType(text, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        return;
+                    }
+                }
+            }
+            Debug.LogError("Prefab " + prefabName + ": no field named " + fieldName);
         }
 
         private static Type FindType(string name)

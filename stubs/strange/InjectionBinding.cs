@@ -19,6 +19,9 @@ namespace strange.extensions.injector.impl
 		/// <summary>The bound value, or the singleton once it has been made.</summary>
 		public object Value { get; set; }
 
+		/// <summary>Whether the value has had its [Inject] properties set.</summary>
+		public bool Injected { get; set; }
+
 		public bool IsCrossContext { get; private set; }
 
 		/// <summary>Marks the binding as shared with other contexts (every binding in force is seen by all modules here).</summary>

@@ -32,7 +32,7 @@ namespace strange.extensions.injector.impl
 			return null;
 		}
 
-		/// <summary>The bound value; a singleton is made and injected on first request. Null (logged) when unbound.</summary>
+		/// <summary>The bound value; a singleton is made (or a bound value taken) and injected on first request. Null (logged) when unbound.</summary>
 		public object GetInstance(Type key)
 		{
 			InjectionBinding binding = GetBinding(key);
@@ -44,7 +44,17 @@ namespace strange.extensions.injector.impl
 			if (binding.Value == null)
 			{
 				binding.Value = Construct(binding.ValueType);
+				binding.Injected = true;
 				Inject(binding.Value, null);
+			}
+			else if (!binding.Injected)
+			{
+				// A bound plain value is injected on its first request; engine objects are injected when the engine wakes them.
+				binding.Injected = true;
+				if (!(binding.Value is UnityEngine.Object))
+				{
+					Inject(binding.Value, null);
+				}
 			}
 			return binding.Value;
 		}

@@ -7,22 +7,31 @@ namespace UnityEngine.SceneManagement
 {
     public class SceneManager
     {
+        private static Scene s_ActiveScene;
+
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
+
+        public static Scene GetActiveScene()
+        {
+            return s_ActiveScene;
+        }
 
         public static void LoadScene(string sceneName)
         {
             Debug.Log("SceneManager.LoadScene: " + sceneName);
             EngineWorld.UnloadScene();
+            s_ActiveScene = new Scene { name = sceneName };
             Action<Scene, LoadSceneMode> handler = sceneLoaded;
             if (handler != null)
             {
-                handler(new Scene { name = sceneName }, LoadSceneMode.Single);
+                handler(s_ActiveScene, LoadSceneMode.Single);
             }
         }
 
         internal static void Reset()
         {
             sceneLoaded = null;
+            s_ActiveScene = new Scene();
         }
     }
 }

@@ -1,0 +1,144 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using TabTale;
+using Xunit;
+using ZenmeNia;
+
+namespace Game.Tests
+{
+	public class MakeupTests
+	{
+		/// <summary>Enters the makeup scene with its scene scripts: the manager with its makeup
+		/// control and panel, the coin dropper and the gold score bar.</summary>
+		private static void EnterMakeup()
+		{
+			SceneManager.sceneLoaded += (scene, mode) =>
+			{
+				if (scene.name != "Makeup")
+				{
+					return;
+				}
+				GameObject anchor = new GameObject("Anchor_Bottom");
+				anchor.SetActive(false);
+				anchor.AddComponent<GameGenerateStarView>().starRange = new[] { new Vector2(-100f, -50f), new Vector2(-20f, 20f), new Vector2(50f, 100f) };
+				anchor.SetActive(true);
+				new GameObject("StarBar").AddComponent<GoldScoreBarView>();
+				GameObject root = new GameObject("Makeup");
+				root.AddComponent<MakeupNewControl>();
+				GameMakeupUIControl panel = root.AddComponent<GameMakeupUIControl>();
+				foreach (string list in new[] { "m_CategoryScroll", "m_ItemScroll" })
+				{
+					GameObject scroll = new GameObject(list);
+					scroll.transform.SetParent(root.transform, false);
+					typeof(GameMakeupUIControl).GetField(list, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, scroll.AddComponent<TallenorScrollControl>());
+				}
+				root.AddComponent<GameMakeupFaceAndEyeSceneManage>();
+			};
+			TallenorMainController.EnterScene(TallenorSceneID.Makeup);
+			EngineHost.RunSeconds(1.5f);
+		}
+
+		private static T Find<T>(string name) where T : Component
+		{
+			return GameObject.Find(name).GetComponent<T>();
+		}
+
+		private static void Tap(TallenorUINormalButton button)
+		{
+			PointerEventData data = new PointerEventData(EventSystem.current);
+			button.OnPointerDown(data);
+			button.OnPointerUp(data);
+			button.OnPointerClick(data);
+			EngineHost.RunSeconds(1f);
+		}
+
+		/// <summary>Drags the item out of the list and strokes it across the face texture from one
+		/// point to another (the points the finger's ray would hit), then lets go.</summary>
+		private static void Stroke(MakeupItemButton item, Vector2 fromUV, Vector2 toUV)
+		{
+			PointerEventData data = new PointerEventData(EventSystem.current);
+			data.position = Vector2.zero;
+			item.OnPointerDown(data);
+			item.OnBeginDrag(data);
+			data.position = new Vector2(0f, 120f);
+			item.OnDrag(data);
+			TallenorMakeupControl control = Object.FindObjectOfType<TallenorMakeupControl>();
+			for (int i = 0; i <= 10; i++)
+			{
+				control.Paint(Vector2.Lerp(fromUV, toUV, i / 10f));
+				item.OnDrag(data);
+			}
+			item.OnEndDrag(data);
+			item.OnPointerUp(data);
+			EngineHost.RunSeconds(3f);
+		}
+
+		private static bool Selected(string item)
+		{
+			return ((GameObject)typeof(MakeupItemButton).GetField("m_Selected", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find<MakeupItemButton>(item))).activeSelf;
+		}
+
+		[Fact]
+		public void StrokesAndTapsPutLipstickOnWithStarsForEachNewShadeAndClearTakesItOff()
+		{
+			Boot.Start();
+			EnterMakeup();
+			GoldScoreBarView bar = Object.FindObjectOfType<GoldScoreBarView>();
+			int painted = 0;
+			TallenorMakeupCategory ended = TallenorMakeupCategory.Eyebrow;
+			TallenorRoot.GetInstance<TallenorMakeupPaintSignal>().AddListener((uv, category) => painted++);
+			TallenorRoot.GetInstance<TallenorMakeupPaintEndSignal>().AddListener(category => ended = category);
+
+			Tap(Find<MakeupCategoryButton>("Lipstick"));
+			MakeupItemButton lipstick = Find<MakeupItemButton>("makeup_lipstick_003");
+			Stroke(lipstick, new Vector2(0.4f, 0.3f), new Vector2(0.6f, 0.3f));
+			Assert.Equal(TallenorMakeupCategory.Lipstick, ended);
+			Assert.Equal(11, painted);
+			Assert.Equal(35, bar.value);
+			Stroke(lipstick, new Vector2(0.4f, 0.35f), new Vector2(0.6f, 0.35f));
+			Assert.Equal(35, bar.value);
+
+			Tap(Find<MakeupItemButton>("makeup_lipstick_006"));
+			EngineHost.RunSeconds(3f);
+			Assert.Equal(70, bar.value);
+			Assert.Contains(TallenorRoot.GetInstance<GameGlobalData>().GetCurRoleMakeupData, worn => worn.m_CurMakeupCategory == TallenorMakeupCategory.Lipstick && worn.m_Index == 6);
+			Assert.True(Selected("makeup_lipstick_006"));
+
+			Tap(Object.FindObjectOfType<MakeupClearButton>());
+			Assert.True(Selected("makeup_lipstick_000"));
+			Assert.False(Selected("makeup_lipstick_006"));
+			EngineHost.Stop();
+		}
+
+		[Fact]
+		public void LockedItemsAreRefusedUntilBoughtOrTheirSemesterAndLockedCategoriesUntilAVideo()
+		{
+			Boot.Start();
+			EnterMakeup();
+			MakeupItemClickSignal clicks = TallenorRoot.GetInstance<MakeupItemClickSignal>();
+			int applied = 0;
+			clicks.AddListener(button => applied++);
+			Tap(Find<MakeupCategoryButton>("Lipstick"));
+
+			Tap(Find<MakeupItemButton>("makeup_lipstick_002"));
+			Assert.Equal(TallenorStoreID.AllItems, MiniStoreManager.MiniStoreID);
+			Tap(Find<MakeupItemButton>("makeup_lipstick_001"));
+			Assert.NotNull(GameObject.Find("RequestSemesterPopup"));
+			Assert.Equal(0, applied);
+
+			Tap(Find<MakeupCategoryButton>("Cheek"));
+			Assert.Null(GameObject.Find("makeup_cheek_000"));
+			TallenorRoot.GetInstance<RequestRewardedAdsSignal>().AddListener(ad => TallenorRoot.GetInstance<RewardedAdResultSignal>().Dispatch(true, ad));
+			Tap(Find<MakeupCategoryButton>("Cheek"));
+			Assert.NotNull(GameObject.Find("makeup_cheek_000"));
+
+			Tap(Find<MakeupCategoryButton>("Lipstick"));
+			TallenorStoreControl.MarkPurchasedForTest(TallenorStoreID.AllItems);
+			Tap(Find<MakeupItemButton>("makeup_lipstick_002"));
+			Assert.Equal(1, applied);
+			EngineHost.Stop();
+		}
+	}
+}
