@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Game;
 using UnityEngine;
 using ZenmeNia;
 
@@ -20,7 +21,6 @@ public class CCCharacterAnimation : MonoBehaviour
 
 	private Animator m_Animator;
 	private bool m_AutoSwitch = true;
-	private bool m_CrossEnable;
 	private bool m_SoundEnable = true;
 	private Queue<CCAnimationData> m_PlayList = new Queue<CCAnimationData>();
 	private float m_TimeLeft;
@@ -60,9 +60,9 @@ public class CCCharacterAnimation : MonoBehaviour
 		m_AutoSwitch = isEnable;
 	}
 
+	/// <summary>The animator stand-in starts each clip at once, so there is no cross-fade to turn on or off.</summary>
 	public void SetCrossEnable(bool isEnable)
 	{
-		m_CrossEnable = isEnable;
 	}
 
 	public void SetSoundEnable(bool isEnable)
@@ -144,7 +144,7 @@ public class CCCharacterAnimation : MonoBehaviour
 			{
 				TallenorAudio.PlaySound(animData.AudioPath, false);
 			}
-			else if (animData.AudioID != null)
+			else if (animData.AudioID != TallenorAudioID.None)
 			{
 				TallenorAudio.PlaySound(animData.AudioID, false);
 			}

@@ -25,11 +25,6 @@ public static class CCTool
 		return pos;
 	}
 
-	public static Vector3 GetScreenToUIWorldPos(Vector2 screenPos)
-	{
-		return GetScreenToUIWorldPos(new Vector3(screenPos.x, screenPos.y, 0f));
-	}
-
 	/// <summary>The UI position over a position in the 3D scene.</summary>
 	public static Vector3 GetSceneToUIWorldPos(Vector3 sceneWorldPos)
 	{

@@ -7,26 +7,19 @@ using UnityEngine;
 /// </summary>
 public class DanceSceneDoubleButton : GameView
 {
-    [SerializeField]
-    private DanceSceneButton[] m_Buttons = new DanceSceneButton[0];
+    private DanceSceneButton[] m_Buttons;
 
     protected override void Awake()
     {
         base.Awake();
-        if (m_Buttons.Length == 0)
-        {
-            m_Buttons = GetComponentsInChildren<DanceSceneButton>();
-        }
+        m_Buttons = GetComponentsInChildren<DanceSceneButton>();
     }
 
     public void setButtonPosition(Vector2[] positions, bool isLocal)
     {
-        for (int i = 0; i < m_Buttons.Length && i < positions.Length; i++)
+        for (int i = 0; i < m_Buttons.Length; i++)
         {
-            if (m_Buttons[i] != null)
-            {
-                m_Buttons[i].SetButtonPosition(positions[i], isLocal);
-            }
+            m_Buttons[i].SetButtonPosition(positions[i], isLocal);
         }
     }
 
@@ -34,10 +27,7 @@ public class DanceSceneDoubleButton : GameView
     {
         foreach (var button in m_Buttons)
         {
-            if (button != null)
-            {
-                button.SetAnimSpeed(speed);
-            }
+            button.SetAnimSpeed(speed);
         }
     }
 

@@ -57,11 +57,7 @@ public class GameButtonStateControl : TallenorLockableStateControl
     {
         get
         {
-            if (IsSemesterLock)
-            {
-                return true;
-            }
-            return !IsPurchased && !m_StateModel.IsReleased(m_ItemData.itemId);
+            return IsSemesterLock || !IsPurchased;
         }
     }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using Game;
 using UnityEngine;
 
@@ -7,17 +8,10 @@ using UnityEngine;
 public class GameRoleDB
 {
     /// <summary>
-    /// Names given to the rank list's dancers and to random battlers. Internal so that the JSON
-    /// mapper, which writes public members, leaves it out of saved looks.
+    /// Names given to the rank list's dancers and to random battlers: "Dancer 1" to "Dancer 50".
+    /// Internal so that the JSON mapper, which writes public members, leaves it out of saved looks.
     /// </summary>
-    internal static readonly string[] GamePlayersName =
-    {
-        "Abby", "Bella", "Chloe", "Daisy", "Ella", "Fiona", "Grace", "Hannah", "Isla", "Jade",
-        "Kara", "Lily", "Mia", "Nora", "Olivia", "Piper", "Quinn", "Ruby", "Sophie", "Tessa",
-        "Uma", "Vera", "Willow", "Xena", "Yara", "Zoe", "Amber", "Brooke", "Clara", "Dana",
-        "Eva", "Freya", "Gemma", "Holly", "Ivy", "Jenna", "Kelly", "Luna", "Maya", "Nina",
-        "Paige", "Rosa", "Sara", "Tina", "Violet", "Wendy", "Alice", "Beth", "Cora", "Diana"
-    };
+    internal static readonly string[] GamePlayersName = Enumerable.Range(1, 50).Select(i => "Dancer " + i).ToArray();
 
     private const int SkinColorCount = 8;
     private const int ShapeCount = 6;

@@ -82,7 +82,7 @@ public class GymData
     {
         if (gymFitnessSkillGLDData == null)
         {
-            gymFitnessSkillGLDData = GymFitnessSkillGLDData.Parse(gameGLDData != null ? gameGLDData.GYMSkillJsonData : null);
+            gymFitnessSkillGLDData = GymFitnessSkillGLDData.Parse(gameGLDData.GYMSkillJsonData);
         }
         gymFitnessSkillData = gymFitnessSkillGLDData.GetLevel(fitnessLevel);
         CombooNum = 0;

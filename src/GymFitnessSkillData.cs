@@ -4,14 +4,13 @@
 /// </summary>
 public class GymFitnessSkillData
 {
-    public int level = 1;
-    public float trainingLengthS = 30f;
-    public int requiredScoreFor1Star = 20;
-    public int requiredScoreFor2Stars = 40;
-    public int requiredScoreFor3Stars = 60;
-    public float circleMinShowingTime = 1.5f;
-    public float circleMaxShowingTime = 2.5f;
-    public float circleMinEmitterDelayTime = 0.6f;
-    public float circleMaxEmitterDelayTime = 1.2f;
-    public int doubleCircles = 20;
+    public float trainingLengthS;
+    public int requiredScoreFor1Star;
+    public int requiredScoreFor2Stars;
+    public int requiredScoreFor3Stars;
+    public float circleMinShowingTime;
+    public float circleMaxShowingTime;
+    public float circleMinEmitterDelayTime;
+    public float circleMaxEmitterDelayTime;
+    public int doubleCircles;
 }

@@ -22,7 +22,8 @@ public class HairColorData
     }
 
     /// <summary>
-    /// Colour of each salon colour as hex, read at index - 1; also tints the spray particles.
+    /// Colour of each salon colour as hex (HairSalonData.GetChangeColorByIndex), read at index - 1
+    /// to tint the spray particles.
     /// </summary>
     public readonly string[] ParticleColors = new string[21]
     {
@@ -48,9 +49,7 @@ public class HairColorData
             data = new HairPaintingData();
             data.index = index;
             data.texturePath = string.Format("hair/paint/hair_color_{0:D3}", index);
-            Color color = Color.white;
-            ColorUtility.TryParseHtmlString("#" + ParticleColors[index - 1], out color);
-            data.color = color;
+            data.color = HairSalonData.Instance.GetChangeColorByIndex(index);
             m_PaintData.Add(index, data);
         }
         return data;

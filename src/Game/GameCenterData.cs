@@ -17,10 +17,9 @@ namespace Game
         private const string FashionAchievement = "FashionDesigner";
 
         /// <summary>
-        /// Courses, battles and designed items needed for each achievement; show score, skill
-        /// level and league rank count as progress toward their own targets.
+        /// Battles and designed items needed for their achievements, and the show score and skill
+        /// level to reach; the course achievement needs every course (GameGlobalData.m_MaxCourse).
         /// </summary>
-        private const int CourseTarget = GameRecordStateModel.SemesterCount;
         private const int BattleTarget = 10;
         private const int ShowScoreTarget = 270;
         private const int SkillLevelTarget = 10;
@@ -49,54 +48,32 @@ namespace Game
 
         public void SetCompleteCourseAchievements()
         {
-            GameCenterRecordModel record = Record;
-            record.Data.completedCourses++;
-            record.SaveRecord();
-            Report(CourseAchievement, record.Data.completedCourses, CourseTarget);
+            Count(ref Record.Data.completedCourses, CourseAchievement, GameGlobalData.m_MaxCourse);
         }
 
         public void SetWinBattleAchievements()
         {
-            GameCenterRecordModel record = Record;
-            record.Data.wonBattles++;
-            record.SaveRecord();
-            Report(BattleAchievement, record.Data.wonBattles, BattleTarget);
+            Count(ref Record.Data.wonBattles, BattleAchievement, BattleTarget);
         }
 
         public void SetFashionDesignerAchievements(string pItemId)
         {
             GameCenterRecordModel record = Record;
-            if (record.Data.designedItems.Contains(pItemId))
+            if (!record.Data.designedItems.Contains(pItemId))
             {
-                return;
+                record.Data.designedItems.Add(pItemId);
+                SaveAndReport(FashionAchievement, record.Data.designedItems.Count, FashionTarget);
             }
-            record.Data.designedItems.Add(pItemId);
-            record.SaveRecord();
-            Report(FashionAchievement, record.Data.designedItems.Count, FashionTarget);
         }
 
         public void SetReachShowScoreAchievements(int pScore)
         {
-            GameCenterRecordModel record = Record;
-            if (pScore <= record.Data.bestShowScore)
-            {
-                return;
-            }
-            record.Data.bestShowScore = pScore;
-            record.SaveRecord();
-            Report(ShowScoreAchievement, pScore, ShowScoreTarget);
+            RaiseBest(ref Record.Data.bestShowScore, pScore, ShowScoreAchievement, ShowScoreTarget);
         }
 
         public void SetReachSkillLevelAchievements(int pLevel)
         {
-            GameCenterRecordModel record = Record;
-            if (pLevel <= record.Data.bestSkillLevel)
-            {
-                return;
-            }
-            record.Data.bestSkillLevel = pLevel;
-            record.SaveRecord();
-            Report(SkillLevelAchievement, pLevel, SkillLevelTarget);
+            RaiseBest(ref Record.Data.bestSkillLevel, pLevel, SkillLevelAchievement, SkillLevelTarget);
         }
 
         /// <summary>
@@ -110,11 +87,32 @@ namespace Game
                 return;
             }
             record.Data.bestLeagueRank = pRank;
-            record.SaveRecord();
+            record.Save();
             if (pRank == 1)
             {
                 Report(LeagueAchievement, 1, 1);
             }
+        }
+
+        private void Count(ref int pCount, string pAchievement, int pTarget)
+        {
+            pCount++;
+            SaveAndReport(pAchievement, pCount, pTarget);
+        }
+
+        private void RaiseBest(ref int pBest, int pValue, string pAchievement, int pTarget)
+        {
+            if (pValue > pBest)
+            {
+                pBest = pValue;
+                SaveAndReport(pAchievement, pValue, pTarget);
+            }
+        }
+
+        private void SaveAndReport(string pAchievement, int pValue, int pTarget)
+        {
+            Record.Save();
+            Report(pAchievement, pValue, pTarget);
         }
 
         private void Report(string pAchievement, int pValue, int pTarget)

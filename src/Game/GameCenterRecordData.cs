@@ -20,19 +20,9 @@ namespace Game
             return "GameCenterRecord";
         }
 
-        public override string ToString()
-        {
-            return "GameCenterRecord";
-        }
-
         public string ToLogString()
         {
             return string.Format("[GameCenterRecord courses: {0} battles: {1}]", completedCourses, wonBattles);
-        }
-
-        public IStateData Clone()
-        {
-            return new GameCenterRecordData();
         }
     }
 }

@@ -11,10 +11,5 @@ namespace Game
         {
             get { return _data; }
         }
-
-        public void SaveRecord()
-        {
-            Save();
-        }
     }
 }

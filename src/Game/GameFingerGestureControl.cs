@@ -1,3 +1,4 @@
+using strange.extensions.signal.impl;
 using UnityEngine;
 using ZenmeNia;
 
@@ -9,56 +10,41 @@ namespace Game
     /// </summary>
     public class GameFingerGestureControl : MonoBehaviour
     {
-        private static bool IsTouchEnabled
-        {
-            get { return TallenorMainController.Instance == null || TallenorMainController.Instance.TouchEnable; }
-        }
-
         private void OnFingerDown(FingerDownEvent pEvent)
         {
-            if (IsTouchEnabled)
-            {
-                TallenorRoot.GetInstance<DownEventSignal>().Dispatch(pEvent);
-            }
+            Pass<DownEventSignal, FingerDownEvent>(pEvent);
         }
 
         private void OnFingerUp(FingerUpEvent pEvent)
         {
-            if (IsTouchEnabled)
-            {
-                TallenorRoot.GetInstance<UpEventSignal>().Dispatch(pEvent);
-            }
+            Pass<UpEventSignal, FingerUpEvent>(pEvent);
         }
 
         private void OnDrag(DragGesture pGesture)
         {
-            if (IsTouchEnabled)
-            {
-                TallenorRoot.GetInstance<DragGestureSignal>().Dispatch(pGesture);
-            }
+            Pass<DragGestureSignal, DragGesture>(pGesture);
         }
 
         private void OnTwoFingerDrag(DragGesture pGesture)
         {
-            if (IsTouchEnabled)
-            {
-                TallenorRoot.GetInstance<TwoFingerDragGestureSignal>().Dispatch(pGesture);
-            }
+            Pass<TwoFingerDragGestureSignal, DragGesture>(pGesture);
         }
 
         private void OnPinch(PinchGesture pGesture)
         {
-            if (IsTouchEnabled)
-            {
-                TallenorRoot.GetInstance<PinchGestureSignal>().Dispatch(pGesture);
-            }
+            Pass<PinchGestureSignal, PinchGesture>(pGesture);
         }
 
         private void OnTap(TapGesture pGesture)
         {
-            if (IsTouchEnabled)
+            Pass<TapGestureSignal, TapGesture>(pGesture);
+        }
+
+        private static void Pass<TSignal, T>(T pEvent) where TSignal : Signal<T>
+        {
+            if (TallenorMainController.Instance == null || TallenorMainController.Instance.TouchEnable)
             {
-                TallenorRoot.GetInstance<TapGestureSignal>().Dispatch(pGesture);
+                TallenorRoot.GetInstance<TSignal>().Dispatch(pEvent);
             }
         }
     }

@@ -86,7 +86,7 @@ namespace Game
 
         public GameRecordStateData()
         {
-            for (int i = 1; i <= GameRecordStateModel.SemesterCount; i++)
+            for (int i = 1; i <= GameGlobalData.m_MaxCourse; i++)
             {
                 makeupSemesterList.Add(i);
                 hairsalonSemesterList.Add(i);
@@ -98,19 +98,9 @@ namespace Game
             return "GameRecordState";
         }
 
-        public override string ToString()
-        {
-            return "GameRecordState";
-        }
-
         public string ToLogString()
         {
             return string.Format("[GameRecordState FlowStep: {0} Semester: {1} XP: {2}]", flowStep, curSemester, curSemesterPoint);
-        }
-
-        public IStateData Clone()
-        {
-            return new GameRecordStateData();
         }
     }
 }

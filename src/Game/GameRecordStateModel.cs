@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using TabTale;
+using ZenmeNia;
 
 namespace Game
 {
@@ -10,14 +11,6 @@ namespace Game
     /// </summary>
     public class GameRecordStateModel : StateModel<GameRecordStateData>
     {
-        public const int SemesterCount = 18;
-
-        /// <summary>
-        /// First semester of each school year: year 1 holds semesters 1-3, year 2 4-8, year 3 9-13
-        /// and year 4 14-18. The last semester of a year is its final exam.
-        /// </summary>
-        private static readonly int[] s_YearFirstSemester = { 1, 4, 9, 14, SemesterCount + 1 };
-
         /// <summary>
         /// Start index of each class level's moves in a dance's move list; level n locks the moves
         /// from entry n up to entry n + 1.
@@ -73,25 +66,19 @@ namespace Game
         }
 
         /// <summary>
-        /// Semester number inside the current year (1 to 4), or 5 for the year's final exam.
+        /// Semester number inside the current year (1 to 4), or 5 while its course is the year's
+        /// final exam.
         /// </summary>
         public int CurYearSemester
         {
             get
             {
-                int semester = Math.Max(1, Math.Min(_data.curSemester, SemesterCount));
-                for (int i = 0; i < s_YearFirstSemester.Length - 1; i++)
+                if (TallenorRoot.GetInstance<GameGLDData>().m_EpisodePlanData.GetCourse(_data.curSemester).m_IsFinalExam)
                 {
-                    if (semester < s_YearFirstSemester[i + 1])
-                    {
-                        if (semester == s_YearFirstSemester[i + 1] - 1)
-                        {
-                            return 5;
-                        }
-                        return semester - s_YearFirstSemester[i] + 1;
-                    }
+                    return 5;
                 }
-                return 1;
+                GameGlobalData global = TallenorRoot.GetInstance<GameGlobalData>();
+                return global.GetSemester(_data.curSemester, global.GetYear(_data.curSemester));
             }
         }
 

@@ -18,19 +18,9 @@ namespace Game
             return "GameRoleState";
         }
 
-        public override string ToString()
-        {
-            return "GameRoleState";
-        }
-
         public string ToLogString()
         {
             return string.Format("[GameRoleState role: {0} looks: {1}]", curRoleId, roleDB.Count);
-        }
-
-        public IStateData Clone()
-        {
-            return new GameRoleStateData();
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Game
     /// <summary>
     /// Base of the mini store popup of one product (MiniStoreID, set by whoever opens it). Its
     /// opening is announced on popupShowSignal and reported with what opened the store; it closes
-    /// once that product is owned.
+    /// once IsUnlocked, for a mini store once its product is owned.
     /// </summary>
     public class MiniStoreManager : TallenorGenericPopupBase
     {
@@ -20,32 +20,21 @@ namespace Game
         [Inject]
         public TallenorStoreUpdateStateSignal storeUpdateStateSignal { get; set; }
 
-        protected override void OnRegister()
+        protected virtual bool IsUnlocked
         {
-            base.OnRegister();
-            popupShowSignal.AddListener(OnPopupShow);
-        }
-
-        protected override void OnUnRegister()
-        {
-            popupShowSignal.RemoveListener(OnPopupShow);
-            base.OnUnRegister();
-        }
-
-        protected override void Start()
-        {
-            base.Start();
-            popupShowSignal.Dispatch(m_PopupKey);
+            get { return gameGlobalData.IsPurchased(MiniStoreID); }
         }
 
         protected override void AddListeners()
         {
             base.AddListeners();
+            popupShowSignal.AddListener(OnPopupShow);
             storeUpdateStateSignal.AddListener(OnStoreUpdate);
         }
 
         protected override void RemoveListeners()
         {
+            popupShowSignal.RemoveListener(OnPopupShow);
             storeUpdateStateSignal.RemoveListener(OnStoreUpdate);
             base.RemoveListeners();
         }
@@ -62,7 +51,7 @@ namespace Game
 
         private void OnStoreUpdate()
         {
-            if (gameGlobalData.IsPurchased(MiniStoreID))
+            if (IsUnlocked)
             {
                 CloseBtnClick();
             }

@@ -8,31 +8,13 @@ namespace Game
     /// "Store" reopens the mini store, while "Home" and closing it while still locked go back to
     /// the Map.
     /// </summary>
-    public class SceneLockManager : TallenorGenericPopupBase
+    public class SceneLockManager : MiniStoreManager
     {
         public static TallenorStoreID OpenMiniStoreID = TallenorStoreID.AllItems;
 
-        [Inject]
-        public GameGlobalData gameGlobalData { get; set; }
-
-        [Inject]
-        public TallenorStoreUpdateStateSignal storeUpdateStateSignal { get; set; }
-
-        protected override void Start()
+        protected override bool IsUnlocked
         {
-            base.Start();
-        }
-
-        protected override void AddListeners()
-        {
-            base.AddListeners();
-            storeUpdateStateSignal.AddListener(OnStoreUpdate);
-        }
-
-        protected override void RemoveListeners()
-        {
-            storeUpdateStateSignal.RemoveListener(OnStoreUpdate);
-            base.RemoveListeners();
+            get { return !gameGlobalData.IsSceneLock(gameGlobalData.CurSceneID); }
         }
 
         protected override void OnShowFinished()
@@ -58,7 +40,7 @@ namespace Game
         protected override void ClosePopup()
         {
             base.ClosePopup();
-            if (gameGlobalData.IsSceneLock(gameGlobalData.CurSceneID))
+            if (!IsUnlocked)
             {
                 GoToMap();
             }
@@ -67,14 +49,6 @@ namespace Game
         private void OpenMiniStore()
         {
             m_MainController.ShowMiniStorePopup(OpenMiniStoreID, TallenorMiniStoreOpenType.ItemClickMiniStore);
-        }
-
-        private void OnStoreUpdate()
-        {
-            if (!gameGlobalData.IsSceneLock(gameGlobalData.CurSceneID))
-            {
-                CloseBtnClick();
-            }
         }
 
         private void GoToMap()

@@ -3,18 +3,15 @@ using UnityEngine;
 
 namespace TabTale
 {
-	/// <summary>A modal to show: the prefab path under Resources and its mask.</summary>
+	/// <summary>A modal to show: the prefab path under Resources; no dimming mask is drawn here, so the mask type asked for is not kept.</summary>
 	public class AppModalHandle : IModalHandle
 	{
 		public AppModalHandle(string path, IModalMaskType maskType)
 		{
 			Path = path;
-			MaskType = maskType;
 		}
 
 		public string Path { get; private set; }
-
-		public IModalMaskType MaskType { get; private set; }
 
 		public GameObject Parent { get; internal set; }
 

@@ -1,26 +1,22 @@
-using System.Collections.Generic;
 using Game;
 
 namespace ZenmeNia
 {
 	/// <summary>
-	/// Star progress of the session: the star count the map bar starts from (-1 until the map
-	/// takes it), and the scenes that earned a star since the last contest.
+	/// Star progress of the session: the star count the map bar starts from (-1 until the map takes it).
+	/// Scenes tell when they earn a star and the contest when it starts the count again; nothing reads
+	/// which scenes earned one, so they are not kept.
 	/// </summary>
 	public class ProgressData
 	{
 		public int originStar = -1;
 
-		private readonly List<TallenorSceneID> m_SceneFinishStars = new List<TallenorSceneID>();
-
 		public void AddSceneFinishStar(TallenorSceneID sceneID)
 		{
-			m_SceneFinishStars.Add(sceneID);
 		}
 
 		public void CleanSceneFinishStar()
 		{
-			m_SceneFinishStars.Clear();
 		}
 	}
 }

@@ -9,8 +9,8 @@ namespace ZenmeNia
 	/// The dress and role config. An item id names its category as its last word before the
 	/// numbers ("ballet_skirts_002_001" is a "skirts" item, "hair_013_001" a "hair" item), unless
 	/// the config lists it under another category; the config gives each category its cover
-	/// layer, each role its wardrobe, and each wardrobe its items by dance group with their locks,
-	/// prices and the semester some of them wait for.
+	/// layer, each role its wardrobe and the items it comes with, and each wardrobe its items by
+	/// dance group with their locks, prices and the semester some of them wait for.
 	/// </summary>
 	public class TallenorAssetConfigHolder
 	{
@@ -39,7 +39,16 @@ namespace ZenmeNia
 			for (int i = 0; i < roles.Count; i++)
 			{
 				string roleId = (string)roles[i]["id"];
-				m_Roles[roleId] = new TallenorRoleHolder((string)roles[i]["dressId"]);
+				List<string> defaultItemIds = new List<string>();
+				if (roles[i].ContainsKey("defaultItems"))
+				{
+					JsonData defaultItems = roles[i]["defaultItems"];
+					for (int j = 0; j < defaultItems.Count; j++)
+					{
+						defaultItemIds.Add((string)defaultItems[j]);
+					}
+				}
+				m_Roles[roleId] = new TallenorRoleHolder((string)roles[i]["dressId"], defaultItemIds);
 			}
 			JsonData roleItems = config["roleItems"];
 			for (int i = 0; i < roleItems.Count; i++)
@@ -68,14 +77,14 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// A role missing from the config wears from a wardrobe of its own name.
+		/// A role missing from the config wears from a wardrobe of its own name and comes with nothing.
 		/// </summary>
 		public TallenorRoleHolder GetRoleHolder(string roleId)
 		{
 			TallenorRoleHolder holder;
 			if (!m_Roles.TryGetValue(roleId, out holder))
 			{
-				holder = new TallenorRoleHolder(roleId);
+				holder = new TallenorRoleHolder(roleId, new List<string>());
 				m_Roles.Add(roleId, holder);
 			}
 			return holder;
@@ -86,22 +95,12 @@ namespace ZenmeNia
 		/// </summary>
 		public List<string> GetRoleCategoryIds(string dressId, string group)
 		{
-			List<string> categoryIds;
-			if (!m_GroupCategories.TryGetValue(dressId + "/" + group, out categoryIds))
-			{
-				categoryIds = new List<string>();
-			}
-			return categoryIds;
+			return m_GroupCategories.GetValue(GroupKey(dressId, group)) ?? new List<string>();
 		}
 
 		public List<TallenorRoleDressItemHolder> GetRoleItemHolders(string dressId, string group, string categoryId)
 		{
-			List<TallenorRoleDressItemHolder> list;
-			if (!m_RoleItems.TryGetValue(RoleItemKey(dressId, group, categoryId), out list))
-			{
-				list = new List<TallenorRoleDressItemHolder>();
-			}
-			return list;
+			return m_RoleItems.GetValue(RoleItemKey(dressId, group, categoryId)) ?? new List<TallenorRoleDressItemHolder>();
 		}
 
 		/// <summary>
@@ -127,7 +126,7 @@ namespace ZenmeNia
 			{
 				list = new List<TallenorRoleDressItemHolder>();
 				m_RoleItems.Add(key, list);
-				string groupKey = dressId + "/" + group;
+				string groupKey = GroupKey(dressId, group);
 				if (!m_GroupCategories.ContainsKey(groupKey))
 				{
 					m_GroupCategories.Add(groupKey, new List<string>());
@@ -149,9 +148,14 @@ namespace ZenmeNia
 			return category;
 		}
 
+		private static string GroupKey(string dressId, string group)
+		{
+			return dressId + "/" + group;
+		}
+
 		private static string RoleItemKey(string dressId, string group, string categoryId)
 		{
-			return dressId + "/" + group + "/" + categoryId;
+			return GroupKey(dressId, group) + "/" + categoryId;
 		}
 
 		private static string CategoryOf(string itemId)

@@ -89,14 +89,12 @@ namespace ZenmeNia
 		{
 			AudioSource source = TargetSource(target);
 			Debug.Log("TallenorAudio: play on " + target.name + (source.clip != null ? " " + source.clip.name : string.Empty));
-			source.loop = loop;
-			source.volume = s_Muted ? 0f : 1f;
-			source.Play();
+			PlayClip(source, loop);
 		}
 
 		public static void StopTargetSound(GameObject target)
 		{
-			Stop(TargetSource(target));
+			StopOnTarget(target);
 		}
 
 		public static void PauseAll(bool isPause)
@@ -122,39 +120,35 @@ namespace ZenmeNia
 			s_Muted = isMuted;
 			foreach (AudioSource source in AllSources())
 			{
-				source.volume = isMuted ? 0f : 1f;
+				source.volume = Volume;
 			}
+		}
+
+		private static float Volume
+		{
+			get { return s_Muted ? 0f : 1f; }
 		}
 
 		private static AudioSource BgmSource
 		{
-			get
-			{
-				if (s_BgmSource == null)
-				{
-					s_BgmSource = CreateSource("TallenorAudio_Bgm");
-				}
-				return s_BgmSource;
-			}
+			get { return OwnSource(ref s_BgmSource, "TallenorAudio_Bgm"); }
 		}
 
 		private static AudioSource SoundSource
 		{
-			get
-			{
-				if (s_SoundSource == null)
-				{
-					s_SoundSource = CreateSource("TallenorAudio_Sound");
-				}
-				return s_SoundSource;
-			}
+			get { return OwnSource(ref s_SoundSource, "TallenorAudio_Sound"); }
 		}
 
-		private static AudioSource CreateSource(string holderName)
+		/// <summary>One of the audio sources of its own, made (kept across scenes) when first needed.</summary>
+		private static AudioSource OwnSource(ref AudioSource source, string holderName)
 		{
-			GameObject holder = new GameObject(holderName);
-			Object.DontDestroyOnLoad(holder);
-			return holder.AddComponent<AudioSource>();
+			if (source == null)
+			{
+				GameObject holder = new GameObject(holderName);
+				Object.DontDestroyOnLoad(holder);
+				source = holder.AddComponent<AudioSource>();
+			}
+			return source;
 		}
 
 		private static AudioSource TargetSource(GameObject target)
@@ -180,10 +174,15 @@ namespace ZenmeNia
 		private static void Play(AudioSource source, string path, bool loop)
 		{
 			Debug.Log("TallenorAudio: play " + path + (loop ? " (loop)" : string.Empty));
-			s_Paused.Remove(source);
 			source.clip = Resources.Load<AudioClip>(path);
+			PlayClip(source, loop);
+		}
+
+		private static void PlayClip(AudioSource source, bool loop)
+		{
+			s_Paused.Remove(source);
 			source.loop = loop;
-			source.volume = s_Muted ? 0f : 1f;
+			source.volume = Volume;
 			source.Play();
 		}
 

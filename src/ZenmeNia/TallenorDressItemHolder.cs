@@ -1,4 +1,3 @@
-using UnityEngine;
 using UnityEngine.UI;
 
 namespace ZenmeNia
@@ -27,11 +26,7 @@ namespace ZenmeNia
 
 		public void LoadIconImage(Image image, bool nativeSize = false)
 		{
-			image.sprite = Resources.Load<Sprite>(IconFolder + id);
-			if (nativeSize)
-			{
-				image.SetNativeSize();
-			}
+			TallenorSprite.SetSprite(image, IconFolder + id, nativeSize);
 		}
 	}
 }

@@ -51,11 +51,10 @@ namespace ZenmeNia
 			}
 		}
 
+		/// <summary>Saves with the minutes played so far.</summary>
 		private void SaveRecord()
 		{
-			_data.gameDuration = GameDuration;
-			m_CountedUntil = Time.realtimeSinceStartup;
-			Save();
+			GameDuration = GameDuration;
 		}
 	}
 }

@@ -19,27 +19,15 @@ namespace ZenmeNia
 
 		private readonly Dictionary<TallenorSceneID, TallenorSceneModuleData> m_SceneModuleDatas = new Dictionary<TallenorSceneID, TallenorSceneModuleData>();
 		private TallenorSceneModuleBase m_SceneModule;
-		private Camera m_UICamera;
-		private Camera m_MainCamera;
-		private Canvas m_CanvasUI;
 		private bool m_TouchEnable = true;
 
 		public static TallenorMainController Instance { get; private set; }
 
-		public static Camera UICamera
-		{
-			get { return Instance.m_UICamera; }
-		}
+		public static Camera UICamera { get; private set; }
 
-		public static Camera MainCamera
-		{
-			get { return Instance.m_MainCamera; }
-		}
+		public static Camera MainCamera { get; private set; }
 
-		public static Canvas Canvas_UI
-		{
-			get { return Instance.m_CanvasUI; }
-		}
+		public static Canvas Canvas_UI { get; private set; }
 
 		public static TallenorPluginManager PluginManager { get; private set; }
 
@@ -73,12 +61,12 @@ namespace ZenmeNia
 		{
 			Instance = this;
 			s_OpenPopups.Clear();
-			m_UICamera = CreateChild("UICamera").AddComponent<Camera>();
-			m_MainCamera = CreateChild("MainCamera").AddComponent<Camera>();
-			m_MainCamera.tag = "MainCamera";
-			m_CanvasUI = CreateChild("Canvas_UI").AddComponent<Canvas>();
+			UICamera = CreateChild("UICamera").AddComponent<Camera>();
+			MainCamera = CreateChild("MainCamera").AddComponent<Camera>();
+			MainCamera.tag = "MainCamera";
+			Canvas_UI = CreateChild("Canvas_UI").AddComponent<Canvas>();
 			CreateChild("DialogCanvas Camera").AddComponent<Camera>();
-			popManager = new ModalityManager(m_CanvasUI.transform);
+			popManager = new ModalityManager(Canvas_UI.transform);
 			PluginManager = new TallenorPluginManager();
 			AdsControl = new TallenorAdsControl();
 			FingerControl = new TallenorFingerControl();

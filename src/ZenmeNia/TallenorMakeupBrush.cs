@@ -45,11 +45,7 @@ namespace ZenmeNia
 			{
 				return 0f;
 			}
-			if (m_Texture == null || m_Texture.width <= 0 || m_Texture.height <= 0)
-			{
-				return 1f;
-			}
-			return m_Texture.GetPixel((int)(brushUV.x * (m_Texture.width - 1)), (int)(brushUV.y * (m_Texture.height - 1))).a;
+			return TallenorTexture.GetColor(m_Texture, brushUV).a;
 		}
 	}
 }

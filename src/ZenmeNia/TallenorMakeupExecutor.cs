@@ -38,19 +38,15 @@ namespace ZenmeNia
 			{
 				return;
 			}
-			TallenorMakeupCategoryPaintData_PaintTexture paintData = m_CategoryData.PaintData as TallenorMakeupCategoryPaintData_PaintTexture;
-			if (paintData == null)
+			if (!SelectLayer())
 			{
 				m_Material.SetTexture(m_TextureProperty, m_ItemTexture);
 				return;
 			}
-			SelectLayer(paintData);
 			m_PaintKit.ResetCurrentLayer();
-			TallenorMakeupBrush brush = m_PaintKit.CurrentBrush;
 			m_PaintKit.CurrentBrush = new TallenorMakeupBrush(null, new Vector2(1024f, 1024f), Color.white);
 			m_PaintKit.Paint(new Vector2(0.5f, 0.5f));
 			m_PaintKit.PaintEnd();
-			m_PaintKit.CurrentBrush = brush;
 		}
 
 		/// <summary>
@@ -58,13 +54,11 @@ namespace ZenmeNia
 		/// </summary>
 		public void Paint(Vector2 uv)
 		{
-			TallenorMakeupCategoryPaintData_PaintTexture paintData = m_CategoryData.PaintData as TallenorMakeupCategoryPaintData_PaintTexture;
-			if (paintData == null || m_ItemTexture == null)
+			if (m_ItemTexture == null || !SelectLayer())
 			{
 				PaintDirectly();
 				return;
 			}
-			SelectLayer(paintData);
 			m_PaintKit.Paint(uv);
 		}
 
@@ -78,23 +72,31 @@ namespace ZenmeNia
 
 		public void Clear()
 		{
-			TallenorMakeupCategoryPaintData_PaintTexture paintData = m_CategoryData.PaintData as TallenorMakeupCategoryPaintData_PaintTexture;
-			if (paintData == null)
+			if (!SelectLayer())
 			{
 				m_Material.SetTexture(m_TextureProperty, m_OriginalTexture);
 				return;
 			}
-			SelectLayer(paintData);
 			m_PaintKit.ResetCurrentLayer();
 		}
 
-		private void SelectLayer(TallenorMakeupCategoryPaintData_PaintTexture paintData)
+		/// <summary>
+		/// Readies the paint kit to paint the shade on the category's canvas layer; false for a category
+		/// whose shades swap the texture instead.
+		/// </summary>
+		private bool SelectLayer()
 		{
+			TallenorMakeupCategoryPaintData_PaintTexture paintData = m_CategoryData.PaintData as TallenorMakeupCategoryPaintData_PaintTexture;
+			if (paintData == null)
+			{
+				return false;
+			}
 			m_PaintKit.SetCurrentCanvasLayer(paintData.paintLayerId);
 			m_PaintKit.CurrentBrush = new TallenorMakeupBrush(Resources.Load<Texture2D>(paintData.paintBrushPath), paintData.BrushSize, Color.white);
 			m_PaintKit.CurrentPattern = new TallenorMakeupPattern(m_ItemTexture, TallenorMakeupPattern.FillMode.CanvasArea);
 			m_PaintKit.CurrentPaintMask = string.IsNullOrEmpty(paintData.paintMaskPath) ? null : new TallenorMakeupMask(Resources.Load<Texture2D>(paintData.paintMaskPath));
 			m_PaintKit.IsEraseMode = false;
+			return true;
 		}
 	}
 }

@@ -19,11 +19,7 @@ namespace ZenmeNia
 		/// </summary>
 		public float GetStrength(Vector2 uv)
 		{
-			if (m_Texture == null || m_Texture.width <= 0 || m_Texture.height <= 0)
-			{
-				return 1f;
-			}
-			return m_Texture.GetPixel((int)(uv.x * (m_Texture.width - 1)), (int)(uv.y * (m_Texture.height - 1))).a;
+			return TallenorTexture.GetColor(m_Texture, uv).a;
 		}
 	}
 }

@@ -14,6 +14,8 @@ namespace ZenmeNia
 		private readonly int m_Width;
 		private readonly int m_Height;
 		private readonly Color m_ClearColor;
+		/// <summary>What an empty layer holds: the clear colour, see-through.</summary>
+		private readonly Color m_EmptyLayerColor;
 		private readonly SortedDictionary<int, Texture2D> m_Layers = new SortedDictionary<int, Texture2D>();
 		private readonly Texture2D m_Output;
 
@@ -26,6 +28,7 @@ namespace ZenmeNia
 			m_Width = width;
 			m_Height = height;
 			m_ClearColor = clearColor;
+			m_EmptyLayerColor = new Color(clearColor.r, clearColor.g, clearColor.b, 0f);
 			m_Output = CreateCanvas(width, height, clearColor);
 			SetCurrentCanvasLayer(0);
 		}
@@ -35,7 +38,7 @@ namespace ZenmeNia
 			Texture2D canvas;
 			if (!m_Layers.TryGetValue(layer, out canvas))
 			{
-				canvas = CreateCanvas(m_Width, m_Height, new Color(m_ClearColor.r, m_ClearColor.g, m_ClearColor.b, 0f));
+				canvas = CreateCanvas(m_Width, m_Height, m_EmptyLayerColor);
 				m_Layers.Add(layer, canvas);
 			}
 			CurrentCanvas = canvas;
@@ -44,7 +47,7 @@ namespace ZenmeNia
 
 		public void ResetCurrentLayer()
 		{
-			Fill(CurrentCanvas, new Color(m_ClearColor.r, m_ClearColor.g, m_ClearColor.b, 0f));
+			TallenorTexture.Fill(CurrentCanvas, m_EmptyLayerColor);
 			ShowCanvas();
 		}
 
@@ -52,17 +55,13 @@ namespace ZenmeNia
 		{
 			foreach (Texture2D layer in m_Layers.Values)
 			{
-				Fill(layer, new Color(m_ClearColor.r, m_ClearColor.g, m_ClearColor.b, 0f));
+				TallenorTexture.Fill(layer, m_EmptyLayerColor);
 			}
 			ShowCanvas();
 		}
 
 		protected override void ShowCanvas()
 		{
-			if (m_Output == null)
-			{
-				return;
-			}
 			for (int y = 0; y < m_Output.height; y++)
 			{
 				for (int x = 0; x < m_Output.width; x++)

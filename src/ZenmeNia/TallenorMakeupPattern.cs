@@ -28,12 +28,7 @@ namespace ZenmeNia
 		/// </summary>
 		public Color GetColor(Vector2 canvasUV, Vector2 brushUV)
 		{
-			if (m_Texture == null || m_Texture.width <= 0 || m_Texture.height <= 0)
-			{
-				return Color.white;
-			}
-			Vector2 uv = m_FillMode == FillMode.BrushArea ? brushUV : canvasUV;
-			return m_Texture.GetPixel((int)(uv.x * (m_Texture.width - 1)), (int)(uv.y * (m_Texture.height - 1)));
+			return TallenorTexture.GetColor(m_Texture, m_FillMode == FillMode.BrushArea ? brushUV : canvasUV);
 		}
 	}
 }

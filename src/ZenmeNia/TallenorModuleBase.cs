@@ -7,10 +7,16 @@ namespace ZenmeNia
 {
 	/// <summary>
 	/// A module: its own bindings, set up in the Init phases and taken down in the Clean phases in reverse.
+	/// The start module keeps its bindings in one too.
 	/// </summary>
 	public class TallenorModuleBase
 	{
 		private readonly InjectionBinder m_Binder = new InjectionBinder();
+
+		internal InjectionBinder Binder
+		{
+			get { return m_Binder; }
+		}
 
 		internal void Init()
 		{
@@ -64,27 +70,27 @@ namespace ZenmeNia
 		{
 		}
 
-		protected void Bind<T>()
+		protected internal void Bind<T>()
 		{
 			m_Binder.Bind(typeof(T), typeof(T));
 		}
 
-		protected void BindValue<T>(T value)
+		protected internal void BindValue<T>(T value)
 		{
 			m_Binder.BindValue(typeof(T), value);
 		}
 
-		protected InjectionBinding BindType<TKey, TValue>() where TValue : TKey
+		protected internal InjectionBinding BindType<TKey, TValue>() where TValue : TKey
 		{
 			return m_Binder.Bind(typeof(TKey), typeof(TValue));
 		}
 
-		protected void BindCommand<TSignal, TCommand>() where TSignal : BaseSignal where TCommand : Command
+		protected internal void BindCommand<TSignal, TCommand>() where TSignal : BaseSignal where TCommand : Command
 		{
 			TallenorRoot.BindCommand(TallenorRoot.GetInstance<TSignal>(), typeof(TCommand));
 		}
 
-		protected void Unbind<T>()
+		protected internal void Unbind<T>()
 		{
 			TallenorRoot.Unbind(m_Binder, typeof(T));
 		}

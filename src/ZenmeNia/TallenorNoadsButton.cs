@@ -47,11 +47,6 @@ namespace ZenmeNia
 		protected override void OnClick()
 		{
 			base.OnClick();
-			if (IsPurchased())
-			{
-				return;
-			}
-			storeClickSignal.Dispatch(m_StoreID.ToString());
 			m_StoreControl.Purchase(m_StoreID);
 		}
 

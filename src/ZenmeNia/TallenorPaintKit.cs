@@ -11,7 +11,6 @@ namespace ZenmeNia
 	public class TallenorPaintKit
 	{
 		protected const int MaxCanvasSize = 128;
-		private const int DefaultCanvasSize = 128;
 
 		protected readonly Material m_Material;
 		protected readonly string m_TextureProperty;
@@ -19,9 +18,9 @@ namespace ZenmeNia
 		private Vector2 m_LastPoint;
 		private bool m_InStroke;
 
-		public TallenorPaintKit(Material material, string textureProperty) : this(material, textureProperty, DefaultCanvasSize)
+		public TallenorPaintKit(Material material, string textureProperty) : this(material, textureProperty, MaxCanvasSize)
 		{
-			CurrentCanvas = CreateCanvas(DefaultCanvasSize, DefaultCanvasSize, Color.white);
+			CurrentCanvas = CreateCanvas(MaxCanvasSize, MaxCanvasSize, Color.white);
 			Texture current = material.GetTexture(textureProperty);
 			if (current is Texture2D)
 			{
@@ -95,21 +94,7 @@ namespace ZenmeNia
 
 		protected static Texture2D CreateCanvas(int width, int height, Color color)
 		{
-			Texture2D canvas = new Texture2D(Mathf.Min(width, MaxCanvasSize), Mathf.Min(height, MaxCanvasSize), TextureFormat.ARGB32, false);
-			Fill(canvas, color);
-			return canvas;
-		}
-
-		protected static void Fill(Texture2D canvas, Color color)
-		{
-			for (int y = 0; y < canvas.height; y++)
-			{
-				for (int x = 0; x < canvas.width; x++)
-				{
-					canvas.SetPixel(x, y, color);
-				}
-			}
-			canvas.Apply();
+			return TallenorTexture.CreateColorTexture(Mathf.Min(width, MaxCanvasSize), Mathf.Min(height, MaxCanvasSize), false, TextureFormat.ARGB32, color);
 		}
 
 		private static void CopyInto(Texture2D source, Texture2D canvas)

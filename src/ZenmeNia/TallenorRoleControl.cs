@@ -3,14 +3,13 @@ using UnityEngine;
 namespace ZenmeNia
 {
 	/// <summary>
-	/// Creates roles. The player's role (CurRole) is made once, in the saved outfit and look, and
-	/// kept across scenes; its dress changes are saved. Temporary roles belong to the scene that makes
+	/// Creates roles. The player's role (CurRole) is made once, from the chosen girl's config, in the
+	/// saved outfit (over the items the girl comes with, category by category) and look, and kept
+	/// across scenes; its dress changes are saved. Temporary roles belong to the scene that makes
 	/// them.
 	/// </summary>
 	public class TallenorRoleControl
 	{
-		private const string PlayerRoleId = "Ava";
-
 		private TallenorRoleEntity m_CurRole;
 		private TallenorRoleDressRecordModel m_DressRecord;
 
@@ -32,11 +31,12 @@ namespace ZenmeNia
 			{
 				if (m_CurRole == null)
 				{
-					m_CurRole = CreateTempRole(PlayerRoleId, "Player");
+					Game.GameGlobalData globalData = TallenorRoot.GetInstance<Game.GameGlobalData>();
+					m_CurRole = CreateTempRole(globalData.GetRoleConfigID(globalData.GetRoleId()), "Player");
 					Object.DontDestroyOnLoad(m_CurRole.gameObject);
 					m_CurRole.Dress.AddDressItem(DressRecord.DressIds);
 					m_CurRole.IsDressRecordActive = true;
-					TallenorRoot.GetInstance<ShapingRoleData>().SetRoleData(m_CurRole, TallenorRoot.GetInstance<Game.GameGlobalData>().curRoleInfos);
+					TallenorRoot.GetInstance<ShapingRoleData>().SetRoleData(m_CurRole, globalData.curRoleInfos);
 				}
 				return m_CurRole;
 			}

@@ -3,8 +3,9 @@ using UnityEngine;
 namespace ZenmeNia
 {
 	/// <summary>
-	/// A character in a scene: its animation, dress, body and shadow. While IsDressRecordActive,
-	/// each change of its dress is saved as the player's outfit.
+	/// A character in a scene: its animation, dress, body and shadow. It starts in the items its
+	/// role comes with. While IsDressRecordActive, each change of its dress is saved as the
+	/// player's outfit.
 	/// </summary>
 	public class TallenorRoleEntity : MonoBehaviour
 	{
@@ -29,6 +30,7 @@ namespace ZenmeNia
 			Body = new TallenorRoleBody(this);
 			// The role's own head model is worn as its "head" item, onto which scenes lay extra material layers.
 			Dress.AddDressItem("head");
+			Dress.AddDressItem(roleHolder.defaultItemIds);
 			GameObject shadow = new GameObject("shadow");
 			shadow.transform.SetParent(transform, false);
 			shadow.AddComponent<MeshRenderer>();

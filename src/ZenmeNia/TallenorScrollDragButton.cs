@@ -84,7 +84,7 @@ namespace ZenmeNia
 			{
 				if (m_EnableSetPos)
 				{
-					m_DragTrans.position = CCTool.GetScreenToUIWorldPos(eventData.position);
+					base.OnCCDragMove(eventData);
 				}
 			}
 			else if (m_ScrollView != null)

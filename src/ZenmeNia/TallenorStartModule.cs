@@ -14,14 +14,14 @@ namespace ZenmeNia
 	/// </summary>
 	public class TallenorStartModule : MonoBehaviour
 	{
-		private readonly InjectionBinder m_Binder = new InjectionBinder();
+		private readonly TallenorModuleBase m_Bindings = new TallenorModuleBase();
 		private TallenorSceneModuleData m_FirstScene;
 
 		private void Awake()
 		{
 			DontDestroyOnLoad(gameObject);
 			TallenorRoot.Reset();
-			TallenorRoot.AddBinder(m_Binder);
+			TallenorRoot.AddBinder(m_Bindings.Binder);
 			TallenorLoad.GetOrAddComponent<TallenorMainController>(gameObject);
 			RunPhase("InitSignals", InitSignals);
 			RunPhase("InitObjects", InitObjects);
@@ -42,7 +42,7 @@ namespace ZenmeNia
 			RunPhase("CleanDatas", CleanDatas);
 			RunPhase("CleanObjects", CleanObjects);
 			RunPhase("CleanSignals", CleanSignals);
-			TallenorRoot.RemoveBinder(m_Binder);
+			TallenorRoot.RemoveBinder(m_Bindings.Binder);
 		}
 
 		private static void RunPhase(string name, System.Action phase)
@@ -82,7 +82,6 @@ namespace ZenmeNia
 			BindType<IRateUsService, RateUsService>();
 			Bind<AchievementsConfigModel>();
 			Bind<LeaderboardConfigModel>();
-			BindValue<TallenorMainController>(TallenorMainController.Instance);
 			BindValue<IModalityManager>(TallenorMainController.Instance.popManager);
 			BackButtonService backButtonService = new BackButtonService();
 			BindValue<BackButtonService>(backButtonService);
@@ -133,7 +132,6 @@ namespace ZenmeNia
 			Unbind<IBackButtonService>();
 			Unbind<BackButtonService>();
 			Unbind<IModalityManager>();
-			Unbind<TallenorMainController>();
 			Unbind<LeaderboardConfigModel>();
 			Unbind<AchievementsConfigModel>();
 			Unbind<IRateUsService>();
@@ -174,27 +172,27 @@ namespace ZenmeNia
 
 		protected void Bind<T>()
 		{
-			m_Binder.Bind(typeof(T), typeof(T));
+			m_Bindings.Bind<T>();
 		}
 
 		protected void BindValue<T>(T value)
 		{
-			m_Binder.BindValue(typeof(T), value);
+			m_Bindings.BindValue(value);
 		}
 
 		protected InjectionBinding BindType<TKey, TValue>() where TValue : TKey
 		{
-			return m_Binder.Bind(typeof(TKey), typeof(TValue));
+			return m_Bindings.BindType<TKey, TValue>();
 		}
 
 		protected void BindCommand<TSignal, TCommand>() where TSignal : BaseSignal where TCommand : Command
 		{
-			TallenorRoot.BindCommand(TallenorRoot.GetInstance<TSignal>(), typeof(TCommand));
+			m_Bindings.BindCommand<TSignal, TCommand>();
 		}
 
 		protected void Unbind<T>()
 		{
-			TallenorRoot.Unbind(m_Binder, typeof(T));
+			m_Bindings.Unbind<T>();
 		}
 	}
 }

@@ -22,6 +22,9 @@ namespace ZenmeNia
 		[Inject]
 		public IAPPurchaseDoneSignal purchaseDoneSignal { get; set; }
 
+		[Inject]
+		public StoreClickSignal storeClickSignal { get; set; }
+
 		public bool IsPurchased(TallenorStoreID storeID)
 		{
 			return inventoryStateModel.GetQuantity(configData.GetStoreKey(storeID)) > 0;
@@ -37,11 +40,17 @@ namespace ZenmeNia
 		}
 
 		/// <summary>
-		/// Asks the billing service to sell the product. No billing service answers here, so the
-		/// product stays unpaid and the purchase is reported as failed.
+		/// A tap on a product: unless it is owned already, tells the click signal and asks the billing
+		/// service to sell it. No billing service answers here, so the product stays unpaid and the
+		/// purchase is reported as failed.
 		/// </summary>
 		public void Purchase(TallenorStoreID storeID)
 		{
+			if (IsPurchased(storeID))
+			{
+				return;
+			}
+			storeClickSignal.Dispatch(storeID.ToString());
 			Debug.Log("StoreControl: purchase of " + configData.GetStoreKey(storeID) + " asked: billing is not available, nothing was bought");
 			purchaseDoneSignal.Dispatch(new PurchaseIAPResult(new InAppPurchasableItem(), PurchaseIAPResultCode.Failed, BillerErrors.BILLING_UNAVAILABLE));
 		}

@@ -14,9 +14,6 @@ namespace ZenmeNia
 		[Inject]
 		public TallenorStoreControl storeControl { get; set; }
 
-		[Inject]
-		public StoreClickSignal storeClickSignal { get; set; }
-
 		public TallenorStoreID StoreID
 		{
 			get { return m_StoreID; }
@@ -25,11 +22,6 @@ namespace ZenmeNia
 		protected override void OnClick()
 		{
 			base.OnClick();
-			if (storeControl.IsPurchased(m_StoreID))
-			{
-				return;
-			}
-			storeClickSignal.Dispatch(m_StoreID.ToString());
 			storeControl.Purchase(m_StoreID);
 		}
 	}

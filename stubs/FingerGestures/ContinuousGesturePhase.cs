@@ -2,7 +2,6 @@
 // Finished is another name for Ended: the scripts use both for the end of a gesture.
 public enum ContinuousGesturePhase
 {
-    None,
     Started,
     Updated,
     Ended,

@@ -3,11 +3,11 @@ using UnityEngine;
 
 public class DragGesture
 {
-    public ContinuousGesturePhase Phase { get; set; }
+    public ContinuousGesturePhase Phase { get; }
 
     /// <summary>Screen movement since the previous update.</summary>
-    public Vector2 DeltaMove { get; set; }
+    public Vector2 DeltaMove { get; }
 
     /// <summary>Screen position of the finger.</summary>
-    public Vector2 Position { get; set; }
+    public Vector2 Position { get; }
 }

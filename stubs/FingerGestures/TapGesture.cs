@@ -4,5 +4,5 @@ using UnityEngine;
 public class TapGesture
 {
     /// <summary>Screen position of the tap.</summary>
-    public Vector2 Position { get; set; }
+    public Vector2 Position { get; }
 }

@@ -255,38 +255,28 @@ public static class LeanTween
 
     private static Func<Func<float, float>> Num(Func<float> get, Action<float> set, float to)
     {
-        return () =>
-        {
-            float from = get();
-            return r =>
-            {
-                set(from + (to - from) * r);
-                return r;
-            };
-        };
+        return Lerp(get, set, (from, r) => from + (to - from) * r);
     }
 
     private static Func<Func<float, float>> Vec(Func<Vector3> get, Action<Vector3> set, Vector3 to)
     {
-        return () =>
-        {
-            Vector3 from = get();
-            return r =>
-            {
-                set(from + (to - from) * r);
-                return r;
-            };
-        };
+        return Lerp(get, set, (from, r) => from + (to - from) * r);
     }
 
     private static Func<Func<float, float>> Col(Func<Color> get, Action<Color> set, Color to)
     {
+        return Lerp(get, set, (from, r) => from + (to - from) * r);
+    }
+
+    /// <summary>Reads the start value when the tween starts, then sets lerp(start, ratio) on each step.</summary>
+    private static Func<Func<float, float>> Lerp<T>(Func<T> get, Action<T> set, Func<T, float, T> lerp)
+    {
         return () =>
         {
-            Color from = get();
+            T from = get();
             return r =>
             {
-                set(from + (to - from) * r);
+                set(lerp(from, r));
                 return r;
             };
         };

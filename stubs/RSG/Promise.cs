@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace RSG
 {
-    public class Promise<T> : IPromise<T>
+    public class Promise<T>
     {
         private readonly List<Action<T>> m_OnResolved = new List<Action<T>>();
         private readonly List<Action<Exception>> m_OnRejected = new List<Action<Exception>>();
@@ -15,36 +15,24 @@ namespace RSG
 
         public void Resolve(T value)
         {
-            if (m_Settled)
+            Settle(() =>
             {
-                throw new InvalidOperationException("The promise is already settled.");
-            }
-            m_Settled = true;
-            m_Value = value;
-            foreach (Action<T> handler in m_OnResolved)
-            {
-                handler(value);
-            }
-            Clear();
+                m_Value = value;
+                m_OnResolved.ForEach(handler => handler(value));
+            });
         }
 
         public void Reject(Exception error)
         {
-            if (m_Settled)
+            Settle(() =>
             {
-                throw new InvalidOperationException("The promise is already settled.");
-            }
-            m_Settled = true;
-            m_Error = error;
-            foreach (Action<Exception> handler in m_OnRejected)
-            {
-                handler(error);
-            }
-            Clear();
+                m_Error = error;
+                m_OnRejected.ForEach(handler => handler(error));
+            });
         }
 
         /// <summary>The returned promise settles after onResolved has run, or is rejected by what it throws.</summary>
-        public IPromise<T> Then(Action<T> onResolved)
+        public Promise<T> Then(Action<T> onResolved)
         {
             Promise<T> next = new Promise<T>();
             Listen(value =>
@@ -63,7 +51,7 @@ namespace RSG
             return next;
         }
 
-        public IPromise<T> Catch(Action<Exception> onRejected)
+        public Promise<T> Catch(Action<Exception> onRejected)
         {
             Promise<T> next = new Promise<T>();
             Listen(next.Resolve, error =>
@@ -72,12 +60,6 @@ namespace RSG
                 next.Resolve(default(T));
             });
             return next;
-        }
-
-        /// <summary>Ends a chain: an error that nothing caught is thrown.</summary>
-        public void Done(Action<T> onResolved)
-        {
-            Listen(onResolved, error => { throw error; });
         }
 
         private void Listen(Action<T> onResolved, Action<Exception> onRejected)
@@ -97,8 +79,14 @@ namespace RSG
             }
         }
 
-        private void Clear()
+        private void Settle(Action runHandlers)
         {
+            if (m_Settled)
+            {
+                throw new InvalidOperationException("The promise is already settled.");
+            }
+            m_Settled = true;
+            runHandlers();
             m_OnResolved.Clear();
             m_OnRejected.Clear();
         }

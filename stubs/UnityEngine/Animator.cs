@@ -1,14 +1,12 @@
 // Stand-in for the engine's Animator. No state machine is described here, so the state is the one
-// last played or triggered; parameters are kept; time in a state runs on the game clock at 'speed'.
-using System.Collections.Generic;
-
+// last played or triggered; parameters drive nothing and are not kept; time in a state runs on the
+// game clock at 'speed'.
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
         private const float k_StateLength = 1f;
 
-        private readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
         private RuntimeAnimatorController m_RuntimeAnimatorController;
         private float m_Speed = 1f;
         private string m_State = "";
@@ -20,11 +18,6 @@ namespace UnityEngine
         public void Play(string stateName)
         {
             Play(stateName, -1, 0f);
-        }
-
-        public void Play(string stateName, int layer)
-        {
-            Play(stateName, layer, 0f);
         }
 
         public void Play(string stateName, int layer, float normalizedTime)
@@ -40,17 +33,14 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value)
         {
-            m_Parameters[name] = value;
         }
 
         public void SetInteger(string name, int value)
         {
-            m_Parameters[name] = value;
         }
 
         public void SetFloat(string name, float value)
         {
-            m_Parameters[name] = value;
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

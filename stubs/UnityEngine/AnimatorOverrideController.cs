@@ -11,11 +11,6 @@ namespace UnityEngine
 
         public AnimationClip this[string name]
         {
-            get
-            {
-                AnimationClipPair pair = Find(name);
-                return pair == null ? null : (pair.overrideClip ?? pair.originalClip);
-            }
             set
             {
                 AnimationClipPair pair = Find(name);

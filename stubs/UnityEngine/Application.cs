@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Application: the data folder is the one given to EngineHost.Start; the
-// platform is the editor's; OpenURL and Quit only log what was asked.
+// platform is the editor's; OpenURL only logs what was asked.
 using System.IO;
 using System.Runtime.InteropServices;
 

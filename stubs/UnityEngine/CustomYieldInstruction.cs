@@ -17,7 +17,7 @@ namespace UnityEngine
             return keepWaiting;
         }
 
-        public virtual void Reset()
+        public void Reset()
         {
         }
     }

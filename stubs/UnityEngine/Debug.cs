@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Debug: every log call writes one line to standard output
-// (warnings and errors carry a prefix).
+// (errors carry a prefix).
 using System;
 
 namespace UnityEngine
@@ -11,16 +11,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Write(null, message);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write(null, string.Format(format, args));
-        }
-
-        public static void LogWarning(object message)
-        {
-            Write("Warning: ", message);
         }
 
         public static void LogError(object message)

@@ -36,8 +36,8 @@ namespace UnityEngine
 
         public static void RunSeconds(float s)
         {
-            float end = Time.unscaledTime + s;
-            while (Time.unscaledTime < end - FixedStep * 0.5f)
+            float end = Time.realtimeSinceStartup + s;
+            while (Time.realtimeSinceStartup < end - FixedStep * 0.5f)
             {
                 Frame();
             }

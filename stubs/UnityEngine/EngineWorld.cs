@@ -1,5 +1,5 @@
 // Part of the engine stand-in (no engine counterpart): the world the frame loop runs. It keeps the scene
-// objects, calls the MonoBehaviour life cycle by name (private methods too), runs coroutines, Invoke
+// objects, calls the MonoBehaviour life cycle by name (private methods too), runs coroutines, InvokeRepeating
 // calls and end-of-frame destroys, and copies object trees for Instantiate. Exceptions thrown by a
 // script are logged as errors and the loop goes on, as in the engine.
 using System;
@@ -43,17 +43,10 @@ namespace UnityEngine
             }
         }
 
-        internal static void Register(GameObject go)
-        {
-            s_Roots.Add(go);
-        }
-
+        /// <summary>A new object, or one whose parent was taken away (a child is never a root).</summary>
         internal static void AddRoot(GameObject go)
         {
-            if (s_Roots.FindIndex(x => ReferenceEquals(x, go)) < 0)
-            {
-                s_Roots.Add(go);
-            }
+            s_Roots.Add(go);
         }
 
         internal static void RemoveRoot(GameObject go)
@@ -526,37 +519,20 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeCall { Owner = owner, Method = method, Due = Time.time + time, Rate = rate });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        private static void CancelInvokes(MonoBehaviour owner)
         {
-            s_Invokes.RemoveAll(i => i.Owner == owner && (method == null || i.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_Invokes.Exists(i => i.Owner == owner && (method == null || i.Method == method));
+            s_Invokes.RemoveAll(i => i.Owner == owner);
         }
 
         private static void RunInvokes()
         {
             foreach (InvokeCall call in s_Invokes.ToArray())
             {
-                if (call.Owner.m_Destroyed)
-                {
-                    s_Invokes.Remove(call);
-                    continue;
-                }
                 if (Time.time < call.Due || !s_Invokes.Contains(call))
                 {
                     continue;
                 }
-                if (call.Rate > 0f)
-                {
-                    call.Due += call.Rate;
-                }
-                else
-                {
-                    s_Invokes.Remove(call);
-                }
+                call.Due += call.Rate;
                 MethodInfo m = FindMethod(call.Owner.GetType(), call.Method);
                 if (m == null || m.GetParameters().Length != 0)
                 {
@@ -646,7 +622,7 @@ namespace UnityEngine
                     Call(mb, "OnDisable");
                 }
                 StopCoroutines(mb, null, null, null);
-                CancelInvoke(mb, null);
+                CancelInvokes(mb);
                 if (mb.m_Awoken)
                 {
                     Call(mb, "OnDestroy");
@@ -742,9 +718,7 @@ namespace UnityEngine
             Transform rt = root.transform;
             if (parent != null)
             {
-                RemoveRef(s_Roots, root);
-                rt.m_Parent = parent;
-                parent.m_Children.Add(rt);
+                AttachChild(root, parent);
             }
             if (worldStays && parent != null)
             {
@@ -786,12 +760,17 @@ namespace UnityEngine
             }
             foreach (Transform child in srcT.m_Children)
             {
-                GameObject childCopy = CloneTree(child.gameObject, map);
-                RemoveRef(s_Roots, childCopy);
-                childCopy.transform.m_Parent = t;
-                t.m_Children.Add(childCopy.transform);
+                AttachChild(CloneTree(child.gameObject, map), t);
             }
             return go;
+        }
+
+        /// <summary>Puts a new root object (no life cycle run yet) last below parent.</summary>
+        private static void AttachChild(GameObject go, Transform parent)
+        {
+            RemoveRef(s_Roots, go);
+            go.transform.m_Parent = parent;
+            parent.m_Children.Add(go.transform);
         }
 
         private static void SetAsset(GameObject go, bool asset)
@@ -801,11 +780,6 @@ namespace UnityEngine
             {
                 SetAsset(c.gameObject, asset);
             }
-        }
-
-        internal static void MarkAsset(GameObject go)
-        {
-            SetAsset(go, true);
         }
 
         private static bool IsEngineType(Type t)
@@ -1021,9 +995,7 @@ namespace UnityEngine
                     return named.gameObject.GetComponent(type) ?? AddComponent(named.gameObject, type, false);
                 }
                 GameObject go = new GameObject(fieldName, owner.m_IsAsset);
-                RemoveRef(s_Roots, go);
-                go.transform.m_Parent = owner.transform;
-                owner.transform.m_Children.Add(go.transform);
+                AttachChild(go, owner.transform);
                 if (type == typeof(GameObject))
                 {
                     return go;
@@ -1055,9 +1027,7 @@ namespace UnityEngine
                 return existing;
             }
             GameObject go = new GameObject(fieldName, owner.m_IsAsset);
-            RemoveRef(s_Roots, go);
-            go.transform.m_Parent = owner.transform;
-            owner.transform.m_Children.Add(go.transform);
+            AttachChild(go, owner.transform);
             s_ScriptPlaceholderDepth++;
             try
             {

@@ -23,14 +23,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
         internal GameObject(string name, bool asset)
         {
             this.name = name;
@@ -38,7 +30,7 @@ namespace UnityEngine
             m_Transform = new RectTransform();
             m_Transform.m_GameObject = this;
             m_Components.Add(m_Transform);
-            EngineWorld.Register(this);
+            EngineWorld.AddRoot(this);
         }
 
         public Transform transform
@@ -99,14 +91,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in m_Components)
-            {
-                if (c is T && !c.m_Destroyed)
-                {
-                    return (T)(object)c;
-                }
-            }
-            return default(T);
+            return (T)(object)GetComponent(typeof(T));
         }
 
         public Component GetComponent(Type type)

@@ -1,4 +1,4 @@
-// Stand-in for the engine's Material: keeps the shader, colours, floats and textures set on it.
+// Stand-in for the engine's Material: keeps the shader, colours and textures set on it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Material : Object
     {
         private readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-        private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
         private readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
 
         public Material(Material source)
@@ -14,7 +13,6 @@ namespace UnityEngine
             name = source.name;
             shader = source.shader;
             m_Colors = new Dictionary<string, Color>(source.m_Colors);
-            m_Floats = new Dictionary<string, float>(source.m_Floats);
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
         }
 
@@ -48,9 +46,9 @@ namespace UnityEngine
             return m_Colors.TryGetValue(name, out value) ? value : Color.white;
         }
 
+        /// <summary>Nothing reads a float back, so none is kept.</summary>
         public void SetFloat(string name, float value)
         {
-            m_Floats[name] = value;
         }
 
         public void SetTexture(string name, Texture value)

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.MonoBehaviour: the base of scripts. The frame loop (EngineWorld) finds
 // Awake, OnEnable, Start, Update, LateUpdate, OnDisable and OnDestroy by name (any access), and runs
-// coroutines and Invoke calls owned by the script.
+// coroutines and InvokeRepeating calls owned by the script.
 using System.Collections;
 using System.Reflection;
 
@@ -53,15 +53,9 @@ namespace UnityEngine
             EngineWorld.StopCoroutines(this, null, null, null);
         }
 
-        public void Invoke(string methodName, float time)
-        {
-            EngineWorld.AddInvoke(this, methodName, time, -1f);
-        }
-
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             EngineWorld.AddInvoke(this, methodName, time, repeatRate);
         }
-
     }
 }

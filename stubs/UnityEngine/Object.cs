@@ -112,11 +112,6 @@ namespace UnityEngine
             return (T)EngineWorld.Clone(original, null, false);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)EngineWorld.Clone(original, parent, false);
-        }
-
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             return (T)EngineWorld.Clone(original, parent, worldPositionStays);

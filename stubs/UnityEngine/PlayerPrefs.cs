@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.PlayerPrefs: keys kept in the file PlayerPrefs.txt of the data folder given
-// to EngineHost.Start (one "kind key value" line each, escaped), written on every change.
+// to EngineHost.Start (one "key value" line each, the key escaped), written on every change.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public class PlayerPrefs
     {
-        private static readonly Dictionary<string, object> s_Values = new Dictionary<string, object>();
+        private static readonly Dictionary<string, int> s_Values = new Dictionary<string, int>();
 
         private static string FilePath
         {
@@ -19,35 +19,14 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0)
         {
-            object v;
-            return s_Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object v;
-            return s_Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-        }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            object v;
-            return s_Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
+            int v;
+            return s_Values.TryGetValue(key, out v) ? v : defaultValue;
         }
 
         public static void SetInt(string key, int value)
         {
-            Set(key, value);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, value);
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Set(key, value ?? "");
+            s_Values[key] = value;
+            Save();
         }
 
         public static bool HasKey(string key)
@@ -63,12 +42,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DeleteAll()
-        {
-            s_Values.Clear();
-            Save();
-        }
-
         public static void Save()
         {
             if (string.IsNullOrEmpty(Application.persistentDataPath))
@@ -76,12 +49,10 @@ namespace UnityEngine
                 return;
             }
             StringBuilder sb = new StringBuilder();
-            foreach (KeyValuePair<string, object> pair in s_Values)
+            foreach (KeyValuePair<string, int> pair in s_Values)
             {
-                string kind = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-                string value = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
-                sb.Append(kind).Append(' ').Append(Uri.EscapeDataString(pair.Key)).Append(' ')
-                    .Append(Uri.EscapeDataString(value)).Append('\n');
+                sb.Append(Uri.EscapeDataString(pair.Key)).Append(' ')
+                    .Append(pair.Value.ToString(CultureInfo.InvariantCulture)).Append('\n');
             }
             File.WriteAllText(FilePath, sb.ToString());
         }
@@ -96,31 +67,11 @@ namespace UnityEngine
             foreach (string line in File.ReadAllLines(FilePath))
             {
                 string[] parts = line.Split(' ');
-                if (parts.Length != 3)
+                if (parts.Length == 2)
                 {
-                    continue;
-                }
-                string key = Uri.UnescapeDataString(parts[1]);
-                string value = Uri.UnescapeDataString(parts[2]);
-                if (parts[0] == "i")
-                {
-                    s_Values[key] = int.Parse(value, CultureInfo.InvariantCulture);
-                }
-                else if (parts[0] == "f")
-                {
-                    s_Values[key] = float.Parse(value, CultureInfo.InvariantCulture);
-                }
-                else
-                {
-                    s_Values[key] = value;
+                    s_Values[Uri.UnescapeDataString(parts[0])] = int.Parse(parts[1], CultureInfo.InvariantCulture);
                 }
             }
-        }
-
-        private static void Set(string key, object value)
-        {
-            s_Values[key] = value;
-            Save();
         }
     }
 }

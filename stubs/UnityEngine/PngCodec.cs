@@ -1,5 +1,5 @@
 // Part of the engine stand-in: the PNG writing and reading behind Texture2D.EncodeToPNG/LoadImage
-// (8-bit grey, RGB, grey+alpha and RGBA images, not interlaced; zlib from System.IO.Compression).
+// (8-bit RGBA images with unfiltered rows, the kind it writes; zlib from System.IO.Compression).
 using System.IO;
 using System.IO.Compression;
 
@@ -42,11 +42,12 @@ namespace UnityEngine
             return png.ToArray();
         }
 
+        /// <summary>Reads the PNGs that Encode writes (8-bit RGBA, rows unfiltered); null for any other.</summary>
         public static Color32[] Decode(byte[] data, out int width, out int height)
         {
             width = 0;
             height = 0;
-            if (data == null || data.Length < 8)
+            if (data == null || data.Length < 33 || System.Text.Encoding.ASCII.GetString(data, 12, 4) != "IHDR")
             {
                 return null;
             }
@@ -57,37 +58,22 @@ namespace UnityEngine
                     return null;
                 }
             }
-            int channels = 0;
-            var idat = new MemoryStream();
-            int pos = 8;
-            while (pos + 8 <= data.Length)
-            {
-                int length = GetInt(data, pos);
-                string type = System.Text.Encoding.ASCII.GetString(data, pos + 4, 4);
-                int start = pos + 8;
-                if (type == "IHDR")
-                {
-                    width = GetInt(data, start);
-                    height = GetInt(data, start + 4);
-                    int colorType = data[start + 9];
-                    channels = colorType == 0 ? 1 : colorType == 2 ? 3 : colorType == 4 ? 2 : colorType == 6 ? 4 : 0;
-                    if (data[start + 8] != 8 || data[start + 12] != 0)
-                    {
-                        channels = 0;
-                    }
-                }
-                else if (type == "IDAT")
-                {
-                    idat.Write(data, start, length);
-                }
-                pos = start + length + 4;
-            }
-            if (channels == 0 || width <= 0 || height <= 0)
+            width = GetInt(data, 16);
+            height = GetInt(data, 20);
+            if (data[24] != 8 || data[25] != 6 || data[28] != 0 || width <= 0 || height <= 0)
             {
                 return null;
             }
-            int stride = width * channels;
-            var rows = new byte[height * (stride + 1)];
+            var idat = new MemoryStream();
+            for (int pos = 8; pos + 8 <= data.Length; pos += 12 + GetInt(data, pos))
+            {
+                if (System.Text.Encoding.ASCII.GetString(data, pos + 4, 4) == "IDAT")
+                {
+                    idat.Write(data, pos + 8, GetInt(data, pos));
+                }
+            }
+            int stride = width * 4 + 1;
+            var rows = new byte[height * stride];
             idat.Position = 0;
             using (var z = new ZLibStream(idat, CompressionMode.Decompress))
             {
@@ -99,52 +85,19 @@ namespace UnityEngine
                 }
             }
             var pixels = new Color32[width * height];
-            var prev = new byte[stride];
-            var cur = new byte[stride];
             for (int y = 0; y < height; y++)
             {
-                int filter = rows[y * (stride + 1)];
-                System.Array.Copy(rows, y * (stride + 1) + 1, cur, 0, stride);
-                Unfilter(filter, cur, prev, channels);
+                if (rows[y * stride] != 0)
+                {
+                    return null;
+                }
                 for (int x = 0; x < width; x++)
                 {
-                    int o = x * channels;
-                    byte r = cur[o];
-                    byte g = channels >= 3 ? cur[o + 1] : r;
-                    byte b = channels >= 3 ? cur[o + 2] : r;
-                    byte a = channels == 4 ? cur[o + 3] : channels == 2 ? cur[o + 1] : (byte)255;
-                    pixels[(height - 1 - y) * width + x] = new Color32(r, g, b, a);
+                    int o = y * stride + 1 + x * 4;
+                    pixels[(height - 1 - y) * width + x] = new Color32(rows[o], rows[o + 1], rows[o + 2], rows[o + 3]);
                 }
-                byte[] t = prev;
-                prev = cur;
-                cur = t;
             }
             return pixels;
-        }
-
-        private static void Unfilter(int filter, byte[] cur, byte[] prev, int bpp)
-        {
-            for (int i = 0; i < cur.Length; i++)
-            {
-                int left = i >= bpp ? cur[i - bpp] : 0;
-                int up = prev[i];
-                int upLeft = i >= bpp ? prev[i - bpp] : 0;
-                int add = 0;
-                switch (filter)
-                {
-                    case 1: add = left; break;
-                    case 2: add = up; break;
-                    case 3: add = (left + up) / 2; break;
-                    case 4:
-                        int p = left + up - upLeft;
-                        int pa = System.Math.Abs(p - left);
-                        int pb = System.Math.Abs(p - up);
-                        int pc = System.Math.Abs(p - upLeft);
-                        add = pa <= pb && pa <= pc ? left : (pb <= pc ? up : upLeft);
-                        break;
-                }
-                cur[i] = (byte)(cur[i] + add);
-            }
         }
 
         private static void WriteChunk(Stream s, string type, byte[] body)

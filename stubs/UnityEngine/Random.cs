@@ -1,19 +1,14 @@
-// Stand-in for UnityEngine.Random: a seedable generator (InitState) with the engine's ranges:
+// Stand-in for UnityEngine.Random: a generator with the engine's ranges:
 // float Range is inclusive, int Range excludes its upper bound.
 namespace UnityEngine
 {
     public class Random
     {
-        private static System.Random s_Random = new System.Random();
+        private static readonly System.Random s_Random = new System.Random();
 
         public static float value
         {
             get { return (float)s_Random.NextDouble(); }
-        }
-
-        public static void InitState(int seed)
-        {
-            s_Random = new System.Random(seed);
         }
 
         public static float Range(float min, float max)

@@ -5,7 +5,7 @@ namespace UnityEngine
     {
         public Collider collider { get; set; }
         public Vector3 point { get; set; }
-        public Vector2 textureCoord { get; set; }
+        public Vector2 textureCoord { get; }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 }

@@ -3,7 +3,7 @@
 // asked type, never null, so missing art never stops a job. Loaded assets are kept and shared. Paths
 // match whatever the case of their folders and names, as in the engine.
 //
-// Text assets: <path>.txt, .json, .bytes, .xml or .csv.
+// Text assets: <path>.txt or .json.
 //
 // Prefabs: <path>.prefab, a plain text file describing the object tree and the component types on it:
 //     # comment
@@ -26,7 +26,7 @@ namespace UnityEngine
 {
     public class Resources
     {
-        private static readonly string[] k_TextExtensions = { ".txt", ".json", ".bytes", ".xml", ".csv" };
+        private static readonly string[] k_TextExtensions = { ".txt", ".json" };
         private static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
         private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
@@ -166,7 +166,7 @@ namespace UnityEngine
                     continue;
                 }
                 List<Component> added = new List<Component>();
-                foreach (string typeName in line.Substring(colon + 1).Split(new[] { ' ', ',', '\t' }, StringSplitOptions.RemoveEmptyEntries))
+                foreach (string typeName in line.Substring(colon + 1).Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries))
                 {
                     if (typeName.IndexOf('=') > 0)
                     {

@@ -1,11 +1,8 @@
-// Stand-in for the engine's SkinnedMeshRenderer: keeps its mesh and blend-shape weights.
-using System.Collections.Generic;
-
+// Stand-in for the engine's SkinnedMeshRenderer: keeps its mesh; blend-shape weights shape nothing here.
 namespace UnityEngine
 {
     public class SkinnedMeshRenderer : Renderer
     {
-        private readonly Dictionary<int, float> m_BlendShapeWeights = new Dictionary<int, float>();
         private Mesh m_SharedMesh;
 
         public Mesh sharedMesh
@@ -18,12 +15,10 @@ namespace UnityEngine
                 }
                 return m_SharedMesh;
             }
-            set { m_SharedMesh = value; }
         }
 
         public void SetBlendShapeWeight(int index, float value)
         {
-            m_BlendShapeWeights[index] = value;
         }
 
         public void BakeMesh(Mesh mesh)

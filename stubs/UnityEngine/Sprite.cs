@@ -1,4 +1,4 @@
-// Stand-in for the engine's Sprite: the texture region it was made from.
+// Stand-in for the engine's Sprite: the texture it was made from.
 namespace UnityEngine
 {
     public class Sprite : Object
@@ -8,13 +8,11 @@ namespace UnityEngine
         }
 
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             var sprite = new Sprite();
             sprite.texture = texture;
-            sprite.rect = rect;
             return sprite;
         }
     }

@@ -25,11 +25,6 @@ namespace UnityEngine
             get { return new UTF8Encoding(false).GetString(m_Bytes).TrimStart('\uFEFF'); }
         }
 
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
-        }
-
         public override string ToString()
         {
             return text;

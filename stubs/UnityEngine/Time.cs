@@ -7,7 +7,6 @@ namespace UnityEngine
 
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        internal static float unscaledTime { get; set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
@@ -22,7 +21,6 @@ namespace UnityEngine
         {
             time = 0f;
             deltaTime = 0f;
-            unscaledTime = 0f;
             unscaledDeltaTime = 0f;
             realtimeSinceStartup = 0f;
             frameCount = 0;
@@ -34,7 +32,6 @@ namespace UnityEngine
             unscaledDeltaTime = step;
             deltaTime = step * s_TimeScale;
             time += deltaTime;
-            unscaledTime += step;
             realtimeSinceStartup += step;
             frameCount++;
         }

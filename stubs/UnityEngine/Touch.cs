@@ -3,6 +3,6 @@ namespace UnityEngine
 {
     public struct Touch
     {
-        public int fingerId { get; set; }
+        public int fingerId { get; }
     }
 }

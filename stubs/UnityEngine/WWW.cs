@@ -11,7 +11,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
                 error = "No network access: " + url;
@@ -28,17 +27,10 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; private set; }
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
-        public bool isDone { get { return true; } }
 
         public override bool keepWaiting { get { return false; } }
-
-        public string text
-        {
-            get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); }
-        }
 
         public Texture2D texture
         {

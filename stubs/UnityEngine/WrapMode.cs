@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public enum WrapMode
     {
-        Default = 0,
         Once = 1,
         Loop = 2
     }

@@ -1,4 +1,4 @@
-// Stands in for StrangeIoC's typed signal base: a list of listeners (some one-shot) called in order on Dispatch.
+// Stands in for StrangeIoC's typed signal base: a list of listeners called in order on Dispatch.
 using System;
 using System.Collections.Generic;
 
@@ -7,7 +7,6 @@ namespace strange.extensions.signal.impl
 	public abstract class DelegateSignal<TDelegate> : BaseSignal where TDelegate : class
 	{
 		private readonly List<TDelegate> m_Listeners = new List<TDelegate>();
-		private readonly List<TDelegate> m_OnceListeners = new List<TDelegate>();
 		private readonly TDelegate m_Empty;
 
 		/// <param name="empty">A listener that does nothing: listener starts from it, so it is never null.</param>
@@ -26,10 +25,6 @@ namespace strange.extensions.signal.impl
 				{
 					combined = Delegate.Combine(combined, item as Delegate);
 				}
-				foreach (TDelegate item in m_OnceListeners)
-				{
-					combined = Delegate.Combine(combined, item as Delegate);
-				}
 				return combined as TDelegate;
 			}
 		}
@@ -42,24 +37,14 @@ namespace strange.extensions.signal.impl
 			}
 		}
 
-		public void AddOnce(TDelegate callback)
-		{
-			if (callback != null && !m_OnceListeners.Contains(callback))
-			{
-				m_OnceListeners.Add(callback);
-			}
-		}
-
 		public void RemoveListener(TDelegate callback)
 		{
 			m_Listeners.Remove(callback);
-			m_OnceListeners.Remove(callback);
 		}
 
 		public void RemoveAllListeners()
 		{
 			m_Listeners.Clear();
-			m_OnceListeners.Clear();
 		}
 
 		/// <summary>
@@ -67,18 +52,9 @@ namespace strange.extensions.signal.impl
 		/// </summary>
 		protected void Invoke(Action<TDelegate> call, object[] values)
 		{
-			TDelegate[] current = m_Listeners.ToArray();
-			TDelegate[] once = m_OnceListeners.ToArray();
-			foreach (TDelegate item in current)
+			foreach (TDelegate item in m_Listeners.ToArray())
 			{
 				if (m_Listeners.Contains(item))
-				{
-					call(item);
-				}
-			}
-			foreach (TDelegate item in once)
-			{
-				if (m_OnceListeners.Remove(item))
 				{
 					call(item);
 				}

@@ -4,14 +4,4 @@ using System;
 [AttributeUsage(AttributeTargets.Property)]
 public class Inject : Attribute
 {
-	public Inject()
-	{
-	}
-
-	public Inject(object name)
-	{
-		this.name = name;
-	}
-
-	public object name { get; private set; }
 }

@@ -11,16 +11,14 @@ namespace strange.extensions.injector.impl
 		/// <summary>Binds key to a singleton of valueType, made on first request.</summary>
 		public InjectionBinding Bind(Type key, Type valueType)
 		{
-			InjectionBinding binding = new InjectionBinding(key, valueType, null);
+			InjectionBinding binding = new InjectionBinding(valueType, null);
 			m_Bindings[key] = binding;
 			return binding;
 		}
 
-		public InjectionBinding BindValue(Type key, object value)
+		public void BindValue(Type key, object value)
 		{
-			InjectionBinding binding = new InjectionBinding(key, value.GetType(), value);
-			m_Bindings[key] = binding;
-			return binding;
+			m_Bindings[key] = new InjectionBinding(value.GetType(), value);
 		}
 
 		public void Unbind(Type key)

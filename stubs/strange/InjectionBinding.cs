@@ -5,14 +5,11 @@ namespace strange.extensions.injector.impl
 {
 	public class InjectionBinding
 	{
-		public InjectionBinding(Type key, Type valueType, object value)
+		public InjectionBinding(Type valueType, object value)
 		{
-			Key = key;
 			ValueType = valueType;
 			Value = value;
 		}
-
-		public Type Key { get; private set; }
 
 		public Type ValueType { get; private set; }
 
@@ -22,12 +19,9 @@ namespace strange.extensions.injector.impl
 		/// <summary>Whether the value has had its [Inject] properties set.</summary>
 		public bool Injected { get; set; }
 
-		public bool IsCrossContext { get; private set; }
-
-		/// <summary>Marks the binding as shared with other contexts (every binding in force is seen by all modules here).</summary>
+		/// <summary>Shares the binding with other contexts: every binding in force is seen by all modules here already.</summary>
 		public InjectionBinding CrossContext()
 		{
-			IsCrossContext = true;
 			return this;
 		}
 	}

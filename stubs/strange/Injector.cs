@@ -19,7 +19,7 @@ namespace strange.extensions.injector.impl
 			m_Binders = binders;
 		}
 
-		public InjectionBinding GetBinding(Type key)
+		private InjectionBinding GetBinding(Type key)
 		{
 			foreach (InjectionBinder binder in m_Binders())
 			{

@@ -1,7 +1,4 @@
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using Xunit;
 using TabTale;
 using ZenmeNia;
@@ -10,41 +7,23 @@ namespace Game.Tests
 {
 	public class ClubTests
 	{
-		private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
 		/// <summary>Enters the Club with its scene scripts: the manager, the action buttons (two per
 		/// action, as the scene lays them out), the coin dropper and the gold score bar.</summary>
 		private static void EnterClub()
 		{
-			SceneManager.sceneLoaded += (scene, mode) =>
+			Boot.Enter(TallenorSceneID.Club, scene =>
 			{
-				if (scene.name != "Club")
-				{
-					return;
-				}
 				GameObject ui = new GameObject("ClubUI");
-				GameClubUIControl control = ui.AddComponent<GameClubUIControl>();
+				ui.AddComponent<GameClubUIControl>();
 				for (int i = 0; i < 10; i++)
 				{
 					ClubActionStatus status = (ClubActionStatus)(i % 5);
-					GameObject button = new GameObject("Club_" + status.ToString().Substring(7));
-					button.transform.SetParent(ui.transform, false);
-					typeof(GameClubActionButton).GetField("m_ActionStatus", Private).SetValue(button.AddComponent<GameClubActionButton>(), status);
+					Boot.Set(Boot.Child(ui, "Club_" + status.ToString().Substring(7)).AddComponent<GameClubActionButton>(), "m_ActionStatus", status);
 				}
-				new GameObject("Anchor_Bottom").AddComponent<GameGenerateStarView>();
-				new GameObject("StarBar").AddComponent<GoldScoreBarView>();
+				Boot.AddStarBar();
 				new GameObject("Club").AddComponent<GameClubSceneManage>();
-			};
-			TallenorMainController.EnterScene(TallenorSceneID.Club);
+			});
 			EngineHost.RunSeconds(2f);
-		}
-
-		private static void Tap(TallenorUINormalButton button)
-		{
-			PointerEventData data = new PointerEventData(EventSystem.current);
-			button.OnPointerDown(data);
-			button.OnPointerUp(data);
-			button.OnPointerClick(data);
 		}
 
 		private static GameClubDressButton DressButton(string name)
@@ -55,13 +34,12 @@ namespace Game.Tests
 		[Fact]
 		public void ActionsFillTheBarsAndCompletingGivesTheClubXP()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start();
 			int xpBefore = record.CurSemesterPoint;
 			EnterClub();
-			Tap(DressButton("ClubDressItem_01"));
+			Boot.Tap(DressButton("ClubDressItem_01"));
 			EngineHost.RunSeconds(0.3f);
-			Tap(GameObject.Find("ClubDressDone").GetComponent<TallenorUINormalButton>());
+			Boot.Tap(GameObject.Find("ClubDressDone").GetComponent<TallenorUINormalButton>());
 			EngineHost.RunSeconds(12f);
 
 			GoldScoreBarView bar = Object.FindObjectOfType<GoldScoreBarView>();
@@ -71,7 +49,7 @@ namespace Game.Tests
 				{
 					if (button.transform.localScale == Vector3.one && !button.IsFillAmount())
 					{
-						Tap(button);
+						Boot.Tap(button);
 						break;
 					}
 				}
@@ -99,13 +77,13 @@ namespace Game.Tests
 			int requests = 0;
 			videoRequest.AddListener(data => requests++);
 
-			Tap(button);
+			Boot.Tap(button);
 			EngineHost.RunSeconds(0.3f);
 			Assert.Equal(1, requests);
 			Assert.Null(pick);
 
 			videoRequest.AddListener(data => TallenorRoot.GetInstance<RewardedAdResultSignal>().Dispatch(true, data));
-			Tap(button);
+			Boot.Tap(button);
 			EngineHost.RunSeconds(0.3f);
 			Assert.Equal(ClubDressItemID.ClubDressItem_02, pick.id);
 			EngineHost.Stop();
@@ -122,7 +100,7 @@ namespace Game.Tests
 			TallenorRoot.GetInstance<RequestRewardedAdsSignal>().AddListener(data => requests++);
 
 			TallenorStoreControl.MarkPurchasedForTest(TallenorStoreID.AllItems);
-			Tap(DressButton("ClubDressItem_04"));
+			Boot.Tap(DressButton("ClubDressItem_04"));
 			EngineHost.RunSeconds(0.3f);
 			Assert.Equal(0, requests);
 			Assert.Equal(ClubDressItemID.ClubDressItem_04, pick.id);

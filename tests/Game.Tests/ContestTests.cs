@@ -17,20 +17,15 @@ namespace Game.Tests
 			return manager;
 		}
 
-		private static object SceneField(ContestSceneManager manager, string name)
-		{
-			return typeof(ContestSceneManager).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
-		}
-
 		/// <summary>The contest, with what the scene file holds for the result step: the score view's three
 		/// categories (style, skill, performance), the emoji places over the dancers (which follow them by name),
 		/// the emoji button's image and the task list.</summary>
 		private static void EnterContestForTheResult()
 		{
 			ContestSceneManager manager = EnterContest();
-			FillSlots((Component)SceneField(manager, "m_ContestRankView"));
-			FillSlots((Component)SceneField(manager, "m_EmojiPanelControl"));
-			((GameObject)SceneField(manager, "m_EmojiShowButton")).AddComponent<Image>();
+			FillSlots(Boot.Get<Component>(manager, "m_ContestRankView"));
+			FillSlots(Boot.Get<Component>(manager, "m_EmojiPanelControl"));
+			Boot.Get<GameObject>(manager, "m_EmojiShowButton").AddComponent<Image>();
 			manager.taskUiParent.AddComponent<GameTaskManager>();
 		}
 
@@ -63,22 +58,20 @@ namespace Game.Tests
 		[Fact]
 		public void StyleChoiceWithoutTicketsAsksForATicket()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start();
 			record.ContestTickets = 0;
 			EnterContest();
 			DanceTypeButton ballet = new GameObject("BalletButton").AddComponent<DanceTypeButton>();
 			ballet.m_DanceType = DanceType.Ballet;
 			EngineHost.RunFrames(2);
 
-			System.IO.TextWriter console = Console.Out;
-			System.IO.StringWriter log = new System.IO.StringWriter();
-			Console.SetOut(log);
-			ballet.OnPointerClick(null);
-			EngineHost.RunFrames(2);
-			Console.SetOut(console);
+			string log = Boot.Log(() =>
+			{
+				Boot.Tap(ballet);
+				EngineHost.RunFrames(2);
+			});
 
-			Assert.Contains("Flurry event: Video_NOT_Available_Impression {Impression: BattleArena_BalletDancestyleRequestTickets}", log.ToString());
+			Assert.Contains("Flurry event: Video_NOT_Available_Impression {Impression: BattleArena_BalletDancestyleRequestTickets}", log);
 
 			Assert.NotNull(GameObject.Find("RequestTicketsPopupNoRV"));
 			Assert.NotEqual(ContestStep.DesignDance, TallenorRoot.GetInstance<ContestData>().curDanceStep);
@@ -89,8 +82,7 @@ namespace Game.Tests
 		[Fact]
 		public void StyleChoiceSpendsATicketAfterTheFirstContestAndNeedsTheStylesMoves()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start();
 			record.ContestTickets = 3;
 			record.FirstContest = false;
 			EnterContest();
@@ -100,12 +92,12 @@ namespace Game.Tests
 			ballet.m_DanceType = DanceType.Ballet;
 			EngineHost.RunFrames(2);
 
-			challenge.OnPointerClick(null);
+			Boot.Tap(challenge);
 			EngineHost.RunFrames(2);
 			Assert.NotNull(GameObject.Find("RequestChallengeMovesPopup"));
 			Assert.Equal(3, record.ContestTickets);
 
-			ballet.OnPointerClick(null);
+			Boot.Tap(ballet);
 			EngineHost.RunFrames(2);
 			Assert.Equal(2, record.ContestTickets);
 			Assert.Equal(ContestStep.DesignDance, TallenorRoot.GetInstance<ContestData>().curDanceStep);
@@ -116,8 +108,7 @@ namespace Game.Tests
 		[Fact]
 		public void FirstContestIsWonAndAddsAFanAndTheWonXPThenEndsOnTheMap()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start();
 			GameGLDData gld = TallenorRoot.GetInstance<GameGLDData>();
 			int fans = record.CharacterFans;
 			int xp = record.CurSemesterPoint;
@@ -141,8 +132,7 @@ namespace Game.Tests
 		[Fact]
 		public void ForcedScoreBelowTheOpponentRangeLosesWithTheLostXP()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start();
 			GameGLDData gld = TallenorRoot.GetInstance<GameGLDData>();
 			record.FirstContest = false;
 			record.CurSemester = 5;
@@ -198,17 +188,12 @@ namespace Game.Tests
 			EngineHost.Stop();
 		}
 
-		private static Emoji Shown(EmojiShowControl emoji)
-		{
-			return (Emoji)typeof(EmojiShowControl).GetField("m_Data", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(emoji);
-		}
-
 		[Fact]
 		public void SentEmojiShowsInTheChatAndTheOpponentAnswersFromItsReplies()
 		{
 			Boot.Start();
 			ContestSceneManager manager = EnterContest();
-			EmojiPanelControl panel = (EmojiPanelControl)SceneField(manager, "m_EmojiPanelControl");
+			EmojiPanelControl panel = Boot.Get<EmojiPanelControl>(manager, "m_EmojiPanelControl");
 			// What the play step sets up before the battle: chat-column emojis and the rival's avatar.
 			ContestData contestData = TallenorRoot.GetInstance<ContestData>();
 			contestData.playEmojiCreateType = EmojiCreateType.PlayerEmojiInPanel;
@@ -217,15 +202,15 @@ namespace Game.Tests
 			EmojiButton button = panel.textemojiParent.GetComponentsInChildren<EmojiButton>()[0];
 			Emoji sent = TallenorRoot.GetInstance<EmojiData>().TextEmoji[0];
 
-			button.OnPointerClick(null);
+			Boot.Tap(button);
 			EngineHost.RunFrames(2);
 			EmojiShowControl[] chat = panel.m_EmojiParentInPanel.GetComponentsInChildren<EmojiShowControl>();
-			Assert.Same(sent, Shown(Assert.Single(chat)));
+			Assert.Same(sent, Boot.Get<Emoji>(Assert.Single(chat), "m_Data"));
 
 			EngineHost.RunSeconds(0.6f);
 			chat = panel.m_EmojiParentInPanel.GetComponentsInChildren<EmojiShowControl>();
 			Assert.Equal(2, chat.Length);
-			Assert.Contains(Shown(chat[1]), sent.opponentDatas);
+			Assert.Contains(Boot.Get<Emoji>(chat[1], "m_Data"), sent.opponentDatas);
 			EngineHost.Stop();
 		}
 
@@ -250,7 +235,7 @@ namespace Game.Tests
 
 			GameMyVideoItemView item = Assert.Single(UnityEngine.Object.FindObjectsOfType<GameMyVideoItemView>());
 			Assert.Equal("Highlight NO.0", item.name);
-			GameObject newFlag = (GameObject)typeof(GameMyVideoItemView).GetField("m_NewImage", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
+			GameObject newFlag = Boot.Get<GameObject>(item, "m_NewImage");
 			Assert.True(newFlag.activeSelf);
 			Assert.Equal("40", item.transform.Find("m_FansTxt").GetComponentInChildren<Text>().text);
 
@@ -260,7 +245,7 @@ namespace Game.Tests
 
 			EngineHost.RunSeconds(2f);
 			ContestRecordVideoManager replay = UnityEngine.Object.FindObjectOfType<ContestRecordVideoManager>();
-			TallenorRoleEntity dancer = (TallenorRoleEntity)typeof(ContestRecordVideoManager).GetField("playerRole", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(replay);
+			TallenorRoleEntity dancer = Boot.Get<TallenorRoleEntity>(replay, "playerRole");
 			Assert.Subset(new System.Collections.Generic.HashSet<string>(dancer.Dress.GetAllDressIds()), new System.Collections.Generic.HashSet<string>(plain.m_CurCharacterData.m_CurPlayerDressData));
 			EngineHost.Stop();
 		}

@@ -7,44 +7,43 @@ namespace Game.Tests
 {
 	public class DebugTests
 	{
-		private static GameRecordStateModel EnterGod()
+		private static void EnterGod()
 		{
-			Boot.Start();
 			TallenorMainController.EnterScene(TallenorSceneID.GOD);
 			new GameObject("GOD").AddComponent<GODTestSceneManager>();
 			EngineHost.RunFrames(3);
-			return TallenorRoot.GetInstance<GameRecordStateModel>();
+		}
+
+		private static GameRecordStateModel StartInGod(string dataFolder = null)
+		{
+			GameRecordStateModel record = Boot.Start(dataFolder);
+			EnterGod();
+			return record;
 		}
 
 		private static void Click(string name)
 		{
-			GameObject go = new GameObject(name);
-			go.AddComponent<TallenorUINormalButton>().OnPointerClick(null);
+			Boot.Press(name);
 			EngineHost.RunFrames(2);
 		}
 
 		private static void ClickInPopup(string popupName, string buttonName)
 		{
-			GameObject.Find(popupName).transform.Find(buttonName).GetComponent<TallenorUINormalButton>().OnPointerClick(null);
+			Boot.Tap(GameObject.Find(popupName).transform.Find(buttonName).GetComponent<TallenorUINormalButton>());
 		}
 
 		[Fact]
 		public void AddXPAndAddTicketsChangeTheSavedRecord()
 		{
 			string data = Boot.NewDataFolder();
-			Boot.Start(data);
-			TallenorMainController.EnterScene(TallenorSceneID.GOD);
-			new GameObject("GOD").AddComponent<GODTestSceneManager>();
-			EngineHost.RunFrames(3);
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = StartInGod(data);
 			int xp = record.CurSemesterPoint;
 			int tickets = record.ContestTickets;
 
 			Click("AddXP");
 			Click("AddTickets");
 
-			Boot.Start(data);
-			record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			record = Boot.Start(data);
 			Assert.Equal(xp + 100, record.CurSemesterPoint);
 			Assert.Equal(tickets + 10, record.ContestTickets);
 			EngineHost.Stop();
@@ -53,7 +52,7 @@ namespace Game.Tests
 		[Fact]
 		public void ChooseSemesterRewritesProgressAndReentersTheMap()
 		{
-			GameRecordStateModel record = EnterGod();
+			GameRecordStateModel record = StartInGod();
 			GameGLDData gld = TallenorRoot.GetInstance<GameGLDData>();
 
 			Click("ChooseSemester");
@@ -72,17 +71,13 @@ namespace Game.Tests
 		[Fact]
 		public void SpeedButtonsSetTheTimeScaleOfTheNextScene()
 		{
-			EnterGod();
+			StartInGod();
 			Click("speed");
-			TallenorMainController.EnterScene(TallenorSceneID.GOD);
-			new GameObject("GOD").AddComponent<GODTestSceneManager>();
-			EngineHost.RunFrames(2);
+			EnterGod();
 			Assert.Equal(2f, Time.timeScale);
 
 			Click("normalSpeed");
-			TallenorMainController.EnterScene(TallenorSceneID.GOD);
-			new GameObject("GOD").AddComponent<GODTestSceneManager>();
-			EngineHost.RunFrames(2);
+			EnterGod();
 			Assert.Equal(1f, Time.timeScale);
 			EngineHost.Stop();
 		}
@@ -90,7 +85,7 @@ namespace Game.Tests
 		[Fact]
 		public void ChooseShowEntersTheShowWithTheChosenDanceType()
 		{
-			EnterGod();
+			StartInGod();
 			Click("ChooseShow");
 			ClickInPopup("ChooseShowTest", "JazzShow");
 			EngineHost.RunSeconds(1f);
@@ -103,7 +98,7 @@ namespace Game.Tests
 		[Fact]
 		public void GLDJsonShowsTheRawDesignData()
 		{
-			EnterGod();
+			StartInGod();
 			Click("GLDJSON");
 			ClickInPopup("ChooseGLDJSONTest", "ShowScore");
 			EngineHost.RunFrames(2);

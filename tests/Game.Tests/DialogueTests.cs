@@ -10,7 +10,7 @@ namespace Game.Tests
 	{
 		private static void ClickStoryDialog()
 		{
-			new GameObject("storyDialog").AddComponent<TallenorUINormalButton>().OnPointerClick(null);
+			Boot.Press("storyDialog");
 			EngineHost.RunFrames(15);
 		}
 
@@ -80,19 +80,18 @@ namespace Game.Tests
 			bool ended = false;
 			manager.StartCoroutine(Chat(manager, caller, player, () => ended = true));
 
-			System.IO.TextWriter console = System.Console.Out;
-			System.IO.StringWriter log = new System.IO.StringWriter();
-			System.Console.SetOut(log);
-			EngineHost.RunSeconds(1f);
-			ClickStoryDialog();
-			ClickStoryDialog();
-			Assert.False(ended);
-			ClickStoryDialog();
-			System.Console.SetOut(console);
+			string log = Boot.Log(() =>
+			{
+				EngineHost.RunSeconds(1f);
+				ClickStoryDialog();
+				ClickStoryDialog();
+				Assert.False(ended);
+				ClickStoryDialog();
+			});
 
 			Assert.True(ended);
 			Assert.Equal(0, OpenItems());
-			string[] lines = log.ToString().Split('\n').Where(l => l.StartsWith("Story dialog ")).Select(l => l.Trim()).ToArray();
+			string[] lines = log.Split('\n').Where(l => l.StartsWith("Story dialog ")).Select(l => l.Trim()).ToArray();
 			Assert.Equal(new[] { "Story dialog caller: hello", "Story dialog player: hi", "Story dialog caller: see you" }, lines);
 			EngineHost.Stop();
 		}

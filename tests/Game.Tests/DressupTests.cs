@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using TabTale;
 using Xunit;
 using ZenmeNia;
@@ -13,32 +11,19 @@ namespace Game.Tests
 		/// coin dropper and the gold score bar.</summary>
 		private static void EnterDressup()
 		{
-			SceneManager.sceneLoaded += (scene, mode) =>
+			Boot.Enter(TallenorSceneID.DressupBallet, scene =>
 			{
-				if (scene.name != "DressupBallet")
-				{
-					return;
-				}
-				GameObject anchor = new GameObject("Anchor_Bottom");
-				anchor.SetActive(false);
-				anchor.AddComponent<GameGenerateStarView>().starRange = new[] { new Vector2(-100f, -50f), new Vector2(-20f, 20f), new Vector2(50f, 100f) };
-				anchor.SetActive(true);
-				new GameObject("StarBar").AddComponent<GoldScoreBarView>();
+				Boot.AddStarBar();
 				GameObject root = new GameObject("DressupBallet");
 				root.AddComponent<TallenorDressupUIControl>();
 				root.AddComponent<GameDressupSceneManage>();
-			};
-			TallenorMainController.EnterScene(TallenorSceneID.DressupBallet);
+			});
 			EngineHost.RunSeconds(1f);
 		}
 
 		private static void Tap(string name)
 		{
-			TallenorUINormalButton button = GameObject.Find(name).GetComponent<TallenorUINormalButton>();
-			PointerEventData data = new PointerEventData(EventSystem.current);
-			button.OnPointerDown(data);
-			button.OnPointerUp(data);
-			button.OnPointerClick(data);
+			Boot.Tap(GameObject.Find(name).GetComponent<TallenorUINormalButton>());
 			EngineHost.RunSeconds(0.2f);
 		}
 
@@ -84,8 +69,7 @@ namespace Game.Tests
 		[Fact]
 		public void LockedItemsAreRefusedUntilBoughtWatchedOrTheirSemesterAndDailyRewardsAreFree()
 		{
-			Boot.Start();
-			TallenorRoot.GetInstance<GameRecordStateModel>().dailyRewardDuMuList.Add("ballet_skirts_003_001");
+			Boot.Start().dailyRewardDuMuList.Add("ballet_skirts_003_001");
 			EnterDressup();
 
 			Tap("ballet_leotards_003_001");
@@ -115,8 +99,7 @@ namespace Game.Tests
 		[Fact]
 		public void OnlyTheFirstUseOfAnItemDropsStarsAndAFullBarCompletesTheSceneWithItsXP()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start();
 			int xp = TallenorRoot.GetInstance<GameGLDData>().m_EpisodePlanData.m_LevelProgressionXP_MU_DU_Hair;
 			int semesterPoints = record.CurSemesterPoint;
 			EnterDressup();

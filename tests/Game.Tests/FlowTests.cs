@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using TabTale;
 using Xunit;
 using ZenmeNia;
@@ -15,26 +13,14 @@ namespace Game.Tests
 		/// names of the scenes loaded from then on.</summary>
 		private static List<string> EnterCover()
 		{
-			List<string> loaded = new List<string>();
-			SceneManager.sceneLoaded += (scene, mode) =>
-			{
-				loaded.Add(scene.name);
-				if (scene.name == "CoverPage")
-				{
-					new GameObject("CoverPage").AddComponent<GameCoverSceneManage>();
-				}
-			};
-			TallenorMainController.EnterScene(TallenorSceneID.CoverPage);
+			List<string> loaded = Boot.Enter(TallenorSceneID.CoverPage, scene => new GameObject("CoverPage").AddComponent<GameCoverSceneManage>());
 			EngineHost.RunFrames(5);
-			loaded.Clear();
 			return loaded;
 		}
 
-		/// <summary>The player taps the button: the one on screen with that key, else the scene's one of that name.</summary>
 		private static void Tap(string buttonKey)
 		{
-			TallenorUINormalButton button = System.Array.Find(Object.FindObjectsOfType<TallenorUINormalButton>(), b => b.ButtonKey == buttonKey);
-			(button ?? new GameObject(buttonKey).AddComponent<TallenorUINormalButton>()).OnPointerClick(new PointerEventData(EventSystem.current));
+			Boot.Press(buttonKey);
 			EngineHost.RunFrames(3);
 		}
 
@@ -48,8 +34,7 @@ namespace Game.Tests
 		[InlineData(6, "Map")]
 		public void CoverStartAfterThePlayedIntroGoesWhereTheFlowStepLeads(int flowStep, string scene)
 		{
-			Boot.Start();
-			TallenorRoot.GetInstance<GameRecordStateModel>().FlowStep = flowStep;
+			Boot.Start().FlowStep = flowStep;
 			List<string> loaded = EnterCover();
 			Tap("SkipIntro");
 			Tap("tomap");
@@ -87,8 +72,7 @@ namespace Game.Tests
 		[Fact]
 		public void FirstStartPlaysBothClipsPausesForAPublisherLocationAndMarksTheIntroPlayedOnlyAtTheEnd()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start();
 			List<string> loaded = EnterCover();
 			Tap("tomap");
 			EngineHost.RunSeconds(10f);
@@ -130,49 +114,31 @@ namespace Game.Tests
 		/// slots and their progress bars.</summary>
 		private static List<string> EnterIntro()
 		{
-			List<string> loaded = new List<string>();
-			SceneManager.sceneLoaded += (scene, mode) =>
+			List<string> loaded = Boot.Enter(TallenorSceneID.Intro, scene =>
 			{
-				loaded.Add(scene.name);
-				if (scene.name != "Intro")
-				{
-					return;
-				}
 				GameObject root = new GameObject("Intro");
-				GameObject moves = Child(root, "movesDesignControl");
-				Child(Child(Child(moves, "m_ShowSkillBtn"), "m_Icon"), "Play").AddComponent<UnityEngine.UI.Image>();
-				Child(moves.transform.Find("m_ShowSkillBtn").gameObject, "m_Icon/Grey").AddComponent<UnityEngine.UI.Image>();
-				moves.transform.Find("m_ShowSkillBtn").gameObject.AddComponent<GameDanceShowSkillButton>();
-				Child(moves, "Bounds").AddComponent<SetCanvasBounds>();
-				GameObject slots = Child(moves, "m_SelectSkillTrans");
+				GameObject moves = Boot.Child(root, "movesDesignControl");
+				GameObject showMoves = Boot.Child(moves, "m_ShowSkillBtn");
+				GameObject icons = Boot.Child(showMoves, "m_Icon");
+				Boot.Child(icons, "Play").AddComponent<UnityEngine.UI.Image>();
+				Boot.Child(icons, "Grey").AddComponent<UnityEngine.UI.Image>();
+				showMoves.AddComponent<GameDanceShowSkillButton>();
+				Boot.Child(moves, "Bounds").AddComponent<SetCanvasBounds>();
+				GameObject slots = Boot.Child(moves, "m_SelectSkillTrans");
 				moves.AddComponent<GameDanceSelectDanceUIControl>();
 				for (int i = 0; i < 4; i++)
 				{
-					Child(slots, "Slot" + i).AddComponent<GameDanceSelectSkillItemButton>();
+					Boot.Child(slots, "Slot" + i).AddComponent<GameDanceSelectSkillItemButton>();
 				}
 				IntroSceneManager manager = root.AddComponent<IntroSceneManager>();
 				manager.cameraAnimator.gameObject.AddComponent<CommonTransFollow>();
 				for (int i = 0; i < 4; i++)
 				{
-					manager.fillImageList.Add(Child(root, "Fill" + i).AddComponent<UnityEngine.UI.Image>());
+					manager.fillImageList.Add(Boot.Child(root, "Fill" + i).AddComponent<UnityEngine.UI.Image>());
 				}
-			};
-			TallenorMainController.EnterScene(TallenorSceneID.Intro);
+			});
 			EngineHost.RunSeconds(3f);
-			loaded.Clear();
 			return loaded;
-		}
-
-		private static GameObject Child(GameObject parent, string path)
-		{
-			string[] names = path.Split('/');
-			for (int i = 0; i < names.Length - 1; i++)
-			{
-				parent = parent.transform.Find(names[i]).gameObject;
-			}
-			GameObject child = new GameObject(names[names.Length - 1]);
-			child.transform.SetParent(parent.transform, false);
-			return child;
 		}
 
 		[Fact]
@@ -186,7 +152,7 @@ namespace Game.Tests
 			Assert.Equal(4, moves.Length);
 			foreach (GameDanceSkillListItemButton move in moves)
 			{
-				move.OnPointerClick(new PointerEventData(EventSystem.current));
+				Boot.Tap(move);
 				EngineHost.RunSeconds(0.5f);
 			}
 			Tap("ToDance");
@@ -203,8 +169,7 @@ namespace Game.Tests
 			Assert.Equal(new[] { "Shaping" }, loaded);
 			EngineHost.Stop();
 
-			Boot.Start(folder);
-			Assert.Equal(1, TallenorRoot.GetInstance<GameRecordStateModel>().FlowStep);
+			Assert.Equal(1, Boot.Start(folder).FlowStep);
 			EngineHost.Stop();
 		}
 	
@@ -231,6 +196,22 @@ namespace Game.Tests
 			EnterCover();
 			Assert.True(TallenorGcGpgsService.Instance.AgeGateAgeSelected);
 			Assert.Equal(signIns, asked);
+			EngineHost.Stop();
+		}
+
+		[Fact]
+		public void PauseInTheAuditionStopsGameTimeUntilResumed()
+		{
+			Boot.Start();
+			EnterIntro();
+			Time.timeScale = 2f;
+			Tap("Pause");
+			Assert.Equal(0f, Time.timeScale);
+
+			Boot.Tap(GameObject.Find("PausePopup").transform.Find("Resume").GetComponent<TallenorUINormalButton>());
+			EngineHost.RunFrames(30);
+			Assert.Equal(2f, Time.timeScale);
+			Assert.Null(GameObject.Find("PausePopup"));
 			EngineHost.Stop();
 		}
 	}

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using TabTale;
@@ -11,13 +9,11 @@ namespace Game.Tests
 {
 	public class HairTests
 	{
-		private static GameObject Tag(Transform parent, HairsalonCategory category, bool active)
+		private static void Tag(Transform parent, HairsalonCategory category, bool active)
 		{
-			GameObject step = new GameObject(category.ToString());
-			step.transform.SetParent(parent, false);
+			GameObject step = Boot.Child(parent.gameObject, category.ToString());
 			step.AddComponent<HairsalonCategoryTag>().category = category;
 			step.SetActive(active);
-			return step;
 		}
 
 		/// <summary>Enters the salon with its scene scripts (the manager with the role control, the step panel and
@@ -25,39 +21,31 @@ namespace Game.Tests
 		private static HairSalonAllItemView EnterSalon()
 		{
 			HairSalonAllItemView steps = null;
-			Action<Scene, LoadSceneMode> place = null;
-			place = (scene, mode) =>
+			Boot.Enter(TallenorSceneID.Hairsalon, scene =>
 			{
-				SceneManager.sceneLoaded -= place;
 				GameObject root = new GameObject(scene.name);
 				root.AddComponent<HairSalonRoleControl>();
 				root.AddComponent<GameHairSalonScenceManager>();
 				steps = root.GetComponentInChildren<HairSalonAllItemView>();
 				Tag(steps.transform, HairsalonCategory.Scissors, false);
 				Tag(steps.transform, HairsalonCategory.Shampoo, false);
-				GameObject rightPanel = new GameObject("RightPanel");
-				rightPanel.transform.SetParent(root.transform, false);
-				GameObject scroll = new GameObject("m_ItemScroll");
-				scroll.transform.SetParent(rightPanel.transform, false);
-				scroll.AddComponent<TallenorScrollControl>();
+				GameObject rightPanel = Boot.Child(root, "RightPanel");
+				Boot.Child(rightPanel, "m_ItemScroll").AddComponent<TallenorScrollControl>();
 				foreach (HairsalonCategory category in new[] { HairsalonCategory.HairDress, HairsalonCategory.HairColor, HairsalonCategory.HairColorAuto })
 				{
-					GameObject tab = new GameObject(category.ToString());
-					tab.transform.SetParent(rightPanel.transform, false);
+					GameObject tab = Boot.Child(rightPanel, category.ToString());
 					tab.AddComponent<Image>();
 					tab.AddComponent<HairSalonCategoryButton>().category = category;
 				}
 				steps.m_RightUIControl = rightPanel.AddComponent<HairSalonUIControl>();
-			};
-			SceneManager.sceneLoaded += place;
-			TallenorMainController.EnterScene(TallenorSceneID.Hairsalon);
+			});
 			EngineHost.RunSeconds(1.5f);
 			return steps;
 		}
 
 		private static void Tap(Component button)
 		{
-			button.GetComponent<TallenorUINormalButton>().OnPointerClick(new PointerEventData(EventSystem.current));
+			Boot.Tap(button.GetComponent<TallenorUINormalButton>());
 		}
 
 		private static string WornHair()

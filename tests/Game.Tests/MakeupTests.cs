@@ -1,7 +1,5 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using TabTale;
 using Xunit;
 using ZenmeNia;
@@ -14,29 +12,18 @@ namespace Game.Tests
 		/// control and panel, the coin dropper and the gold score bar.</summary>
 		private static void EnterMakeup()
 		{
-			SceneManager.sceneLoaded += (scene, mode) =>
+			Boot.Enter(TallenorSceneID.Makeup, scene =>
 			{
-				if (scene.name != "Makeup")
-				{
-					return;
-				}
-				GameObject anchor = new GameObject("Anchor_Bottom");
-				anchor.SetActive(false);
-				anchor.AddComponent<GameGenerateStarView>().starRange = new[] { new Vector2(-100f, -50f), new Vector2(-20f, 20f), new Vector2(50f, 100f) };
-				anchor.SetActive(true);
-				new GameObject("StarBar").AddComponent<GoldScoreBarView>();
+				Boot.AddStarBar();
 				GameObject root = new GameObject("Makeup");
 				root.AddComponent<MakeupNewControl>();
 				GameMakeupUIControl panel = root.AddComponent<GameMakeupUIControl>();
 				foreach (string list in new[] { "m_CategoryScroll", "m_ItemScroll" })
 				{
-					GameObject scroll = new GameObject(list);
-					scroll.transform.SetParent(root.transform, false);
-					typeof(GameMakeupUIControl).GetField(list, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, scroll.AddComponent<TallenorScrollControl>());
+					Boot.Set(panel, list, Boot.Child(root, list).AddComponent<TallenorScrollControl>());
 				}
 				root.AddComponent<GameMakeupFaceAndEyeSceneManage>();
-			};
-			TallenorMainController.EnterScene(TallenorSceneID.Makeup);
+			});
 			EngineHost.RunSeconds(1.5f);
 		}
 
@@ -47,10 +34,7 @@ namespace Game.Tests
 
 		private static void Tap(TallenorUINormalButton button)
 		{
-			PointerEventData data = new PointerEventData(EventSystem.current);
-			button.OnPointerDown(data);
-			button.OnPointerUp(data);
-			button.OnPointerClick(data);
+			Boot.Tap(button);
 			EngineHost.RunSeconds(1f);
 		}
 
@@ -77,7 +61,7 @@ namespace Game.Tests
 
 		private static bool Selected(string item)
 		{
-			return ((GameObject)typeof(MakeupItemButton).GetField("m_Selected", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find<MakeupItemButton>(item))).activeSelf;
+			return Boot.Get<GameObject>(Find<MakeupItemButton>(item), "m_Selected").activeSelf;
 		}
 
 		[Fact]

@@ -1,8 +1,6 @@
 using System;
 using Game;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
@@ -22,20 +20,17 @@ namespace Game.Tests
 		internal static GameMapSceneManager EnterMap(DanceType danceBuilding, params TallenorSceneID[] buildings)
 		{
 			GameMapSceneManager map = null;
-			Action<Scene, LoadSceneMode> place = (scene, mode) =>
+			Boot.Enter(TallenorSceneID.Map, scene =>
 			{
 				GameObject root = new GameObject("Map");
 				root.AddComponent<Canvas>();
-				GameObject tasks = new GameObject("TaskManager");
-				tasks.transform.SetParent(root.transform);
-				new GameObject("Notebook").transform.SetParent(tasks.transform);
-				new GameObject("Badge").transform.SetParent(tasks.transform.GetChild(0));
+				GameObject tasks = Boot.Child(root, "TaskManager");
+				Boot.Child(Boot.Child(tasks, "Notebook"), "Badge");
 				tasks.AddComponent<Animation>();
 				tasks.AddComponent<GameTaskManager>();
-				new GameObject("SemesterBar").AddComponent<GameSemesterControl>().transform.SetParent(root.transform);
-				GameObject rankPopup = new GameObject("m_RankPop");
+				Boot.Child(root, "SemesterBar").AddComponent<GameSemesterControl>();
+				GameObject rankPopup = Boot.Child(root, "m_RankPop");
 				rankPopup.SetActive(false);
-				rankPopup.transform.SetParent(root.transform);
 				rankPopup.AddComponent<RankPopupControl>();
 				map = root.AddComponent<GameMapSceneManager>();
 				Transform parent = root.transform.Find("m_MapBuildingParent");
@@ -45,40 +40,22 @@ namespace Game.Tests
 				}
 				if (danceBuilding != DanceType.None)
 				{
-					GameObject dance = new GameObject(danceBuilding + "Building");
-					dance.transform.SetParent(parent);
+					GameObject dance = Boot.Child(parent.gameObject, danceBuilding + "Building");
 					dance.AddComponent<Canvas>();
 					AddHouse(dance.transform, "m_DressupBuild", (TallenorSceneID)Enum.Parse(typeof(TallenorSceneID), "Dressup" + danceBuilding));
 					AddHouse(dance.transform, "m_DanceStudioBuild", (TallenorSceneID)Enum.Parse(typeof(TallenorSceneID), "DanceStudio" + danceBuilding));
 					dance.AddComponent<GameDanceBuildButton>().m_DanceType = danceBuilding;
 				}
-			};
-			SceneManager.sceneLoaded += place;
-			TallenorMainController.EnterScene(TallenorSceneID.Map);
-			SceneManager.sceneLoaded -= place;
+			});
 			EngineHost.RunSeconds(3f);
 			return map;
 		}
 
 		private static void AddHouse(Transform parent, string name, TallenorSceneID id)
 		{
-			GameObject building = new GameObject(name);
-			building.transform.SetParent(parent);
+			GameObject building = Boot.Child(parent.gameObject, name);
 			building.AddComponent<Image>();
 			building.AddComponent<MapHouseButton>().m_SceneID = id;
-		}
-
-		/// <summary>A player's tap: the engine's event system calls the click handler and logs what it throws.</summary>
-		internal static void Tap(Component button)
-		{
-			try
-			{
-				((IPointerClickHandler)button).OnPointerClick(new PointerEventData(EventSystem.current));
-			}
-			catch (Exception e)
-			{
-				Debug.LogError(e.GetType().Name + " in " + button.name + " click: " + e.Message);
-			}
 		}
 
 		private static MapHouseButton Building(GameMapSceneManager map, TallenorSceneID id)
@@ -93,16 +70,9 @@ namespace Game.Tests
 			return null;
 		}
 
-		private static GameRecordStateModel PastFirstTimeFlow()
-		{
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
-			record.FlowStep = 7;
-			return record;
-		}
-
 		private static TallenorSceneID TapAndWait(GameMapSceneManager map, TallenorSceneID id)
 		{
-			Tap(Building(map, id));
+			Boot.Tap(Building(map, id));
 			EngineHost.RunSeconds(1.2f);
 			return TallenorRoot.GetInstance<GameGlobalData>().CurSceneID;
 		}
@@ -110,8 +80,7 @@ namespace Game.Tests
 		[Fact]
 		public void TapOpenBuildingEntersItsScene()
 		{
-			Boot.Start();
-			PastFirstTimeFlow();
+			Boot.StartPastFlow();
 			GameMapSceneManager map = EnterMap(TallenorSceneID.Makeup);
 			Assert.Equal(TallenorSceneID.Makeup, TapAndWait(map, TallenorSceneID.Makeup));
 			EngineHost.Stop();
@@ -120,8 +89,7 @@ namespace Game.Tests
 		[Fact]
 		public void LockedBuildingsAreGreyAndADanceWithoutItsClassOpensTheMiniStore()
 		{
-			Boot.Start();
-			GameRecordStateModel record = PastFirstTimeFlow();
+			GameRecordStateModel record = Boot.StartPastFlow();
 			record.SetDanceTypeLevel(DanceType.Ballet, 0);
 			GameMapSceneManager map = EnterMap(DanceType.Jazz, TallenorSceneID.Spa, TallenorSceneID.DanceStudioBallet);
 			Assert.Equal(new Color(150 / 255f, 150 / 255f, 150 / 255f, 1f), (Color)Building(map, TallenorSceneID.Spa).GetComponent<Image>().color);
@@ -130,7 +98,7 @@ namespace Game.Tests
 			Assert.Equal(TallenorSceneID.Map, TapAndWait(map, TallenorSceneID.DanceStudioJazz));
 			Assert.Equal(TallenorStoreID.JazzPack, MiniStoreManager.MiniStoreID);
 			MiniStoreManager.MiniStoreID = TallenorStoreID.AllItems;
-			Tap(map.GetComponentInChildren<GameDanceBuildButton>());
+			Boot.Tap(map.GetComponentInChildren<GameDanceBuildButton>());
 			EngineHost.RunSeconds(2f);
 			Assert.Equal(TallenorStoreID.JazzPack, MiniStoreManager.MiniStoreID);
 			Assert.Equal(TallenorSceneID.DanceStudioBallet, TapAndWait(map, TallenorSceneID.DanceStudioBallet));
@@ -140,12 +108,11 @@ namespace Game.Tests
 		[Fact]
 		public void AnOpenDanceBuildingShowsItsDressupAndStudioAndTheStudioEntersTheLesson()
 		{
-			Boot.Start();
-			GameRecordStateModel record = PastFirstTimeFlow();
+			GameRecordStateModel record = Boot.StartPastFlow();
 			record.SetDanceTypeLevel(DanceType.Jazz, 0);
 			GameMapSceneManager map = EnterMap(DanceType.Jazz);
 			MiniStoreManager.MiniStoreID = TallenorStoreID.AllItems;
-			Tap(map.GetComponentInChildren<GameDanceBuildButton>());
+			Boot.Tap(map.GetComponentInChildren<GameDanceBuildButton>());
 			EngineHost.RunSeconds(2f);
 			Assert.Equal(new Vector3(-1, 1, 1), Building(map, TallenorSceneID.DressupJazz).transform.localScale);
 			Assert.Equal(TallenorStoreID.AllItems, MiniStoreManager.MiniStoreID);
@@ -156,8 +123,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheClubBuildingPicksOneOfTheClubDancers()
 		{
-			Boot.Start();
-			PastFirstTimeFlow();
+			Boot.StartPastFlow();
 			GameGlobalData global = TallenorRoot.GetInstance<GameGlobalData>();
 			global.m_CurClubCharacterID = CharacterID.MS_Wilcot;
 			GameMapSceneManager map = EnterMap(TallenorSceneID.Club);
@@ -169,8 +135,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheMapShowsFansAndTicketsAnd99PlusWithUnlimitedTickets()
 		{
-			Boot.Start();
-			GameRecordStateModel record = PastFirstTimeFlow();
+			GameRecordStateModel record = Boot.StartPastFlow();
 			record.CharacterFans = 7;
 			record.ContestTickets = 5;
 			GameMapSceneManager map = EnterMap();
@@ -186,8 +151,7 @@ namespace Game.Tests
 		[Fact]
 		public void ShowBuildingNeedsAShowTaskOrTheFullVersion()
 		{
-			Boot.Start();
-			PastFirstTimeFlow();
+			Boot.StartPastFlow();
 			GameMapSceneManager map = EnterMap(TallenorSceneID.Show);
 			Assert.Equal(TallenorSceneID.Map, TapAndWait(map, TallenorSceneID.Show));
 			Assert.NotNull(GameObject.Find("MapCheckShowNoTaskPopup"));
@@ -201,8 +165,7 @@ namespace Game.Tests
 		[Fact]
 		public void ShowBuildingWaitsForTheShowTasksEarlierStepsThenEntersTheShowInItsDance()
 		{
-			Boot.Start();
-			PastFirstTimeFlow();
+			Boot.StartPastFlow();
 			GameTaskStateModel tasks = TallenorRoot.GetInstance<GameTaskStateModel>();
 			tasks.recordDanceType = DanceType.Hiphop;
 			tasks.AddNewTaskData(tasks.GetMissonById(4));
@@ -224,28 +187,27 @@ namespace Game.Tests
 		[Fact]
 		public void DailyBonusFromTask4GivesTheDaysRewardOncePerDay()
 		{
-			Boot.Start();
-			GameRecordStateModel record = PastFirstTimeFlow();
+			GameRecordStateModel record = Boot.StartPastFlow();
 			GameMapSceneManager map = EnterMap();
 			Assert.False(map.dailyBonusUi.transform.Find("m_BodyGo").gameObject.activeSelf);
 
 			TallenorRoot.GetInstance<GameTaskStateModel>().AddCompleteTaskById(4);
 			map = EnterMap();
 			Assert.True(map.dailyBonusUi.transform.Find("m_BodyGo").gameObject.activeSelf);
-			Tap(map.dailyBonusUi);
+			Boot.Tap(map.dailyBonusUi);
 			EngineHost.RunFrames(2);
 			DailyBonusPopupView popup = UnityEngine.Object.FindObjectOfType<DailyBonusPopupView>();
 			Assert.NotNull(popup);
 			DailyBonusProgressView[] days = popup.GetComponentsInChildren<DailyBonusProgressView>();
 			int xp = record.CurSemesterPoint;
-			Tap(days[1]);
-			Tap(days[0]);
-			Tap(days[0]);
+			Boot.Tap(days[1]);
+			Boot.Tap(days[0]);
+			Boot.Tap(days[0]);
 			Assert.Equal(xp + record.dailyRewardItemList[0].count, record.CurSemesterPoint);
 			Assert.False(DailyBonusData.Instance.DailyGiftAvailable);
 
 			record.SetData(DailyBonusData.LastGiftDayKey, 0);
-			Tap(days[1]);
+			Boot.Tap(days[1]);
 			Assert.Equal(record.dailyRewardItemList[1].count, record.ContestTickets);
 			EngineHost.Stop();
 		}
@@ -253,8 +215,7 @@ namespace Game.Tests
 		[Fact]
 		public void TenTapsSkipTheHandGuideAndEndTheFirstTimeFlow()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start();
 			new GameObject("Guide").AddComponent<GuideManager>();
 			EngineHost.RunFrames(1);
 			DownEventSignal down = TallenorRoot.GetInstance<DownEventSignal>();

@@ -1,9 +1,7 @@
 using System;
 using System.IO;
-using System.Reflection;
 using TabTale;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 using ZenmeNia;
 
@@ -22,9 +20,7 @@ namespace Game.Tests
 			TallenorMainController.Instance.AddModule<NailSceneModule>();
 			GameObject root = new GameObject("NailSalon");
 			root.AddComponent<NailUIControl>();
-			GameObject guide = new GameObject("Guide");
-			guide.transform.SetParent(root.transform, false);
-			guide.AddComponent<NailGuideControl>();
+			Boot.Child(root, "Guide").AddComponent<NailGuideControl>();
 			root.AddComponent<NailSceneManager>();
 			EngineHost.RunSeconds(3f);
 		}
@@ -37,42 +33,28 @@ namespace Game.Tests
 			Transform role = TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.transform;
 			foreach (string bone in new[] { "Bone_bottom_005(mirrored)001", "Bip001 Spine1", "Bip001 Neck" })
 			{
-				new GameObject(bone).transform.SetParent(role, false);
+				Boot.Child(role.gameObject, bone);
 			}
 			GameObject root = new GameObject("CoverShoot");
 			CoverShootCameraControl camera = root.AddComponent<CoverShootCameraControl>();
 			foreach (string places in new[] { "m_CameraPos", "m_CameraAngel" })
 			{
-				typeof(CoverShootCameraControl).GetField(places, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(camera, new Vector3[3]);
+				Boot.Set(camera, places, new Vector3[3]);
 			}
 			foreach (CoverPhotoID id in Enum.GetValues(typeof(CoverPhotoID)))
 			{
-				GameObject view = new GameObject(id.ToString());
-				view.transform.SetParent(root.transform, false);
-				typeof(CoverShootPhotoView).GetField("m_PhotoID", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(view.AddComponent<CoverShootPhotoView>(), id);
-				new GameObject("Effect").AddComponent<ParticleSystem>().transform.SetParent(view.transform, false);
+				GameObject view = Boot.Child(root, id.ToString());
+				Boot.Set(view.AddComponent<CoverShootPhotoView>(), "m_PhotoID", id);
+				Boot.Child(view, "Effect").AddComponent<ParticleSystem>();
 			}
 			root.AddComponent<CoverShootSceneManager>();
 			EngineHost.RunSeconds(3f);
 		}
 
-		private static void Tap(TallenorUINormalButton button)
-		{
-			PointerEventData data = new PointerEventData(EventSystem.current);
-			button.OnPointerDown(data);
-			button.OnPointerUp(data);
-			button.OnPointerClick(data);
-		}
-
-		private static void Press(string buttonKey)
-		{
-			Tap(new GameObject(buttonKey).AddComponent<TallenorUINormalButton>());
-		}
-
 		private static NailItemButton OpenPatternsAndFind(string key)
 		{
 			NailCategoryButton patterns = Array.Find(UnityEngine.Object.FindObjectsOfType<NailCategoryButton>(), b => b.category == NailCategory.Pattern);
-			Tap(patterns);
+			Boot.Tap(patterns);
 			EngineHost.RunSeconds(3f);
 			return Array.Find(UnityEngine.Object.FindObjectsOfType<NailItemButton>(), b => b.name == key);
 		}
@@ -93,12 +75,12 @@ namespace Game.Tests
 			int requests = 0;
 			videoRequest.AddListener(data => requests++);
 
-			Tap(pattern);
+			Boot.Tap(pattern);
 			Assert.Equal(1, requests);
 			Assert.True(IsLocked(pattern));
 
 			videoRequest.AddListener(data => TallenorRoot.GetInstance<RewardedAdResultSignal>().Dispatch(true, data));
-			Tap(pattern);
+			Boot.Tap(pattern);
 			Assert.False(IsLocked(pattern));
 			Assert.True(TallenorRoot.GetInstance<TallenorDressStateModel>().IsReleased(RvPatternKey));
 			EngineHost.Stop();
@@ -117,12 +99,12 @@ namespace Game.Tests
 			string photo = null;
 			TallenorRoot.GetInstance<SaveImageSignal>().AddListener((path, onSaved) => photo = path);
 
-			Press("TakePhoto");
+			Boot.Press("TakePhoto");
 			EngineHost.RunSeconds(2f);
 			TakePhotoPopup popup = UnityEngine.Object.FindObjectOfType<TakePhotoPopup>();
 			Assert.Equal(Vector3.one, popup.transform.localScale);
 
-			Press("Save");
+			Boot.Press("Save");
 			EngineHost.RunSeconds(1f);
 			Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Photos", Path.GetFileName(photo))));
 			Assert.Equal(Vector3.zero, popup.transform.localScale);
@@ -134,11 +116,11 @@ namespace Game.Tests
 		{
 			Boot.Start();
 			OpenCoverShoot();
-			Tap(UnityEngine.Object.FindObjectOfType<CSStartItem>());
+			Boot.Tap(UnityEngine.Object.FindObjectOfType<CSStartItem>());
 			EngineHost.RunSeconds(2f);
 			for (int i = 0; i < 3; i++)
 			{
-				Press("takePhoto");
+				Boot.Press("takePhoto");
 				EngineHost.RunSeconds(2.5f);
 			}
 			CoverShootPhotoView[] views = UnityEngine.Object.FindObjectsOfType<CoverShootPhotoView>();
@@ -147,10 +129,10 @@ namespace Game.Tests
 			Assert.NotNull(UnityEngine.Object.FindObjectOfType<CoverShootResultPopup>());
 			EngineHost.RunSeconds(3f);
 
-			Press("SureSelect");
+			Boot.Press("SureSelect");
 			EngineHost.RunSeconds(3f);
 			string picked = Array.Find(views, v => v.PhotoID == CoverPhotoID.CS_Cover_03).SavePath;
-			Press("SaveImage");
+			Boot.Press("SaveImage");
 			EngineHost.RunSeconds(1f);
 
 			Assert.Equal(TallenorSceneID.Gym, TallenorRoot.GetInstance<GameGlobalData>().CurSceneID);

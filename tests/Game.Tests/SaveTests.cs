@@ -17,17 +17,15 @@ namespace Game.Tests
 			new GameObject("CoverPage").AddComponent<GameCoverSceneManage>();
 			TallenorUINormalButton skipStory = new GameObject("SkipStory").AddComponent<TallenorUINormalButton>();
 			EngineHost.RunFrames(5);
-			skipStory.OnPointerClick(null);
+			Boot.Tap(skipStory);
 			EngineHost.Stop();
 
-			Boot.Start(folder);
-			Assert.Equal(100, TallenorRoot.GetInstance<GameRecordStateModel>().FlowStep);
+			Assert.Equal(100, Boot.Start(folder).FlowStep);
 			Assert.True(TallenorRoot.GetInstance<TallenorGlobalRecordModel>().FirstTimeFlowOver);
 			Assert.Equal(2, TallenorRoot.GetInstance<TallenorGlobalRecordModel>().SessionNumber);
 			EngineHost.Stop();
 
-			Boot.Start();
-			Assert.Equal(0, TallenorRoot.GetInstance<GameRecordStateModel>().FlowStep);
+			Assert.Equal(0, Boot.Start().FlowStep);
 			Assert.Equal(1, TallenorRoot.GetInstance<TallenorGlobalRecordModel>().SessionNumber);
 			EngineHost.Stop();
 		}
@@ -50,8 +48,7 @@ namespace Game.Tests
 		public void RecordAndLooksKeepValuesOfEveryKindThroughARestart()
 		{
 			string folder = Boot.NewDataFolder();
-			Boot.Start(folder);
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start(folder);
 			record.danceHiphopProgress = 0.25f;
 			record.SetDanceTypeLevel(DanceType.Jazz, 2);
 			record.rankTime = new DateTime(2026, 1, 2, 3, 4, 5);
@@ -67,8 +64,7 @@ namespace Game.Tests
 			roles.PublicSave();
 			EngineHost.Stop();
 
-			Boot.Start(folder);
-			record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			record = Boot.Start(folder);
 			Assert.Equal(0.25f, record.danceHiphopProgress);
 			Assert.Equal(1, record.GetClassStatus(DanceType.Jazz, 1));
 			Assert.Equal(-1, record.GetClassStatus(DanceType.Latin, 0));
@@ -87,14 +83,12 @@ namespace Game.Tests
 			string folder = Boot.NewDataFolder();
 			Directory.CreateDirectory(folder);
 			File.WriteAllText(Path.Combine(folder, "GameRecordState.json"), "{\"flowStep\":");
-			Boot.Start(folder);
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start(folder);
 			Assert.Equal(0, record.FlowStep);
 			record.ContestTickets = 2;
 			EngineHost.Stop();
 
-			Boot.Start(folder);
-			Assert.Equal(2, TallenorRoot.GetInstance<GameRecordStateModel>().ContestTickets);
+			Assert.Equal(2, Boot.Start(folder).ContestTickets);
 			EngineHost.Stop();
 		}
 	}

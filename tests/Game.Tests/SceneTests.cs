@@ -1,8 +1,5 @@
-using System;
 using TabTale;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using Xunit;
 using ZenmeNia;
 using Object = UnityEngine.Object;
@@ -11,23 +8,6 @@ namespace Game.Tests
 {
 	public class SceneTests
 	{
-		/// <summary>Puts the scene's manager in place when the engine loads it, as the scene file would.</summary>
-		private static void PlaceOnLoad(string sceneName, Type manager)
-		{
-			SceneManager.sceneLoaded += (scene, mode) =>
-			{
-				if (scene.name == sceneName)
-				{
-					new GameObject(scene.name).AddComponent(manager);
-				}
-			};
-		}
-
-		private static void Tap(TallenorUINormalButton button)
-		{
-			button.OnPointerClick(new PointerEventData(EventSystem.current));
-		}
-
 		[Fact]
 		public void StartEntersTheCoverAndEachVisitOfMapBindsItsOwnModuleData()
 		{
@@ -60,8 +40,7 @@ namespace Game.Tests
 			GameGlobalData globalData = TallenorRoot.GetInstance<GameGlobalData>();
 			string closedPopup = null;
 			TallenorRoot.GetInstance<TallenorPopupClosedSignal>().AddListener(key => closedPopup = key);
-			PlaceOnLoad("Spa", typeof(SpaSceneManager));
-			TallenorMainController.EnterScene(TallenorSceneID.Spa);
+			Boot.Enter(TallenorSceneID.Spa, scene => new GameObject("Spa").AddComponent<SpaSceneManager>());
 			EngineHost.RunSeconds(1f);
 			Assert.NotNull(Object.FindObjectOfType<GameSceneLockManager>());
 			Assert.Equal(TallenorStoreID.Spa, MiniStoreManager.MiniStoreID);
@@ -82,8 +61,7 @@ namespace Game.Tests
 		{
 			Boot.Start();
 			GameGlobalData globalData = TallenorRoot.GetInstance<GameGlobalData>();
-			PlaceOnLoad("Spa", typeof(SpaSceneManager));
-			TallenorMainController.EnterScene(TallenorSceneID.Spa);
+			Boot.Enter(TallenorSceneID.Spa, scene => new GameObject("Spa").AddComponent<SpaSceneManager>());
 			EngineHost.RunSeconds(1f);
 			Assert.NotNull(Object.FindObjectOfType<GameSceneLockManager>());
 
@@ -97,29 +75,23 @@ namespace Game.Tests
 		[Fact]
 		public void ButtonClickReachesTheSceneByNameOrIdUnlessTouchIsOff()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
-			PlaceOnLoad("CoverPage", typeof(GameCoverSceneManage));
-			TallenorMainController.EnterScene(TallenorSceneID.CoverPage);
+			GameRecordStateModel record = Boot.Start();
+			Boot.Enter(TallenorSceneID.CoverPage, scene => new GameObject("CoverPage").AddComponent<GameCoverSceneManage>());
 			EngineHost.RunFrames(3);
 			TallenorUINormalButton skipStory = new GameObject("SkipStory").AddComponent<TallenorUINormalButton>();
 
 			TallenorMainController.Instance.TouchEnable = false;
-			Tap(skipStory);
+			Boot.Tap(skipStory);
 			Assert.NotEqual(100, record.FlowStep);
 
 			TallenorMainController.Instance.TouchEnable = true;
-			Tap(skipStory);
+			Boot.Tap(skipStory);
 			Assert.Equal(100, record.FlowStep);
 			Assert.True(TallenorRoot.GetInstance<TallenorGlobalRecordModel>().FirstTimeFlowOver);
 
-			PlaceOnLoad("Gym", typeof(GymSceneManager));
-			TallenorMainController.EnterScene(TallenorSceneID.Gym);
+			Boot.Enter(TallenorSceneID.Gym, scene => new GameObject("Gym").AddComponent<GymSceneManager>());
 			EngineHost.RunFrames(3);
-			TallenorUINormalButton back = new GameObject("BackButton").AddComponent<TallenorUINormalButton>();
-			typeof(TallenorUINormalButton).GetField("m_UseButtonID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(back, true);
-			typeof(TallenorUINormalButton).GetField("m_ButtonID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(back, TallenorUIButtonID.Common_Back);
-			Tap(back);
+			Boot.Tap(Boot.IdButton(TallenorUIButtonID.Common_Back));
 			Assert.Equal(TallenorSceneID.Map, TallenorRoot.GetInstance<GameGlobalData>().CurSceneID);
 			EngineHost.Stop();
 		}

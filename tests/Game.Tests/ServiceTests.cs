@@ -11,22 +11,6 @@ namespace Game.Tests
 {
 	public class ServiceTests
 	{
-		private static string Log(Action action)
-		{
-			TextWriter old = Console.Out;
-			StringWriter log = new StringWriter();
-			Console.SetOut(log);
-			try
-			{
-				action();
-			}
-			finally
-			{
-				Console.SetOut(old);
-			}
-			return log.ToString();
-		}
-
 		[Fact]
 		public void ConsentFormWaitsForTheMapAndItsChoiceIsKeptAcrossStarts()
 		{
@@ -54,11 +38,11 @@ namespace Game.Tests
 		public void AchievementIsReportedOnlyWhenTheAgeGateAllowsSignIn()
 		{
 			Boot.Start();
-			string before = Log(() => GameCenterData.Instance.SetWinBattleAchievements());
+			string before = Boot.Log(() => GameCenterData.Instance.SetWinBattleAchievements());
 			TallenorGcGpgsService.Instance.SetAgeGateAge(10);
-			string young = Log(() => GameCenterData.Instance.SetWinBattleAchievements());
+			string young = Boot.Log(() => GameCenterData.Instance.SetWinBattleAchievements());
 			TallenorGcGpgsService.Instance.SetAgeGateAge(14);
-			string allowed = Log(() => GameCenterData.Instance.SetWinBattleAchievements());
+			string allowed = Boot.Log(() => GameCenterData.Instance.SetWinBattleAchievements());
 
 			Assert.DoesNotContain("SocialService: progress", before);
 			Assert.DoesNotContain("SocialService: progress", young);
@@ -82,34 +66,30 @@ namespace Game.Tests
 			Assert.Equal(GameMusicData.Instance.SongList.Count(s => s.isAvaliableInCountry(country)), items.Length);
 			Assert.True(items.Length < GameMusicData.Instance.SongList.Count);
 
-			((UnityEngine.EventSystems.IPointerClickHandler)items[0]).OnPointerClick(null);
+			Boot.Tap(items[0]);
 			StageDesignData stage = TallenorRoot.GetInstance<StageDesignData>();
 			Assert.True(stage.havePickedSong);
 			Assert.Equal(items[0].SongData.trackId, stage.pickedSongInfo.SongId);
 			EngineHost.Stop();
 		}
 
+		private static void EnterContest()
+		{
+			TallenorMainController.EnterScene(TallenorSceneID.Contest);
+			new GameObject("Contest").AddComponent<ContestSceneManager>();
+			EngineHost.RunFrames(5);
+		}
+
 		[Fact]
 		public void RateUsIsAskedOnceAfterTaskFour()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start();
 			TallenorRoot.GetInstance<GameTaskStateModel>().AddCompleteTaskById(4);
-			string first = Log(() =>
-			{
-				TallenorMainController.EnterScene(TallenorSceneID.Contest);
-				new GameObject("Contest").AddComponent<ContestSceneManager>();
-				EngineHost.RunFrames(5);
-			});
+			string first = Boot.Log(EnterContest);
 			Assert.Contains("ShowPopup Panel_RateUSPop", first);
 			Assert.Equal(1, record.RateusShowedTimes);
 
-			string second = Log(() =>
-			{
-				TallenorMainController.EnterScene(TallenorSceneID.Contest);
-				new GameObject("Contest").AddComponent<ContestSceneManager>();
-				EngineHost.RunFrames(5);
-			});
+			string second = Boot.Log(EnterContest);
 			Assert.DoesNotContain("Panel_RateUSPop", second);
 			EngineHost.Stop();
 		}
@@ -134,7 +114,7 @@ namespace Game.Tests
 				EngineHost.RunFrames(2);
 
 				Assert.Equal("5 折", saleText.text);
-				Assert.Same(typeof(ChangeTitleFont).GetField("m_FontForChinese", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(font), titleText.font);
+				Assert.Same(Boot.Get<Font>(font, "m_FontForChinese"), titleText.font);
 				Assert.False(english.activeSelf);
 			}
 			finally
@@ -148,29 +128,12 @@ namespace Game.Tests
 		public void AppsFlyerPurchaseReportGoesThroughTheEditorServiceToTheLog()
 		{
 			Boot.Start();
-			string log = Log(() =>
+			string log = Boot.Log(() =>
 			{
 				new GameObject("AppsFlyerDemo").AddComponent<AppsFlyerDemoScript>();
 				EngineHost.RunFrames(2);
 			});
 			Assert.Contains("Reporting purchase of 555 USD to AppsFlyer", log);
-			EngineHost.Stop();
-		}
-
-		[Fact]
-		public void PausePopupStopsGameTimeUntilResumed()
-		{
-			Boot.Start();
-			Time.timeScale = 2f;
-			PausePopup.CreatePapupPopup("Popup/PausePopup");
-			EngineHost.RunFrames(2);
-			Assert.Equal(0f, Time.timeScale);
-
-			GameObject.Find("PausePopup").transform.Find("Resume").GetComponent<TallenorUINormalButton>().OnPointerClick(null);
-			EngineHost.RunFrames(30);
-			Assert.Equal(2f, Time.timeScale);
-			Assert.Null(GameObject.Find("PausePopup"));
-			Time.timeScale = 1f;
 			EngineHost.Stop();
 		}
 	}

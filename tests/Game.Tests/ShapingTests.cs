@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using Xunit;
 using ZenmeNia;
 
@@ -15,39 +12,30 @@ namespace Game.Tests
 		/// list is not in this scene); returns the names of the scenes loaded after it.</summary>
 		private static List<string> EnterShaping()
 		{
-			List<string> loaded = new List<string>();
-			SceneManager.sceneLoaded += (scene, mode) =>
+			List<string> loaded = Boot.Enter(TallenorSceneID.Shaping, scene =>
 			{
-				loaded.Add(scene.name);
-				if (scene.name == "Shaping")
-				{
-					GameObject root = new GameObject("Shaping");
-					root.SetActive(false);
-					MakeupNewControl makeup = root.AddComponent<MakeupNewControl>();
-					FieldInfo makeupUI = typeof(MakeupNewControl).GetField("m_UIControl", Private);
-					UnityEngine.Object.DestroyImmediate(((Component)makeupUI.GetValue(makeup)).gameObject);
-					makeupUI.SetValue(makeup, null);
-					root.AddComponent<ShapingUIControl>();
-					root.AddComponent<ShapingSceneManager>();
-					root.SetActive(true);
-				}
-			};
-			TallenorMainController.EnterScene(TallenorSceneID.Shaping);
+				GameObject root = new GameObject("Shaping");
+				root.SetActive(false);
+				MakeupNewControl makeup = root.AddComponent<MakeupNewControl>();
+				UnityEngine.Object.DestroyImmediate(Boot.Get<Component>(makeup, "m_UIControl").gameObject);
+				Boot.Set(makeup, "m_UIControl", null);
+				root.AddComponent<ShapingUIControl>();
+				root.AddComponent<ShapingSceneManager>();
+				root.SetActive(true);
+			});
 			EngineHost.RunSeconds(1f);
-			loaded.Clear();
 			return loaded;
 		}
 
-		/// <summary>The player taps the button: the one on screen with that key, else the scene's one of that name.</summary>
 		private static void Tap(string buttonKey)
 		{
-			TallenorUINormalButton button = Array.Find(UnityEngine.Object.FindObjectsOfType<TallenorUINormalButton>(), b => b.ButtonKey == buttonKey);
-			Tap(button ?? new GameObject(buttonKey).AddComponent<TallenorUINormalButton>());
+			Boot.Press(buttonKey);
+			EngineHost.RunSeconds(1f);
 		}
 
 		private static void Tap(TallenorUINormalButton button)
 		{
-			button.OnPointerClick(new PointerEventData(EventSystem.current));
+			Boot.Tap(button);
 			EngineHost.RunSeconds(1f);
 		}
 
@@ -56,17 +44,6 @@ namespace Game.Tests
 			Tap(Array.Find(UnityEngine.Object.FindObjectsOfType<ShapingCategoryButton>(), b => b.CategoryData.Category == category));
 			Tap(Array.Find(UnityEngine.Object.FindObjectsOfType<ShapingItemButton>(), b => b.ShapingItemData.m_Index == index));
 		}
-
-		/// <summary>A button that reports its ID, as the scene or popup file sets it up.</summary>
-		private static TallenorUINormalButton IdButton(TallenorUIButtonID buttonID)
-		{
-			TallenorUINormalButton button = new GameObject(buttonID.ToString()).AddComponent<TallenorUINormalButton>();
-			typeof(TallenorUINormalButton).GetField("m_UseButtonID", Private).SetValue(button, true);
-			typeof(TallenorUINormalButton).GetField("m_ButtonID", Private).SetValue(button, buttonID);
-			return button;
-		}
-
-		private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
 
 		[Fact]
 		public void ChoosingAGirlAndTwoShapesIsSavedAndLoadedBack()
@@ -101,25 +78,22 @@ namespace Game.Tests
 		public void CompletingTheFirstShapingSetsFlowStep2SavedAndGoesToTheMap()
 		{
 			string folder = Boot.NewDataFolder();
-			Boot.Start(folder);
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start(folder);
 			record.FlowStep = 1;
 			List<string> loaded = EnterShaping();
 			Assert.False(UnityEngine.Object.FindObjectOfType<ShapingSceneManager>().editNameBtn.activeSelf);
-			Tap(IdButton(TallenorUIButtonID.Common_Complete));
+			Tap(Boot.IdButton(TallenorUIButtonID.Common_Complete));
 			Assert.Equal(new[] { "Map" }, loaded);
 			EngineHost.Stop();
 
-			Boot.Start(folder);
-			Assert.Equal(2, TallenorRoot.GetInstance<GameRecordStateModel>().FlowStep);
+			Assert.Equal(2, Boot.Start(folder).FlowStep);
 			EngineHost.Stop();
 		}
 
 		[Fact]
 		public void AfterTheFlowTheNameCanBeChangedAndIsSaved()
 		{
-			Boot.Start();
-			TallenorRoot.GetInstance<GameRecordStateModel>().FlowStep = 7;
+			Boot.StartPastFlow();
 			EnterShaping();
 			Assert.True(UnityEngine.Object.FindObjectOfType<ShapingSceneManager>().editNameBtn.activeSelf);
 			Tap("rename");
@@ -129,6 +103,15 @@ namespace Game.Tests
 			Assert.Equal("Zoe", TallenorRoot.GetInstance<GameGlobalData>().curRoleInfos.name);
 			Assert.Equal("Zoe", GameObject.Find("m_NameText").GetComponent<UnityEngine.UI.Text>().text);
 			Assert.False(TallenorMainController.isPopupShowing);
+			EngineHost.Stop();
+		}
+
+		[Fact]
+		public void AFreshPlayerComesWithHerHairAndHerMapAvatarIsTaken()
+		{
+			Boot.Start();
+			GameMapSceneManager map = MapTests.EnterMap();
+			Assert.True(System.IO.File.Exists(map.GetTexturePersistentDataPath("characterAvatarImageSamll")));
 			EngineHost.Stop();
 		}
 	}

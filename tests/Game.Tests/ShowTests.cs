@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
@@ -20,12 +17,8 @@ namespace Game.Tests
 		private static ShowSceneManager EnterShow()
 		{
 			ShowSceneManager manager = null;
-			SceneManager.sceneLoaded += (scene, mode) =>
+			Boot.Enter(TallenorSceneID.Show, scene =>
 			{
-				if (scene.name != "Show")
-				{
-					return;
-				}
 				GameObject root = new GameObject("Show");
 				root.AddComponent<GameTaskManager>();
 				manager = root.AddComponent<ShowSceneManager>();
@@ -33,45 +26,22 @@ namespace Game.Tests
 				manager.stageDesignControl.itemsGride.gameObject.AddComponent<CanvasGroup>();
 				manager.stageDesignControl.itemsGride.transform.parent.gameObject.AddComponent<ScrollRect>();
 				manager.movesDesignControl.gameObject.AddComponent<SetCanvasBounds>();
-				GameObject slots = (GameObject)Field(typeof(GameDanceSelectDanceUIControl), "m_SelectSkillTrans").GetValue(manager.movesDesignControl);
-				object showMovesButton = Field(typeof(GameDanceSelectDanceUIControl), "m_ShowSkillBtn").GetValue(manager.movesDesignControl);
-				Field(typeof(GameDanceShowSkillButton), "m_Icon").SetValue(showMovesButton, new[] { new GameObject().AddComponent<Image>(), new GameObject().AddComponent<Image>() });
+				GameObject slots = Boot.Get<GameObject>(manager.movesDesignControl, "m_SelectSkillTrans");
+				Boot.Set(Boot.Get<object>(manager.movesDesignControl, "m_ShowSkillBtn"), "m_Icon", new[] { new GameObject().AddComponent<Image>(), new GameObject().AddComponent<Image>() });
 				for (int i = 0; i < 4; i++)
 				{
-					GameObject slot = new GameObject("Slot" + i);
-					slot.transform.SetParent(slots.transform, false);
-					slot.AddComponent<GameDanceSelectSkillItemButton>();
+					Boot.Child(slots, "Slot" + i).AddComponent<GameDanceSelectSkillItemButton>();
 				}
 				s_Slots = slots.GetComponentsInChildren<GameDanceSelectSkillItemButton>(true);
 				for (int i = 0; i < 4; i++)
 				{
-					GameObject progress = new GameObject("Progress" + i);
-					progress.transform.SetParent(manager.playDanceControl.prgressUI.transform, false);
+					GameObject progress = Boot.Child(manager.playDanceControl.prgressUI, "Progress" + i);
 					progress.AddComponent<Image>();
-					new GameObject("Done").transform.SetParent(progress.transform, false);
+					Boot.Child(progress, "Done");
 				}
-			};
-			TallenorMainController.EnterScene(TallenorSceneID.Show);
+			});
 			EngineHost.RunSeconds(3f);
 			return manager;
-		}
-
-		private static FieldInfo Field(Type type, string name)
-		{
-			return type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-		}
-
-		private static void Tap(TallenorUINormalButton button)
-		{
-			PointerEventData data = new PointerEventData(EventSystem.current);
-			button.OnPointerDown(data);
-			button.OnPointerUp(data);
-			button.OnPointerClick(data);
-		}
-
-		private static void Press(string buttonKey)
-		{
-			Tap(new GameObject(buttonKey).AddComponent<TallenorUINormalButton>());
 		}
 
 		private static StageDesignItemButton StageItem(Predicate<StageDesignItemButton> match)
@@ -83,7 +53,7 @@ namespace Game.Tests
 		/// dance; returns the chosen move indices.</summary>
 		private static List<int> ChooseMovesAndDance(ShowSceneManager manager)
 		{
-			Press("GotoSelectMove");
+			Boot.Press("GotoSelectMove");
 			EngineHost.RunSeconds(1f);
 			List<GameSkillsData> moves = TallenorRoot.GetInstance<GameGlobalData>().GetSkillItemList(DanceType.Ballet);
 			List<int> chosen = new List<int>();
@@ -96,21 +66,20 @@ namespace Game.Tests
 				}
 			}
 			Assert.True(manager.movesDesignControl.IsFillOver());
-			Press("ToDance");
+			Boot.Press("ToDance");
 			return chosen;
 		}
 
 		[Fact]
 		public void ShowWithChosenStageAndMovesEndsWithTheGradeAndXPOfItsScore()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start();
 			GameGlobalData globalData = TallenorRoot.GetInstance<GameGlobalData>();
 			int xpBefore = record.CurSemesterPoint;
 			ShowSceneManager manager = EnterShow();
 
 			StageDesignItemButton stageItem = StageItem(b => b.selfData.lockType == TallenorLockType.Non && !b.isSelect);
-			Tap(stageItem);
+			Boot.Tap(stageItem);
 			EngineHost.RunSeconds(0.5f);
 			Assert.True(stageItem.isSelect);
 
@@ -146,11 +115,11 @@ namespace Game.Tests
 			Boot.Start();
 			EnterShow();
 			StageDesignData stageData = TallenorRoot.GetInstance<StageDesignData>();
-			Tap(StageItem(b => b.selfData.lockType == TallenorLockType.Non && !b.isSelect));
+			Boot.Tap(StageItem(b => b.selfData.lockType == TallenorLockType.Non && !b.isSelect));
 			EngineHost.RunSeconds(0.5f);
 			StageDesignItemButton locked = StageItem(b => b.selfData.lockType == TallenorLockType.IAP);
 
-			Tap(locked);
+			Boot.Tap(locked);
 			EngineHost.RunSeconds(0.5f);
 			Assert.False(locked.isSelect);
 			Assert.False(stageData.haveSelect(locked.selfData.instancePrefab));
@@ -170,7 +139,7 @@ namespace Game.Tests
 			float tapTime = Time.time - danceStart;
 			foreach (DanceEffectItemButton effect in UnityEngine.Object.FindObjectsOfType<DanceEffectItemButton>())
 			{
-				Tap(effect);
+				Boot.Tap(effect);
 				if (globalData.CurPlayerEffectData.Count > 0)
 				{
 					GameSceneEffectData logged = globalData.CurPlayerEffectData[0];

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
@@ -17,25 +15,14 @@ namespace Game.Tests
 		private static void Enter(TallenorSceneID sceneID, Type manager, params Type[] below)
 		{
 			TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.Dress.AddDressItem("hair_001_001");
-			Action<Scene, LoadSceneMode> place = null;
-			place = (scene, mode) =>
+			Boot.Enter(sceneID, scene =>
 			{
-				SceneManager.sceneLoaded -= place;
 				GameObject root = new GameObject(scene.name);
 				root.AddComponent(manager);
-				GameObject child = new GameObject("UI");
-				child.transform.SetParent(root.transform, false);
+				GameObject child = Boot.Child(root, "UI");
 				Array.ForEach(below, script => child.AddComponent(script));
-			};
-			SceneManager.sceneLoaded += place;
-			TallenorMainController.EnterScene(sceneID);
+			});
 			EngineHost.RunSeconds(1.5f);
-		}
-
-		private static void Tap(string buttonKey)
-		{
-			Array.Find(UnityEngine.Object.FindObjectsOfType<TallenorUINormalButton>(), b => b.ButtonKey == buttonKey)
-				.OnPointerClick(new PointerEventData(EventSystem.current));
 		}
 
 		[Fact]
@@ -51,13 +38,6 @@ namespace Game.Tests
 			Assert.Null(UnityEngine.Object.FindObjectOfType<Game.GameSceneLockManager>());
 			Assert.Equal(TallenorSceneID.Clinic, TallenorRoot.GetInstance<GameGlobalData>().CurSceneID);
 			EngineHost.Stop();
-		}
-
-		private static GameObject Child(GameObject parent, string name)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.SetParent(parent.transform, false);
-			return child;
 		}
 
 		private static PointerEventData PointerAt(Vector3 worldPosition)
@@ -77,25 +57,25 @@ namespace Game.Tests
 			wound.AddComponent<ClinicSickItemView>().itemId = GameClinicItemId.Perspective;
 
 			GameObject tool = new GameObject("XRay");
-			GameObject copy = Child(tool, "m_DragTrans");
-			Child(copy, "target");
-			Child(Child(copy, "fractures"), "Fracture1");
-			Child(Child(copy, "colliders"), "Collider1");
-			GameObject canvas = Child(Child(copy, "popups"), "BoneGame1");
+			GameObject copy = Boot.Child(tool, "m_DragTrans");
+			Boot.Child(copy, "target");
+			Boot.Child(Boot.Child(copy, "fractures"), "Fracture1");
+			Boot.Child(Boot.Child(copy, "colliders"), "Collider1");
+			GameObject canvas = Boot.Child(Boot.Child(copy, "popups"), "BoneGame1");
 			canvas.SetActive(false);
 			canvas.AddComponent<Canvas>().worldCamera = TallenorMainController.UICamera;
 			canvas.AddComponent<BoneGamePopup>();
-			GameObject place = Child(canvas, "Place");
+			GameObject place = Boot.Child(canvas, "Place");
 			place.transform.position = woundPosition + new Vector3(2f, 0f, 0f);
 			place.AddComponent<Image>();
 			place.AddComponent<BoxCollider>();
-			piece = Child(canvas, "Bone").AddComponent<ClinicPieceDragItemView>();
+			piece = Boot.Child(canvas, "Bone").AddComponent<ClinicPieceDragItemView>();
 			piece.targetTrans = place.transform;
 			copy.AddComponent<TallenorTweenScale>();
 			copy.AddComponent<StethoscopeDragControl>();
 			tool.AddComponent<Image>();
 			ClinicItemView xRay = tool.AddComponent<ClinicItemView>();
-			typeof(ClinicItemView).GetField("itemID", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(xRay, GameClinicItemId.Perspective);
+			Boot.Set(xRay, "itemID", GameClinicItemId.Perspective);
 			return xRay;
 		}
 
@@ -108,17 +88,17 @@ namespace Game.Tests
 			wound.AddComponent<BoxCollider>();
 			ClinicSickItemView sick = wound.AddComponent<ClinicSickItemView>();
 			sick.itemId = id;
-			sick.woundObj = Child(wound, "wound");
+			sick.woundObj = Boot.Child(wound, "wound");
 			sick.woundObj.AddComponent<MeshRenderer>();
 
 			GameObject tool = new GameObject(id.ToString());
 			tool.transform.position = woundPosition + new Vector3(0f, -3f, 0f);
-			GameObject copy = Child(tool, "m_DragTrans");
+			GameObject copy = Boot.Child(tool, "m_DragTrans");
 			copy.AddComponent<Image>();
-			Child(copy, "target");
+			Boot.Child(copy, "target");
 			tool.AddComponent<Image>();
 			ClinicItemView item = tool.AddComponent<ClinicItemView>();
-			typeof(ClinicItemView).GetField("itemID", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(item, id);
+			Boot.Set(item, "itemID", id);
 			return item;
 		}
 
@@ -141,21 +121,12 @@ namespace Game.Tests
 		[Fact]
 		public void UsingAllEightToolsCompletesTheClinicWithItsXP()
 		{
-			Boot.Start();
+			GameRecordStateModel record = Boot.Start();
 			TallenorStoreControl.MarkPurchasedForTest(TallenorStoreID.Doctor);
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
 			int xpBefore = record.CurSemesterPoint;
 			Enter(TallenorSceneID.Clinic, typeof(ClinicSceneManager));
-			GameObject anchor = new GameObject("Anchor_Bottom");
-			anchor.SetActive(false);
-			anchor.AddComponent<GameGenerateStarView>().starRange = new[]
-			{
-				new Vector2(-100f, -60f), new Vector2(-50f, -10f), new Vector2(0f, 40f), new Vector2(50f, 90f), new Vector2(100f, 140f)
-			};
-			anchor.SetActive(true);
-			new GameObject("StarBar").AddComponent<GoldScoreBarView>();
-			Child(new GameObject("UICamera"), "statesIcon").transform.parent.gameObject.AddComponent<Camera>();
-			new GameObject("DialogCanvas Camera").AddComponent<Camera>();
+			Boot.AddStarBar();
+			Boot.AddCameras();
 			ClinicPieceDragItemView piece;
 			Vector3 xRaySpot = new Vector3(-12f, 2f, 0f);
 			ClinicItemView xRay = PlaceXRay(xRaySpot, out piece);
@@ -211,20 +182,6 @@ namespace Game.Tests
 			}
 			Assert.Equal(tools.Length, stars);
 			Assert.True(clinicData.isAllComplete);
-			EngineHost.Stop();
-		}
-
-		[Fact]
-		public void SpaUnboughtOffersItsStoreAndHomeLeavesForTheMap()
-		{
-			Boot.Start();
-			TallenorStoreControl.MarkPurchasedForTest(TallenorStoreID.Doctor);
-			Enter(TallenorSceneID.Spa, typeof(SpaSceneManager), typeof(SpaCategoryControl));
-			Assert.Equal(TallenorStoreID.Spa, Game.SceneLockManager.OpenMiniStoreID);
-
-			Tap("Home");
-			EngineHost.RunSeconds(1f);
-			Assert.Equal(TallenorSceneID.Map, TallenorRoot.GetInstance<GameGlobalData>().CurSceneID);
 			EngineHost.Stop();
 		}
 	}

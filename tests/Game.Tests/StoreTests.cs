@@ -33,9 +33,9 @@ namespace Game.Tests
 			Assert.Equal(TallenorStoreID.Spa, MiniStoreManager.MiniStoreID);
 
 			TallenorStoreItemButton item = popup.storeItemsParent.GetComponentInChildren<TallenorStoreItemButton>();
-			item.OnPointerClick(null);
+			Boot.Tap(item);
 			GameNoadsButton noAds = new GameObject("NoAds").AddComponent<GameNoadsButton>();
-			noAds.OnPointerClick(null);
+			Boot.Tap(noAds);
 			EngineHost.RunSeconds(1f);
 			Assert.Equal(PurchaseIAPResultCode.Failed, result[0].result);
 			Assert.False(globalData.IsPurchased(item.StoreID));
@@ -64,7 +64,7 @@ namespace Game.Tests
 			classItem.SetActive(true);
 			EngineHost.RunFrames(1);
 
-			classButton.OnPointerClick(null);
+			Boot.Tap(classButton);
 			EngineHost.RunFrames(1);
 			Assert.True(lockControl.IsLocked);
 			Assert.Equal(TallenorStoreID.JazzPack, MiniStoreManager.MiniStoreID);

@@ -9,21 +9,25 @@ namespace Game.Tests
 {
 	public class TaskTests
 	{
-		[Fact]
-		public void CompletingASceneTicksItsMissionAndTheFinishedMissionGivesItsXP()
+		/// <summary>On the Map with mission 1 (complete the ballet studio) received, the player completes
+		/// the ballet studio.</summary>
+		private static GameTaskStateModel CompleteTheBalletMission()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
-			record.FlowStep = 7;
 			GameTaskStateModel tasks = TallenorRoot.GetInstance<GameTaskStateModel>();
 			tasks.AddNewTaskData(tasks.GetMissonById(1));
 			MapTests.EnterMap();
-			GameGlobalData global = TallenorRoot.GetInstance<GameGlobalData>();
-			int xp = record.CurSemesterPoint;
-
-			global.curCompleteScene = TallenorSceneID.DanceStudioBallet;
+			TallenorRoot.GetInstance<GameGlobalData>().curCompleteScene = TallenorSceneID.DanceStudioBallet;
 			GameTaskManager.Instance.CheckTaskStatus();
 			EngineHost.RunSeconds(4f);
+			return tasks;
+		}
+
+		[Fact]
+		public void CompletingASceneTicksItsMissionAndTheFinishedMissionGivesItsXP()
+		{
+			GameRecordStateModel record = Boot.StartPastFlow();
+			int xp = record.CurSemesterPoint;
+			GameTaskStateModel tasks = CompleteTheBalletMission();
 			Assert.True(tasks.IsTaskCompleted(1));
 			Assert.False(tasks.taskRecordList.Exists(t => t.taskId == 1));
 			Assert.Equal(xp + TallenorRoot.GetInstance<GameGLDData>().m_EpisodePlanData.m_LevelProgressionXP_Mission, record.CurSemesterPoint);
@@ -33,15 +37,8 @@ namespace Game.Tests
 		[Fact]
 		public void ASideMissionComesWithinTheDesignDelayAfterAFinishedMission()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
-			record.FlowStep = 7;
-			GameTaskStateModel tasks = TallenorRoot.GetInstance<GameTaskStateModel>();
-			tasks.AddNewTaskData(tasks.GetMissonById(1));
-			MapTests.EnterMap();
-			TallenorRoot.GetInstance<GameGlobalData>().curCompleteScene = TallenorSceneID.DanceStudioBallet;
-			GameTaskManager.Instance.CheckTaskStatus();
-			EngineHost.RunSeconds(4f);
+			Boot.StartPastFlow();
+			GameTaskStateModel tasks = CompleteTheBalletMission();
 			tasks.genericMissionEnable = true;
 			GameMissionGLD delay = TallenorRoot.GetInstance<GameGLDData>().missionGLD;
 
@@ -56,9 +53,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheRankPlacesThePlayerAmongTheDancersByFans()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
-			record.FlowStep = 7;
+			GameRecordStateModel record = Boot.StartPastFlow();
 			record.CharacterFans = 30;
 			MapTests.EnterMap();
 			int above = RankItemData.Instance.AllVideosData.rankVideoData.FindAll(d => d.fansNum > 30).Count;
@@ -73,16 +68,15 @@ namespace Game.Tests
 		{
 			SelectCountryPopup popup = TallenorLoad.Instantiate<SelectCountryPopup>("SelectCountryPopup", TallenorMainController.Canvas_UI.transform);
 			EngineHost.RunFrames(2);
-			MapTests.Tap(Array.Find(popup.GetComponentsInChildren<SelectCountryItemButton>(), b => b.CountryName == name));
-			MapTests.Tap(popup.transform.Find("SelectOk").GetComponent<TallenorUINormalButton>());
+			Boot.Tap(Array.Find(popup.GetComponentsInChildren<SelectCountryItemButton>(), b => b.CountryName == name));
+			Boot.Tap(popup.transform.Find("SelectOk").GetComponent<TallenorUINormalButton>());
 			EngineHost.RunSeconds(1f);
 		}
 
 		[Fact]
 		public void ChoosingACountryFromTheLoadedListSavesItAndSwapsItWithTheRivalInTheScores()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start();
 			GameCountryScoreStateModel scores = TallenorRoot.GetInstance<GameCountryScoreStateModel>();
 			record.FlowStep = 7;
 			MapTests.EnterMap();
@@ -103,9 +97,7 @@ namespace Game.Tests
 		[Fact]
 		public void ReachingTheXPNeedWithTheStoryDoneMovesToTheNextSemesterAndGivesATicket()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
-			record.FlowStep = 7;
+			GameRecordStateModel record = Boot.StartPastFlow();
 			GameTaskStateModel tasks = TallenorRoot.GetInstance<GameTaskStateModel>();
 			record.CurSemesterPoint = TallenorRoot.GetInstance<GameGLDData>().m_EpisodePlanData.GetCourse(1).m_NextCourseNeedXP;
 			MapTests.EnterMap();
@@ -116,12 +108,12 @@ namespace Game.Tests
 			GameReportCardPopup reportCard = UnityEngine.Object.FindObjectOfType<GameReportCardPopup>();
 			Assert.NotNull(reportCard);
 			EngineHost.RunSeconds(1f);
-			MapTests.Tap(reportCard.transform.Find("Close").GetComponent<TallenorUINormalButton>());
+			Boot.Tap(reportCard.transform.Find("Close").GetComponent<TallenorUINormalButton>());
 			EngineHost.RunSeconds(1f);
 			GameTopDancersPopup topDancers = UnityEngine.Object.FindObjectOfType<GameTopDancersPopup>();
 			Assert.NotNull(topDancers);
 			EngineHost.RunSeconds(2f);
-			MapTests.Tap(topDancers.transform.Find("Close").GetComponent<TallenorUINormalButton>());
+			Boot.Tap(topDancers.transform.Find("Close").GetComponent<TallenorUINormalButton>());
 			EngineHost.RunSeconds(4f);
 			Assert.Equal(2, record.CurSemester);
 			Assert.Equal(1, record.ContestTickets);
@@ -132,9 +124,7 @@ namespace Game.Tests
 		[Fact]
 		public void SpecialOfferShowsOncePerSessionPastTheThresholdsUntilAFullPackIsBought()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
-			record.FlowStep = 7;
+			GameRecordStateModel record = Boot.StartPastFlow();
 			TallenorGlobalRecordModel session = TallenorRoot.GetInstance<TallenorGlobalRecordModel>();
 			session.GameDuration = 41;
 			session.SessionNumber = 2;
@@ -158,23 +148,21 @@ namespace Game.Tests
 		[Fact]
 		public void DanceChallengeComesSoonThenGivesATicketWhenItsTimerEnds()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
-			record.FlowStep = 7;
+			GameRecordStateModel record = Boot.StartPastFlow();
 			TallenorRoot.GetInstance<TallenorGlobalRecordModel>().FirstTimeFlowOver = true;
 			MapTests.EnterMap();
 			GameObject comeSoon = GameObject.Find("GameDanceChallengeComeSoonPopup");
 			Assert.NotNull(comeSoon);
 			Assert.True(record.WaitTimeForDanceChallenge);
 			Assert.InRange((record.DanceChallengeTime - DateTime.Now).TotalHours, 11.9, 12);
-			MapTests.Tap(comeSoon.transform.Find("Close").GetComponent<TallenorUINormalButton>());
+			Boot.Tap(comeSoon.transform.Find("Close").GetComponent<TallenorUINormalButton>());
 			EngineHost.RunSeconds(4f);
 			Assert.Equal(0, record.ContestTickets);
 
 			record.DanceChallengeTime = DateTime.Now.AddSeconds(-1);
 			MapTests.EnterMap();
 			GameObject challenge = GameObject.Find("GameDanceChallengePopup");
-			MapTests.Tap(challenge.transform.Find("dancechallenge_ok").GetComponent<TallenorUINormalButton>());
+			Boot.Tap(challenge.transform.Find("dancechallenge_ok").GetComponent<TallenorUINormalButton>());
 			EngineHost.RunSeconds(3f);
 			Assert.Equal(1, record.ContestTickets);
 			Assert.True(record.CanChallenge);
@@ -185,9 +173,7 @@ namespace Game.Tests
 		[Fact]
 		public void ChoosingTheNextClassSetsItsDanceTypeAndLevel()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
-			record.FlowStep = 7;
+			GameRecordStateModel record = Boot.StartPastFlow();
 			record.CurSemester = 2;
 			record.IsNewSemester = true;
 			record.SetDanceTypeLevel(DanceType.Ballet, 0);
@@ -196,7 +182,7 @@ namespace Game.Tests
 			EngineHost.RunSeconds(2f);
 			GameChooseSemesterPopup popup = UnityEngine.Object.FindObjectOfType<GameChooseSemesterPopup>();
 			GameClassButton hiphop = Array.Find(popup.GetComponentsInChildren<GameClassButton>(), b => b.ClassData.m_DanceType == DanceType.Hiphop);
-			MapTests.Tap(hiphop);
+			Boot.Tap(hiphop);
 			EngineHost.RunSeconds(2f);
 			Assert.Equal(DanceType.Hiphop, record.curSelectDanceType);
 			Assert.Equal(0, record.GetDanceTypeLevel(DanceType.Hiphop));
@@ -209,8 +195,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheTicketPopupsRewardedVideoGivesOneTicketOnlyWhenWatched()
 		{
-			Boot.Start();
-			GameRecordStateModel record = TallenorRoot.GetInstance<GameRecordStateModel>();
+			GameRecordStateModel record = Boot.Start();
 			record.ContestTickets = 0;
 			TallenorMainController.EnterScene(TallenorSceneID.Contest);
 			new GameObject("Contest").AddComponent<ContestSceneManager>();
@@ -222,7 +207,7 @@ namespace Game.Tests
 			EngineHost.RunFrames(2);
 			GameElementData requested = null;
 			TallenorRoot.GetInstance<RequestRewardedAdsSignal>().AddListener(data => requested = data);
-			MapTests.Tap(GameObject.Find("RequestRV").GetComponent<TallenorUINormalButton>());
+			Boot.Tap(GameObject.Find("RequestRV").GetComponent<TallenorUINormalButton>());
 			Assert.Equal("rewardcontestticket", requested.key);
 			Assert.Equal(0, record.ContestTickets);
 

@@ -31,10 +31,8 @@ namespace Game
             {
                 JsonData row = courses[i];
                 GameCourse course = new GameCourse();
-                course.m_CourseID = (int)row["id"];
                 course.m_NextCourseNeedXP = (int)row["needXP"];
                 course.m_IsFinalExam = (bool)row["finalExam"];
-                course.m_IsUnlockPack = (bool)row["unlockPack"];
                 course.m_ContainMission = new List<int>();
                 JsonData missions = row["missions"];
                 for (int j = 0; j < missions.Count; j++)
@@ -51,8 +49,6 @@ namespace Game
                 GameClassData classData = new GameClassData();
                 classData.m_DanceType = GameGLDData.ParseDance((string)row["dance"]);
                 classData.m_DanceLevel = (int)row["level"];
-                classData.m_DanceName = (string)row["name"];
-                classData.m_UnlockPack = (int)row["unlockPack"];
                 m_ClassDatas.Add(classData);
             }
 
@@ -77,16 +73,7 @@ namespace Game
         /// </summary>
         public GameCourse GetCourse(int pSemester)
         {
-            int index = pSemester - 1;
-            if (index < 0)
-            {
-                index = 0;
-            }
-            if (index >= m_Courses.Count)
-            {
-                index = m_Courses.Count - 1;
-            }
-            return m_Courses[index];
+            return GameGLDData.Row(m_Courses, pSemester - 1);
         }
 
         public GameClassData GetClassData(DanceType pType, int pLevel)

@@ -102,6 +102,15 @@ namespace Game
             return (float)(double)pValue;
         }
 
+        /// <summary>
+        /// The row at pIndex of a design table; indices before the first or past the last row give
+        /// that row.
+        /// </summary>
+        public static T Row<T>(List<T> pRows, int pIndex)
+        {
+            return pRows[Math.Max(0, Math.Min(pIndex, pRows.Count - 1))];
+        }
+
         public static DanceType ParseDance(string pName)
         {
             return (DanceType)Enum.Parse(typeof(DanceType), pName);

@@ -41,7 +41,6 @@ namespace Game
             {
                 JsonData row = skillLevels[i];
                 GameSkillLevelData data = new GameSkillLevelData();
-                data.level = i + 1;
                 data.startingSequenceLength = (int)row["startingSequenceLength"];
                 data.star1 = (int)row["star1"];
                 data.star2 = (int)row["star2"];
@@ -53,7 +52,7 @@ namespace Game
 
         public int GetXPGained(int pStars)
         {
-            return m_XPGained[Clamp(pStars, m_XPGained.Count)];
+            return GameGLDData.Row(m_XPGained, pStars);
         }
 
         /// <summary>
@@ -61,22 +60,12 @@ namespace Game
         /// </summary>
         public float GetProgressGained(int pStars, int pLevel)
         {
-            List<float> row = m_ProgressGained[Clamp(pLevel - 1, m_ProgressGained.Count)];
-            return row[Clamp(pStars, row.Count)];
+            return GameGLDData.Row(GameGLDData.Row(m_ProgressGained, pLevel - 1), pStars);
         }
 
         public GameSkillLevelData GetSkillLevelData(int pLevel)
         {
-            return m_SkillLevels[Clamp(pLevel - 1, m_SkillLevels.Count)];
-        }
-
-        private static int Clamp(int pIndex, int pCount)
-        {
-            if (pIndex < 0)
-            {
-                return 0;
-            }
-            return pIndex < pCount ? pIndex : pCount - 1;
+            return GameGLDData.Row(m_SkillLevels, pLevel - 1);
         }
     }
 }

@@ -56,7 +56,7 @@ namespace Game
         /// </summary>
         public GameSkillLevelScore GetSkillLevelScore(int pLevel)
         {
-            return m_SkillLevelScores[Clamp(pLevel - 1, m_SkillLevelScores.Count)];
+            return GameGLDData.Row(m_SkillLevelScores, pLevel - 1);
         }
 
         /// <summary>
@@ -65,16 +65,7 @@ namespace Game
         /// </summary>
         public GameBattleScore GetBattleScore(int pCompleteTimes)
         {
-            return m_BattleScores[Clamp(pCompleteTimes, m_BattleScores.Count)];
-        }
-
-        private static int Clamp(int pIndex, int pCount)
-        {
-            if (pIndex < 0)
-            {
-                return 0;
-            }
-            return pIndex < pCount ? pIndex : pCount - 1;
+            return GameGLDData.Row(m_BattleScores, pCompleteTimes);
         }
     }
 }

@@ -6,7 +6,6 @@ namespace Game
     /// </summary>
     public class GameSkillLevelData
     {
-        public int level;
         public int startingSequenceLength;
         public int star1;
         public int star2;

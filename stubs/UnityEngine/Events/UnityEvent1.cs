@@ -17,9 +17,14 @@ namespace UnityEngine.Events
             m_Listeners.Remove(call);
         }
 
-        public void RemoveAllListeners()
+        /// <summary>A control's value setter: stores value and calls the listeners if that changed it.</summary>
+        internal void Change(ref T0 field, T0 value)
         {
-            m_Listeners.Clear();
+            if (!EqualityComparer<T0>.Default.Equals(field, value))
+            {
+                field = value;
+                Invoke(value);
+            }
         }
 
         public void Invoke(T0 arg0)

@@ -1,23 +1,14 @@
-// Stand-in for the engine's UI Button: a click (routed to OnPointerClick) calls the onClick listeners.
+// Stand-in for the engine's UI Button: onClick keeps the listeners a click calls.
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent
         {
         }
 
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled)
-            {
-                onClick.Invoke();
-            }
-        }
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 }

@@ -1,10 +1,8 @@
-// Stand-in for the engine's UI Dropdown: holds the chosen option index.
+// Stand-in for the engine's UI Dropdown: the chosen option index; nobody picks here, so it stays the first.
 namespace UnityEngine.UI
 {
     public class Dropdown : Selectable
     {
-        private int m_Value;
-
-        public int value { get { return m_Value; } set { m_Value = value; } }
+        public int value { get; }
     }
 }

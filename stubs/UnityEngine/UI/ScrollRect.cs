@@ -12,29 +12,19 @@ namespace UnityEngine.UI
         }
 
         private Vector2 m_NormalizedPosition;
-        private Vector2 m_Velocity;
 
-        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
+        public ScrollRectEvent onValueChanged { get; } = new ScrollRectEvent();
 
         public Vector2 normalizedPosition
         {
-            get { return m_NormalizedPosition; }
-            set
-            {
-                if (m_NormalizedPosition != value)
-                {
-                    m_NormalizedPosition = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
+            set { onValueChanged.Change(ref m_NormalizedPosition, value); }
         }
 
         /// <summary>Kept as set: nothing moves the content here.</summary>
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
+        public Vector2 velocity { get; set; }
 
         public float horizontalNormalizedPosition
         {
-            get { return m_NormalizedPosition.x; }
             set { normalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
         }
     }

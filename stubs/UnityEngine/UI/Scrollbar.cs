@@ -11,20 +11,12 @@ namespace UnityEngine.UI
 
         private float m_Value;
 
-        public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
+        public ScrollEvent onValueChanged { get; } = new ScrollEvent();
 
         public float value
         {
             get { return m_Value; }
-            set
-            {
-                value = Mathf.Clamp01(value);
-                if (m_Value != value)
-                {
-                    m_Value = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
+            set { onValueChanged.Change(ref m_Value, Mathf.Clamp01(value)); }
         }
     }
 }

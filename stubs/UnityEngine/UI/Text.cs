@@ -7,7 +7,6 @@ namespace UnityEngine.UI
         private string m_Text = "";
         private Font m_Font;
         private int m_FontSize = 14;
-        private float m_LineSpacing = 1f;
 
         public string text
         {
@@ -17,7 +16,7 @@ namespace UnityEngine.UI
 
         public Font font { get { return m_Font; } set { m_Font = value; } }
         public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
-        public float lineSpacing { get { return m_LineSpacing; } set { m_LineSpacing = value; } }
+        public float lineSpacing { get { return 1f; } }
 
         public float preferredHeight
         {

@@ -11,19 +11,12 @@ namespace UnityEngine.UI
 
         private bool m_IsOn;
 
-        public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+        public ToggleEvent onValueChanged { get; } = new ToggleEvent();
 
         public bool isOn
         {
             get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn != value)
-                {
-                    m_IsOn = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
+            set { onValueChanged.Change(ref m_IsOn, value); }
         }
     }
 }
