@@ -8,12 +8,12 @@ using ZenmeNia;
 namespace Game
 {
     /// <summary>
-    /// Runs the story dialogues. The story is the ordered list in the "GameDialogueData" data file;
-    /// the record model keeps the last dialogue played. At a trigger, the next dialogue in the
-    /// list plays when it belongs to that scene and trigger: the scene brings its characters in,
-    /// each line shows in the story dialog (player on the right, others on the left), the scene
-    /// takes its characters out, and the dialogue becomes the last one played. Club dialogues
-    /// (ShowDialogueNormal) play by id outside the story order.
+    /// Runs the dialogues of the "GameDialogueData" data file, listed in the order of their ids; the
+    /// record model keeps the last story dialogue played. At a trigger, the next story dialogue plays
+    /// when it belongs to that scene and trigger: the scene brings its characters in, each text shows
+    /// in the story dialog on its speaker's side and waits for its button, the scene takes its
+    /// characters out, and the dialogue becomes the last one played. Club dialogues have no trigger
+    /// and play by id (ShowDialogueNormal).
     /// </summary>
     public class GameDialogueControl
     {
@@ -27,7 +27,7 @@ namespace Game
 
         public bool m_IsTalking;
 
-        private List<DialogueEntry> m_Story;
+        private List<StoryDialogue> m_Dialogues;
 
         /// <summary>
         /// Whether the last dialogue played offers a second, random dance class.
@@ -36,109 +36,89 @@ namespace Game
         {
             get
             {
-                DialogueEntry tEntry = Find(recordStateModel.CurDialogueID.ToString());
-                return tEntry != null && tEntry.randomDanceType;
+                StoryDialogue tDialogue = Find(recordStateModel.CurDialogueID);
+                return tDialogue != null && tDialogue.m_IsRandomDanceType;
             }
         }
 
         public IEnumerator CheckDialogue(GameGenericSceneBase pScene, TallenorSceneID pSceneID, DialogueTriggerType pTrigger)
         {
-            DialogueEntry tNext = NextStoryEntry();
-            if (tNext == null || tNext.scene != pSceneID.ToString() || tNext.trigger != pTrigger.ToString())
+            StoryDialogue tNext = Dialogues.Find(d => d.m_TriggerType != null && d.m_DialogueID > recordStateModel.CurDialogueID);
+            if (tNext == null || tNext.m_SceneID != pSceneID.ToString() || tNext.m_TriggerType != pTrigger.ToString())
             {
                 yield break;
             }
-            DialogueID tID = (DialogueID)Enum.Parse(typeof(DialogueID), tNext.id);
-            if (pScene != null)
-            {
-                yield return pScene.StartCoroutine(pScene.ShowCharacterEnterScene(tID));
-            }
-            yield return TallenorStoryDialogManager.Instance.StartCoroutine(PlayLines(tNext));
-            recordStateModel.CurDialogueID = tID;
-            if (pScene != null)
-            {
-                yield return pScene.StartCoroutine(pScene.HideCharacterEnterScene(tID));
-            }
+            yield return pScene.StartCoroutine(pScene.ShowCharacterEnterScene(tNext.m_DialogueID));
+            yield return TallenorStoryDialogManager.Instance.StartCoroutine(PlayTexts(tNext));
+            recordStateModel.CurDialogueID = tNext.m_DialogueID;
+            yield return pScene.StartCoroutine(pScene.HideCharacterEnterScene(tNext.m_DialogueID));
         }
 
         public IEnumerator ShowDialogueNormal(DialogueID pDialogueID)
         {
-            DialogueEntry tEntry = Find(pDialogueID.ToString());
-            if (tEntry == null)
+            StoryDialogue tDialogue = Find(pDialogueID);
+            if (tDialogue == null)
             {
                 Debug.Log("[Dialogue] no dialogue " + pDialogueID);
                 yield break;
             }
-            yield return TallenorStoryDialogManager.Instance.StartCoroutine(PlayLines(tEntry));
+            yield return TallenorStoryDialogManager.Instance.StartCoroutine(PlayTexts(tDialogue));
         }
 
-        private IEnumerator PlayLines(DialogueEntry pEntry)
+        private IEnumerator PlayTexts(StoryDialogue pDialogue)
         {
             m_IsTalking = true;
-            foreach (DialogueLine tLine in pEntry.lines)
+            foreach (GameDialogueText tText in pDialogue.m_Texts)
             {
-                CharacterID tCharacter = (CharacterID)Enum.Parse(typeof(CharacterID), tLine.character);
-                string[] tTexts = { gameGlobalData.GetPlayerName(tCharacter) + ": " + GameLocalization.Get(tLine.text) };
-                TallenorStoryDialogDataModel tModel = tCharacter == CharacterID.Player
-                    ? TallenorStoryDialogDB.GeneralRight(tLine.character, tTexts)
-                    : TallenorStoryDialogDB.GeneralLeft(tLine.character, tTexts);
+                CharacterID tSpeaker = tText.m_CharacterDialogueID;
+                string[] tTexts = { tText.m_Text };
+                TallenorStoryDialogDataModel tModel = pDialogue.GetDialogueCharacter(tSpeaker).m_IsLeft
+                    ? TallenorStoryDialogDB.GeneralLeft(tSpeaker.ToString(), tTexts)
+                    : TallenorStoryDialogDB.GeneralRight(tSpeaker.ToString(), tTexts);
+                tModel.name = gameGlobalData.GetPlayerName(tSpeaker);
                 tModel.autoClose = false;
                 yield return TallenorStoryDialogManager.Instance.StartCoroutine(TallenorStoryDialogManager.Instance.ShowDialog(tModel));
             }
             m_IsTalking = false;
         }
 
-        private DialogueEntry NextStoryEntry()
+        private StoryDialogue Find(DialogueID pID)
         {
-            List<DialogueEntry> tStory = Story;
-            string tLast = recordStateModel.CurDialogueID.ToString();
-            int tIndex = tStory.FindIndex(e => e.id == tLast);
-            for (int i = tIndex + 1; i < tStory.Count; i++)
-            {
-                if (!tStory[i].club)
-                {
-                    return tStory[i];
-                }
-            }
-            return null;
+            return Dialogues.Find(d => d.m_DialogueID == pID);
         }
 
-        private DialogueEntry Find(string pID)
-        {
-            return Story.Find(e => e.id == pID);
-        }
-
-        private List<DialogueEntry> Story
+        private List<StoryDialogue> Dialogues
         {
             get
             {
-                if (m_Story == null)
+                if (m_Dialogues == null)
                 {
-                    TextAsset tData = Resources.Load<TextAsset>(DataPath);
-                    m_Story = tData != null && !string.IsNullOrEmpty(tData.text)
-                        ? JsonMapper.ToObject<List<DialogueEntry>>(tData.text)
-                        : new List<DialogueEntry>();
+                    ImportByName<DialogueID>();
+                    ImportByName<DialogueType>();
+                    ImportByName<CharacterID>();
+                    m_Dialogues = JsonMapper.ToObject<List<StoryDialogue>>(Resources.Load<TextAsset>(DataPath).text);
                 }
-                return m_Story;
+                return m_Dialogues;
             }
         }
 
-        /// <summary>One dialogue of the data file.</summary>
-        public class DialogueEntry
+        /// <summary>The data file names enum values.</summary>
+        private static void ImportByName<T>()
         {
-            public string id;
-            public string scene;
-            public string trigger;
-            public bool club;
-            public bool randomDanceType;
-            public List<DialogueLine> lines = new List<DialogueLine>();
+            JsonMapper.RegisterImporter<string, T>(pName => (T)Enum.Parse(typeof(T), pName));
         }
 
-        /// <summary>One line: who speaks and the localization key of the text.</summary>
-        public class DialogueLine
+        /// <summary>
+        /// A dialogue of the data file with what GameDialogue does not hold: the scene and trigger it
+        /// plays at (none for a club dialogue), its texts in order, and whether it offers a second,
+        /// random dance class.
+        /// </summary>
+        private class StoryDialogue : GameDialogue
         {
-            public string character;
-            public string text;
+            public string m_SceneID;
+            public string m_TriggerType;
+            public List<GameDialogueText> m_Texts;
+            public bool m_IsRandomDanceType;
         }
     }
 }

@@ -51,6 +51,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void MapEnterPlaysItsStoryDialogueTextByTextAndRecordsItAfterTheLastButton()
+		{
+			GameRecordStateModel record = Boot.Start();
+			TallenorRoot.GetInstance<GameGlobalData>().isSkipStory = false;
+			string log = Boot.Log(() =>
+			{
+				MapTests.EnterMap();
+				Assert.Equal(1, OpenItems());
+				ClickStoryDialog();
+				EngineHost.RunSeconds(1f);
+				Assert.Equal(DialogueID.None, record.CurDialogueID);
+				Assert.Equal(1, OpenItems());
+				ClickStoryDialog();
+				EngineHost.RunSeconds(1f);
+			});
+
+			Assert.Equal(DialogueID.DialogueID_7, record.CurDialogueID);
+			Assert.Equal(0, OpenItems());
+			string[] lines = log.Split('\n').Where(l => l.StartsWith("Story dialog ")).Select(l => l.Trim()).ToArray();
+			Assert.Equal(new[] { "Story dialog txt_DialogueName_MS_Wilcot: txt_Dialogue_7_1", "Story dialog " + TallenorRoot.GetInstance<GameGlobalData>().GetPlayerName(CharacterID.Player) + ": txt_Dialogue_7_2" }, lines);
+			EngineHost.Stop();
+		}
+
+		[Fact]
 		public void CloseAllStoryDialogRemovesOpenDialogsAndTheMask()
 		{
 			Boot.Start();
