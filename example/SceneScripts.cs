@@ -73,16 +73,18 @@ public static class SceneScripts
 		{ "Shaping", new[] { new KeyValuePair<Type, string>(typeof(MakeupNewControl), "m_UIControl") } },
 	};
 
-	/// <summary>The player taps the button whose key is buttonKey: the scene's, or the one the scene file would
-	/// hold under that name.</summary>
+	/// <summary>The player taps the button whose key is buttonKey: the scene's, else an object of that name that
+	/// takes taps (an age gate item), else the one the scene file would hold under that name.</summary>
 	public static void Press(string buttonKey)
 	{
 		TallenorUINormalButton button = Array.Find(UnityEngine.Object.FindObjectsOfType<TallenorUINormalButton>(), b => b.ButtonKey == buttonKey);
-		if (button == null)
+		GameObject named = GameObject.Find(buttonKey);
+		IPointerClickHandler target = button != null || named == null ? button : named.GetComponent<IPointerClickHandler>();
+		if (target == null)
 		{
-			button = new GameObject(buttonKey).AddComponent<TallenorUINormalButton>();
+			target = new GameObject(buttonKey).AddComponent<TallenorUINormalButton>();
 		}
-		button.OnPointerClick(new PointerEventData(EventSystem.current));
+		target.OnPointerClick(new PointerEventData(EventSystem.current));
 	}
 
 	/// <summary>Places each loaded scene's scripts from now on.</summary>

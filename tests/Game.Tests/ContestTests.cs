@@ -73,9 +73,14 @@ namespace Game.Tests
 
 			Assert.Contains("Flurry event: Video_NOT_Available_Impression {Impression: BattleArena_BalletDancestyleRequestTickets}", log);
 
-			Assert.NotNull(GameObject.Find("RequestTicketsPopupNoRV"));
 			Assert.NotEqual(ContestStep.DesignDance, TallenorRoot.GetInstance<ContestData>().curDanceStep);
 			Assert.Equal(0, record.ContestTickets);
+			System.Collections.Generic.List<string> asked = new System.Collections.Generic.List<string>();
+			TallenorRoot.GetInstance<StoreClickSignal>().AddListener(asked.Add);
+			Boot.Tap(GameObject.Find("RequestTicketsPopupNoRV").transform.Find("RequestMiniStore").GetComponent<TallenorUINormalButton>());
+			EngineHost.RunSeconds(1f);
+			Assert.Equal(new[] { "Close", "UnlimitedTickets" }, asked);
+			Assert.Null(GameObject.Find("RequestTicketsPopupNoRV"));
 			EngineHost.Stop();
 		}
 
@@ -94,7 +99,7 @@ namespace Game.Tests
 
 			Boot.Tap(challenge);
 			EngineHost.RunFrames(2);
-			Assert.NotNull(GameObject.Find("RequestChallengeMovesPopup"));
+			Assert.Equal("txt_battle_select_dance_Challenge", GameObject.Find("RequestChallengeMovesPopup").transform.Find("contentText").GetComponent<Text>().text);
 			Assert.Equal(3, record.ContestTickets);
 
 			Boot.Tap(ballet);

@@ -148,6 +148,8 @@ namespace Game.Tests
 			Boot.Start(folder);
 			GameGlobalData globalData = TallenorRoot.GetInstance<GameGlobalData>();
 			List<string> loaded = EnterIntro();
+			Boot.Tap(GameObject.Find("Age14").GetComponent<GameAgeGateDragView>());
+			EngineHost.RunSeconds(3f);
 			GameDanceSkillListItemButton[] moves = Object.FindObjectsOfType<GameDanceSkillListItemButton>();
 			Assert.Equal(4, moves.Length);
 			foreach (GameDanceSkillListItemButton move in moves)
@@ -175,7 +177,7 @@ namespace Game.Tests
 	
 		[Theory]
 		[InlineData(12, 0)]
-		[InlineData(13, 1)]
+		[InlineData(14, 1)]
 		public void TheAgeChosenAtTheGateIsKeptAndOnlyAnAgeAbove12AsksForSignIn(int age, int signIns)
 		{
 			string folder = Boot.NewDataFolder();
@@ -183,10 +185,9 @@ namespace Game.Tests
 			int asked = 0;
 			TallenorRoot.GetInstance<ISocialService>().onAuthenticateEvent += success => asked++;
 			EnterIntro();
-			GameObject gate = GameObject.Find("GameAgeGatePopup");
-			TallenorGcGpgsService.Instance.SetAgeGateAge(age);
-			gate.GetComponent<AppModalView>().Close();
-			EngineHost.RunFrames(2);
+			Boot.Tap(GameObject.Find("Age" + age).GetComponent<GameAgeGateDragView>());
+			EngineHost.RunSeconds(1f);
+			Assert.Null(GameObject.Find("GameAgeGatePopup"));
 			Assert.Equal(signIns, asked);
 			EngineHost.Stop();
 

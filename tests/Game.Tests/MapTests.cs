@@ -158,7 +158,16 @@ namespace Game.Tests
 
 			TallenorStoreControl.MarkPurchasedForTest(TallenorStoreID.FullVersion);
 			Assert.Equal(TallenorSceneID.Map, TapAndWait(map, TallenorSceneID.Show));
-			Assert.NotNull(GameObject.Find("MapSelectDancePopup(Clone)"));
+			Boot.Tap(GameObject.Find("MapSelectDancePopup(Clone)/Close").GetComponent<TallenorUINormalButton>());
+			EngineHost.RunSeconds(2f);
+			Assert.Null(GameObject.Find("MapSelectDancePopup(Clone)"));
+			Assert.Equal(TallenorSceneID.Map, TallenorRoot.GetInstance<GameGlobalData>().CurSceneID);
+
+			Assert.Equal(TallenorSceneID.Map, TapAndWait(map, TallenorSceneID.Show));
+			Boot.Tap(GameObject.Find("MapSelectDancePopup(Clone)/JazzShow").GetComponent<TallenorUINormalButton>());
+			EngineHost.RunSeconds(1f);
+			Assert.Equal(TallenorSceneID.Show, TallenorRoot.GetInstance<GameGlobalData>().CurSceneID);
+			Assert.Equal(DanceType.Jazz, TallenorRoot.GetInstance<GameGlobalData>().curEnterDanceType);
 			EngineHost.Stop();
 		}
 
@@ -172,7 +181,7 @@ namespace Game.Tests
 			GameMapSceneManager map = EnterMap(TallenorSceneID.Show);
 			GameGlobalData global = TallenorRoot.GetInstance<GameGlobalData>();
 			Assert.Equal(TallenorSceneID.Map, TapAndWait(map, TallenorSceneID.Show));
-			Assert.NotNull(GameObject.Find("MapCheckShowPopup"));
+			Assert.Equal("txt_show_select_dance_semester", GameObject.Find("MapCheckShowPopup").transform.Find("contentText").GetComponent<Text>().text);
 			Assert.Equal(4, UnityEngine.Object.FindObjectOfType<GameTaskMiniPopup>().curTaskData.taskId);
 			EngineHost.RunSeconds(4f);
 
