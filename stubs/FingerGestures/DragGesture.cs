@@ -1,4 +1,5 @@
-// Stands in for the FingerGestures library's drag gesture: a plain holder of what the input code sets.
+// Stands in for the FingerGestures library's drag gesture: a plain holder of what the input code sets;
+// the finger is where the host puts the pointer.
 using UnityEngine;
 
 public class DragGesture
@@ -9,5 +10,5 @@ public class DragGesture
     public Vector2 DeltaMove { get; }
 
     /// <summary>Screen position of the finger.</summary>
-    public Vector2 Position { get; }
+    public Vector2 Position { get { return EngineHost.PointerPosition; } }
 }

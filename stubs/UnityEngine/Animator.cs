@@ -1,6 +1,8 @@
 // Stand-in for the engine's Animator. No state machine is described here, so the state is the one
-// last played or triggered; parameters drive nothing and are not kept; time in a state runs on the
-// game clock at 'speed'.
+// last played or triggered; parameters are kept but drive nothing; time in a state runs on the game
+// clock at 'speed'.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class Animator : Behaviour
@@ -11,6 +13,7 @@ namespace UnityEngine
         private float m_Speed = 1f;
         private string m_State = "";
         private float m_EnterTime;
+        private readonly Dictionary<string, object> m_Parameters = new Dictionary<string, object>();
 
         public RuntimeAnimatorController runtimeAnimatorController { get { return m_RuntimeAnimatorController; } set { m_RuntimeAnimatorController = value; } }
         public float speed { get { return m_Speed; } set { m_Speed = value; } }
@@ -33,14 +36,29 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value)
         {
+            m_Parameters[name] = value;
         }
 
         public void SetInteger(string name, int value)
         {
+            m_Parameters[name] = value;
         }
 
         public void SetFloat(string name, float value)
         {
+            m_Parameters[name] = value;
+        }
+
+        public bool GetBool(string name)
+        {
+            object value;
+            return m_Parameters.TryGetValue(name, out value) && (bool)value;
+        }
+
+        public int GetInteger(string name)
+        {
+            object value;
+            return m_Parameters.TryGetValue(name, out value) ? (int)value : 0;
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

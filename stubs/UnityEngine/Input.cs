@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input: there is no keyboard, mouse or touch screen; keys are never down,
-// the pointer rests at the screen's centre and there are no touches.
+// the pointer is where the host puts it (EngineHost.PointerPosition) and there are no touches.
 using System;
 
 namespace UnityEngine
@@ -10,7 +10,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition
         {
-            get { return new Vector3(Screen.width / 2f, Screen.height / 2f, 0f); }
+            get { return EngineHost.PointerPosition; }
         }
 
         public static bool GetKeyDown(KeyCode key)
