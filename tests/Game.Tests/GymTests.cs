@@ -46,7 +46,8 @@ namespace Game.Tests
 
 		/// <summary>Plays the training through as a player: closes the how-to-play tip, and taps each circle late
 		/// in its time (perfect: its ring has closed in) when tap is set; the finished-star popup gets the parts its
-		/// prefab holds.</summary>
+		/// prefab holds. Once the game is over, plays the gym animator controller's part: the bike's tire_up goes
+		/// on to riding, and the dumbbells, with DumbbellEnd set and Auto back at 0, go to their end state.</summary>
 		private static void Play(GymData gymData, bool tap)
 		{
 			float end = Time.time + 3.2f + gymData.gymFitnessSkillData.trainingLengthS + 8f;
@@ -62,6 +63,12 @@ namespace Game.Tests
 				if (finishedStars != null && finishedStars.transform.Find("flyIconUIs0") == null)
 				{
 					Boot.FillFinishedStars(finishedStars);
+				}
+				Animator body = gymData.m_CharacterControl.gymAnimtion.animator;
+				bool dumbbellEnd = body.GetBool("DumbbellEnd") && body.GetInteger("Auto") == 0;
+				if (gymData.gameState == GYMGameState.Over && body.GetCurrentAnimatorStateInfo(0).IsName(dumbbellEnd ? "dumbbell_begin_01" : "tire_up"))
+				{
+					body.Play(dumbbellEnd ? "gym_dumbbell_end" : "riding");
 				}
 				if (!tap)
 				{
@@ -89,6 +96,23 @@ namespace Game.Tests
 			Assert.True(gymData.PerfectNum > 0);
 			Assert.True(gymData.goldScore >= gymData.gymFitnessSkillData.requiredScoreFor3Stars);
 			Assert.Equal(3, globalData.gymStars);
+			Assert.NotNull(Object.FindObjectOfType<GameGymResultPopup>());
+			Assert.Equal(xpBefore + TallenorRoot.GetInstance<GameGLDData>().m_LevelGLDData.GetXPGained(3), record.CurSemesterPoint);
+			EngineHost.Stop();
+		}
+
+		[Theory]
+		[InlineData(GYMType.Bike)]
+		[InlineData(GYMType.Weight)]
+		public void BikeAndWeightGamesEndThroughTheirControllerStatesAndGiveTheirStars(GYMType game)
+		{
+			GameRecordStateModel record = Boot.Start();
+			int xpBefore = record.CurSemesterPoint;
+			GymData gymData = EnterGym(game);
+			Play(gymData, true);
+
+			Assert.True(gymData.goldScore >= gymData.gymFitnessSkillData.requiredScoreFor3Stars);
+			Assert.Equal(3, TallenorRoot.GetInstance<GameGlobalData>().gymStars);
 			Assert.NotNull(Object.FindObjectOfType<GameGymResultPopup>());
 			Assert.Equal(xpBefore + TallenorRoot.GetInstance<GameGLDData>().m_LevelGLDData.GetXPGained(3), record.CurSemesterPoint);
 			EngineHost.Stop();
