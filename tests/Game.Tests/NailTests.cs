@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using TabTale;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 using ZenmeNia;
 
@@ -49,6 +50,43 @@ namespace Game.Tests
 			}
 			root.AddComponent<CoverShootSceneManager>();
 			EngineHost.RunSeconds(3f);
+		}
+
+		/// <summary>The bones of the role's hand model that the salon finds by path: the nail bone at the tip
+		/// of each left-hand finger, side by side in front of the camera.</summary>
+		private static void AddHandBones()
+		{
+			const string finger = "Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Spine2/Bip001 Neck/Bip001 L Clavicle/Bip001 L UpperArm/Bip001 L Forearm/Bip001 L Hand/Bip001 L Finger{0}/Bip001 L Finger{0}1/Bip001 L Finger{0}2/nail_0{1}";
+			for (int i = 0; i < 5; i++)
+			{
+				Transform bone = TallenorRoot.GetInstance<TallenorRoleControl>().CurRole.transform;
+				foreach (string name in string.Format(finger, i, i + 1).Split('/'))
+				{
+					bone = bone.Find(name) ?? Boot.Child(bone.gameObject, name).transform;
+				}
+				bone.position = new Vector3(0.5f * i - 1f, 1f, 1f);
+			}
+		}
+
+		/// <summary>A player's drag of the item: pressed, lifted out of the list upwards, moved frame by frame
+		/// onto the nail (where it shows on screen as the camera moves) and dropped there.</summary>
+		private static void DragOnto(NailItemButton item, Transform nail)
+		{
+			PointerEventData pointer = new PointerEventData(EventSystem.current);
+			pointer.position = TallenorMainController.UICamera.WorldToScreenPoint(item.transform.position);
+			Vector3 start = pointer.position + new Vector2(0f, 20f);
+			item.OnPointerDown(pointer);
+			item.OnBeginDrag(pointer);
+			for (int i = 0; i <= 30; i++)
+			{
+				EngineHost.PointerPosition = Vector3.Lerp(start, Camera.main.WorldToScreenPoint(nail.position), i / 30f);
+				pointer.position = EngineHost.PointerPosition;
+				item.OnDrag(pointer);
+				EngineHost.Frame();
+			}
+			item.OnEndDrag(pointer);
+			item.OnPointerUp(pointer);
+			EngineHost.RunSeconds(1f);
 		}
 
 		private static NailItemButton OpenPatternsAndFind(string key)
@@ -138,6 +176,29 @@ namespace Game.Tests
 			Assert.Equal(TallenorSceneID.Gym, TallenorRoot.GetInstance<GameGlobalData>().CurSceneID);
 			Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Photos", Path.GetFileName(picked))));
 			Assert.Equal(new[] { picked }, Array.FindAll(shots, File.Exists));
+			EngineHost.Stop();
+		}
+
+		[Fact]
+		public void ShapeDraggedOntoAFingerChangesThatNailAndGivesItsStarsOnce()
+		{
+			Boot.Start();
+			AddHandBones();
+			OpenNailSalon();
+			int stars = 0;
+			TallenorRoot.GetInstance<GenerateStarSingal>().AddListener((type, value) => stars++);
+			NailItemButton shape = Array.Find(UnityEngine.Object.FindObjectsOfType<NailItemButton>(), b => b.name == "Nail Salon_Shape_004");
+			CCNailControl nails = UnityEngine.Object.FindObjectOfType<CCNailControl>();
+			Transform finger = nails.ColliderControl.GetColliderTag(NailCategory.Shape, 2).transform;
+
+			DragOnto(shape, finger);
+			Assert.Equal(4, nails.GetItem(NailCategory.Shape, 2).texture_index);
+			Assert.StartsWith("nail_d_02", nails.GetItem(NailCategory.Shape, 2).name);
+			Assert.Equal(1, nails.GetItem(NailCategory.Shape, 3).texture_index);
+			Assert.Equal(1, stars);
+
+			DragOnto(shape, finger);
+			Assert.Equal(1, stars);
 			EngineHost.Stop();
 		}
 	}
