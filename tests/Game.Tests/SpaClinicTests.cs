@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -116,6 +117,148 @@ namespace Game.Tests
 			tool.OnEndDrag(PointerAt(spot));
 			tool.OnPointerUp(PointerAt(spot));
 			EngineHost.RunSeconds(3f);
+		}
+
+		/// <summary>Enters the bought spa with what its scene holds: the manager, the step bar with a button for
+		/// each step (named after it), the tools' tray (the plant, which slides up to show) with its hidden
+		/// nozzle, and the bottom anchor that the cucumber tray goes in.</summary>
+		private static SpaPlantControl EnterSpa()
+		{
+			TallenorStoreControl.MarkPurchasedForTest(TallenorStoreID.Spa);
+			SpaPlantControl plants = null;
+			Boot.Enter(TallenorSceneID.Spa, scene =>
+			{
+				GameObject root = new GameObject(scene.name);
+				root.AddComponent<SpaSceneManager>();
+				GameObject ui = Boot.Child(root, "UI");
+				SpaCategoryControl bar = ui.AddComponent<SpaCategoryControl>();
+				List<SpaCategory> steps = Boot.Get<List<SpaCategory>>(bar, "m_Categories");
+				Boot.Set(bar, "m_Buttons", steps.ConvertAll(step => Boot.Child(ui, step + "Step").AddComponent<Button>()).ToArray());
+				GameObject plant = Boot.Child(ui, "Plant");
+				plant.SetActive(false);
+				plants = plant.AddComponent<SpaPlantControl>();
+				Boot.Set(plants, "m_ShowOffset", new Vector3(0f, 300f, 0f));
+				plant.SetActive(true);
+				plants.nozzle.gameObject.SetActive(false);
+				new GameObject("Anchor_Bottom_Tray");
+			});
+			EngineHost.RunSeconds(1.5f);
+			return plants;
+		}
+
+		/// <summary>Taps the step's button on the step bar; the tray brings that step's tools.</summary>
+		private static void Choose(SpaCategory step)
+		{
+			GameObject.Find(step + "Step").GetComponent<Button>().onClick.Invoke();
+			EngineHost.RunSeconds(1f);
+		}
+
+		/// <summary>What the tray prefab of a step holds: a tool of that step.</summary>
+		private static T Tool<T>(SpaPlantControl plants, SpaCategory step) where T : Component
+		{
+			T tool = Boot.Child(plants.m_Plant, step + typeof(T).Name).AddComponent<T>();
+			Boot.Set(tool, "m_category", step);
+			return tool;
+		}
+
+		/// <summary>Presses the tool and rubs it over the face row by row, a frame for each point, feeding the
+		/// step the face point (texture coordinate) that the finger's ray would hit on the missing head mesh;
+		/// then lets go.</summary>
+		private static void Rub(SpaDragButton tool)
+		{
+			MethodInfo hit = tool.GetType().GetMethod("CheckHitOverPos", BindingFlags.NonPublic | BindingFlags.Instance);
+			PointerEventData data = new PointerEventData(EventSystem.current);
+			data.position = EngineHost.PointerPosition;
+			tool.OnPointerDown(data);
+			tool.OnBeginDrag(data);
+			for (int v = 6; v <= 15; v++)
+			{
+				for (int u = 6; u <= 14; u++)
+				{
+					Vector2 uv = new Vector2(u, v) * 0.05f;
+					data.position = new Vector2(uv.x * Screen.width, uv.y * Screen.height);
+					EngineHost.PointerPosition = data.position;
+					tool.OnDrag(data);
+					hit.Invoke(tool, new object[] { uv });
+					EngineHost.Frame();
+				}
+			}
+			tool.OnEndDrag(data);
+			tool.OnPointerUp(data);
+			EngineHost.RunSeconds(1f);
+		}
+
+		/// <summary>Presses the cucumber slice, drags it to the screen point and lets go.</summary>
+		private static void Touch(SpaPasteButton slice, Vector2 position)
+		{
+			PointerEventData data = new PointerEventData(EventSystem.current);
+			data.position = position;
+			EngineHost.PointerPosition = position;
+			slice.OnPointerDown(data);
+			slice.OnDrag(data);
+			EngineHost.Frame();
+			slice.OnPointerUp(data);
+			EngineHost.RunSeconds(1f);
+		}
+
+		/// <summary>What the face mask's tray prefab holds: its control with the cucumber tray's prefab (a
+		/// place for each slice), the mask cream and two cucumber slices.</summary>
+		private static SpaPasteButton[] PlaceMask(SpaPlantControl plants, out SpaCleanserButton cream)
+		{
+			GameObject tray = Boot.Child(plants.m_Plant, "m_TrayPrefab");
+			GameObject places = Boot.Child(tray, "m_IconPosTranses");
+			Boot.Child(places, "Slice1");
+			Boot.Child(places, "Slice2");
+			tray.AddComponent<SpaTrayView>();
+			plants.m_Plant.AddComponent<SpaMaskControl>();
+			cream = Tool<SpaCleanserButton>(plants, SpaCategory.Mask);
+			return Array.ConvertAll(new[] { "Cucumber1", "Cucumber2" }, slice => Boot.Child(plants.m_Plant, slice).AddComponent<SpaPasteButton>());
+		}
+
+		[Fact]
+		public void SpaStepsMoveOnThroughTheNozzleAfterTheCleanserAndTheMaskWithTwoCucumbersAndTheConcealerEndsOnce()
+		{
+			Boot.Start();
+			SpaPlantControl plants = EnterSpa();
+			List<SpaCategory> done = new List<SpaCategory>();
+			TallenorRoot.GetInstance<SpaNextSignal>().AddListener(done.Add);
+
+			Choose(SpaCategory.Cleanser);
+			SpaCleanserButton cleanser = Tool<SpaCleanserButton>(plants, SpaCategory.Cleanser);
+			EngineHost.Frame();
+			Rub(cleanser);
+			Assert.True(plants.nozzle.gameObject.activeSelf);
+			Assert.Empty(done);
+			Boot.Tap(plants.nozzle);
+			EngineHost.RunSeconds(1f);
+			Assert.Equal(new[] { SpaCategory.Cleanser }, done);
+			Assert.Equal(SpaCategory.Mask, plants.m_CurCategory);
+
+			SpaCleanserButton cream;
+			SpaPasteButton[] cucumbers = PlaceMask(plants, out cream);
+			EngineHost.Frame();
+			Rub(cream);
+			Transform anchor = GameObject.Find("Anchor_Bottom_Tray").transform;
+			Touch(cucumbers[0], new Vector2(400f, 500f));
+			Assert.Equal(0, anchor.childCount);
+			Touch(cucumbers[1], new Vector2(600f, 500f));
+			Assert.NotNull(anchor.GetComponentInChildren<SpaTrayView>());
+			Assert.False(plants.nozzle.gameObject.activeSelf);
+			Array.ForEach(cucumbers, slice => Touch(slice, new Vector2(512f, 100f)));
+			Assert.All(cucumbers, slice => Assert.True(slice == null));
+			Assert.True(plants.nozzle.gameObject.activeSelf);
+			Boot.Tap(plants.nozzle);
+			EngineHost.RunSeconds(1f);
+			Assert.Equal(new[] { SpaCategory.Cleanser, SpaCategory.Mask }, done);
+			Assert.Equal(SpaCategory.Nosestrip, plants.m_CurCategory);
+
+			Choose(SpaCategory.Concealer);
+			SpaConcealerButton concealer = Tool<SpaConcealerButton>(plants, SpaCategory.Concealer);
+			EngineHost.Frame();
+			Rub(concealer);
+			Rub(concealer);
+			Assert.Equal(new[] { SpaCategory.Cleanser, SpaCategory.Mask, SpaCategory.Concealer }, done);
+			EngineHost.Stop();
 		}
 
 		[Fact]
