@@ -6,7 +6,6 @@ using Game;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
 
@@ -166,31 +165,6 @@ namespace Game.Tests
 		{
 			Child(new GameObject("UICamera"), "statesIcon").transform.parent.gameObject.AddComponent<Camera>();
 			new GameObject("DialogCanvas Camera").AddComponent<Camera>();
-		}
-
-		/// <summary>What the finished-star popup's prefab holds: each empty list filled with five parts (a glow
-		/// below each), the progress bar's control.</summary>
-		public static void FillFinishedStars(GameFinishedStarView view)
-		{
-			foreach (FieldInfo field in typeof(GameFinishedStarView).GetFields(BindingFlags.Public | BindingFlags.Instance))
-			{
-				if (!field.FieldType.IsArray || ((Array)field.GetValue(view)).Length > 0)
-				{
-					continue;
-				}
-				Type element = field.FieldType.GetElementType();
-				Array parts = Array.CreateInstance(element, 5);
-				for (int i = 0; i < 5; i++)
-				{
-					GameObject part = Child(view.gameObject, field.Name + i);
-					Child(part, "GiftLighting");
-					Component component = part.AddComponent(element == typeof(GameObject) ? typeof(Image) : element);
-					parts.SetValue(element == typeof(GameObject) ? (object)part : component, i);
-				}
-				field.SetValue(view, parts);
-			}
-			Child(view.flyStarUI, "GiftLighting");
-			view.progressBarUI.AddComponent<ProgressBarControl>();
 		}
 	}
 }

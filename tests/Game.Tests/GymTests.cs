@@ -45,9 +45,9 @@ namespace Game.Tests
 		}
 
 		/// <summary>Plays the training through as a player: closes the how-to-play tip, and taps each circle late
-		/// in its time (perfect: its ring has closed in) when tap is set; the finished-star popup gets the parts its
-		/// prefab holds. Once the game is over, plays the gym animator controller's part: the bike's tire_up goes
-		/// on to riding, and the dumbbells, with DumbbellEnd set and Auto back at 0, go to their end state.</summary>
+		/// in its time (perfect: its ring has closed in) when tap is set. Once the game is over, plays the gym animator
+		/// controller's part: the bike's tire_up goes on to riding, and the dumbbells, with DumbbellEnd set and Auto back
+		/// at 0, go to their end state.</summary>
 		private static void Play(GymData gymData, bool tap)
 		{
 			float end = Time.time + 3.2f + gymData.gymFitnessSkillData.trainingLengthS + 8f;
@@ -58,11 +58,6 @@ namespace Game.Tests
 				if (tip != null && !gymData.skipTip && Time.frameCount % 10 == 0)
 				{
 					Boot.Tap(tip.transform.Find("GymDescCloseButton").GetComponent<TallenorUINormalButton>());
-				}
-				GameFinishedStarView finishedStars = Object.FindObjectOfType<GameFinishedStarView>();
-				if (finishedStars != null && finishedStars.transform.Find("flyIconUIs0") == null)
-				{
-					Boot.FillFinishedStars(finishedStars);
 				}
 				Animator body = gymData.m_CharacterControl.gymAnimtion.animator;
 				bool dumbbellEnd = body.GetBool("DumbbellEnd") && body.GetInteger("Auto") == 0;
@@ -142,12 +137,18 @@ namespace Game.Tests
 		public void AfterTheFirstVisitTheCoachSendsThePlayerToTheClinic()
 		{
 			GameRecordStateModel record = Boot.Start();
+			int stars = record.currentStar;
+			int level = record.fitnessLevel;
+			float progress = record.fitnessProgress + TallenorRoot.GetInstance<GameGLDData>().m_LevelGLDData.GetProgressGained(3, level);
 			GymData gymData = EnterGym(GYMType.Hula);
 			Play(gymData, true);
 			Boot.Tap(Object.FindObjectOfType<GameGymResultPopup>().transform.Find("m_VBtnObj").GetComponent<TallenorUINormalButton>());
 			Play(gymData, false);
 
-			Assert.True(record.fitnessLevel > 1 || record.fitnessProgress > 0f);
+			Assert.Equal(stars + 1, record.currentStar);
+			Assert.Equal(level + Mathf.FloorToInt(progress), record.fitnessLevel);
+			Assert.Equal(progress % 1f, record.fitnessProgress, 3);
+			Assert.Null(Object.FindObjectOfType<GameFinishedStarView>());
 			Assert.True(record.HasKey("isNotFirstGym"));
 			Boot.Press("DialogButton");
 			EngineHost.RunFrames(3);

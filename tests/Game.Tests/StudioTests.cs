@@ -103,17 +103,12 @@ namespace Game.Tests
 				PlayRound(manager, false);
 			}
 
-			GameDanceStudioResultPopup result = WaitFor<GameDanceStudioResultPopup>();
-			Boot.Set(result, "m_Stars", new[] { new GameObject("star1"), new GameObject("star2"), new GameObject("star3") });
-			foreach (GameObject star in Boot.Get<GameObject[]>(result, "m_Stars"))
-			{
-				star.AddComponent<ParticleSystem>();
-			}
+			Assert.NotNull(WaitFor<GameDanceStudioResultPopup>());
 			EngineHost.RunSeconds(4f);
 			Assert.Equal(xp + levels.GetXPGained(3), record.CurSemesterPoint);
 
 			Boot.Tap(Boot.IdButton(TallenorUIButtonID.Popup_Close));
-			Boot.FillFinishedStars(WaitFor<GameFinishedStarView>());
+			Assert.NotNull(WaitFor<GameFinishedStarView>());
 			EngineHost.RunSeconds(6f);
 
 			Assert.Equal(stars + 1, record.currentStar);
