@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The spa step bar: one button per step, in treatment order. Choosing a step tells the tool tray
 /// (SpaCategorySignal) and prepares the client; a finished step (SpaNextSignal) moves on to the
-/// next one.
+/// next one, and the last one completes the spa (FinishedStarCompleteSignal).
 /// </summary>
 public class SpaCategoryControl : TabTale.GameView
 {
@@ -27,6 +27,9 @@ public class SpaCategoryControl : TabTale.GameView
 
     [Inject]
     public SpaNextSignal nextSignal { get; set; }
+
+    [Inject]
+    public Game.FinishedStarCompleteSignal finishedStarCompleteSignal { get; set; }
 
     private int m_CurIndex = -1;
 
@@ -58,6 +61,10 @@ public class SpaCategoryControl : TabTale.GameView
         if (index >= 0 && index + 1 < m_Categories.Count)
         {
             Select(index + 1);
+        }
+        else if (index >= 0)
+        {
+            finishedStarCompleteSignal.Dispatch();
         }
     }
 

@@ -153,12 +153,10 @@ namespace Game.Tests
 			EngineHost.RunSeconds(1f);
 		}
 
-		/// <summary>What the tray prefab of a step holds: a tool of that step.</summary>
-		private static T Tool<T>(SpaPlantControl plants, SpaCategory step) where T : Component
+		/// <summary>The tool of that type in the tray that the step bar's choice brought.</summary>
+		private static T Tool<T>(SpaPlantControl plants) where T : Component
 		{
-			T tool = Boot.Child(plants.m_Plant, step + typeof(T).Name).AddComponent<T>();
-			Boot.Set(tool, "m_category", step);
-			return tool;
+			return plants.m_Plant.GetComponentInChildren<T>();
 		}
 
 		/// <summary>Presses the tool and rubs it over the face row by row, a frame for each point, feeding the
@@ -188,45 +186,33 @@ namespace Game.Tests
 			EngineHost.RunSeconds(1f);
 		}
 
-		/// <summary>Presses the cucumber slice, drags it to the screen point and lets go.</summary>
-		private static void Touch(SpaPasteButton slice, Vector2 position)
+		/// <summary>Presses the cucumber slice or the nose strip, drags it to the screen point and lets go.</summary>
+		private static void Touch(Component tool, Vector2 position)
 		{
 			PointerEventData data = new PointerEventData(EventSystem.current);
 			data.position = position;
 			EngineHost.PointerPosition = position;
-			slice.OnPointerDown(data);
-			slice.OnDrag(data);
+			((IPointerDownHandler)tool).OnPointerDown(data);
+			(tool as IBeginDragHandler)?.OnBeginDrag(data);
+			((IDragHandler)tool).OnDrag(data);
 			EngineHost.Frame();
-			slice.OnPointerUp(data);
+			(tool as IEndDragHandler)?.OnEndDrag(data);
+			((IPointerUpHandler)tool).OnPointerUp(data);
 			EngineHost.RunSeconds(1f);
 		}
 
-		/// <summary>What the face mask's tray prefab holds: its control with the cucumber tray's prefab (a
-		/// place for each slice), the mask cream and two cucumber slices.</summary>
-		private static SpaPasteButton[] PlaceMask(SpaPlantControl plants, out SpaCleanserButton cream)
-		{
-			GameObject tray = Boot.Child(plants.m_Plant, "m_TrayPrefab");
-			GameObject places = Boot.Child(tray, "m_IconPosTranses");
-			Boot.Child(places, "Slice1");
-			Boot.Child(places, "Slice2");
-			tray.AddComponent<SpaTrayView>();
-			plants.m_Plant.AddComponent<SpaMaskControl>();
-			cream = Tool<SpaCleanserButton>(plants, SpaCategory.Mask);
-			return Array.ConvertAll(new[] { "Cucumber1", "Cucumber2" }, slice => Boot.Child(plants.m_Plant, slice).AddComponent<SpaPasteButton>());
-		}
-
 		[Fact]
-		public void SpaStepsMoveOnThroughTheNozzleAfterTheCleanserAndTheMaskWithTwoCucumbersAndTheConcealerEndsOnce()
+		public void SpaStepsMoveOnThroughTheTraysToolsAndTheNozzleAndTheConcealerCompletesTheSpaOnce()
 		{
-			Boot.Start();
+			GameRecordStateModel record = Boot.Start();
+			int xp = record.CurSemesterPoint + TallenorRoot.GetInstance<GameGLDData>().m_EpisodePlanData.m_LevelProgressionXP_Doctor_SPA;
+			int stars = record.currentStar;
 			SpaPlantControl plants = EnterSpa();
 			List<SpaCategory> done = new List<SpaCategory>();
 			TallenorRoot.GetInstance<SpaNextSignal>().AddListener(done.Add);
 
 			Choose(SpaCategory.Cleanser);
-			SpaCleanserButton cleanser = Tool<SpaCleanserButton>(plants, SpaCategory.Cleanser);
-			EngineHost.Frame();
-			Rub(cleanser);
+			Rub(Tool<SpaCleanserButton>(plants));
 			Assert.True(plants.nozzle.gameObject.activeSelf);
 			Assert.Empty(done);
 			Boot.Tap(plants.nozzle);
@@ -234,10 +220,8 @@ namespace Game.Tests
 			Assert.Equal(new[] { SpaCategory.Cleanser }, done);
 			Assert.Equal(SpaCategory.Mask, plants.m_CurCategory);
 
-			SpaCleanserButton cream;
-			SpaPasteButton[] cucumbers = PlaceMask(plants, out cream);
-			EngineHost.Frame();
-			Rub(cream);
+			SpaPasteButton[] cucumbers = plants.m_Plant.GetComponentsInChildren<SpaPasteButton>();
+			Rub(Tool<SpaCleanserButton>(plants));
 			Transform anchor = GameObject.Find("Anchor_Bottom_Tray").transform;
 			Touch(cucumbers[0], new Vector2(400f, 500f));
 			Assert.Equal(0, anchor.childCount);
@@ -252,12 +236,30 @@ namespace Game.Tests
 			Assert.Equal(new[] { SpaCategory.Cleanser, SpaCategory.Mask }, done);
 			Assert.Equal(SpaCategory.Nosestrip, plants.m_CurCategory);
 
+			SpaNosestripButton strip = Tool<SpaNosestripButton>(plants);
+			Image bar = Boot.Get<Image>(strip, "m_ProcessImage");
+			Touch(strip, new Vector2(512f, 500f));
+			Assert.True(bar.transform.parent.gameObject.activeSelf);
+			Assert.InRange(bar.fillAmount, 0.01f, 0.99f);
+			EngineHost.RunSeconds(2f);
+			Assert.Equal(1f, bar.fillAmount);
+			Assert.False(plants.nozzle.gameObject.activeSelf);
+			Assert.False(SpaData.Instance.canDrag);
+			Touch(strip, new Vector2(512f, 100f));
+			Assert.True(SpaData.Instance.canDrag);
+			Assert.True(plants.nozzle.gameObject.activeSelf);
+			Boot.Tap(plants.nozzle);
+			EngineHost.RunSeconds(1f);
+			Assert.Equal(SpaCategory.Pimple, plants.m_CurCategory);
+			Assert.Equal(stars, record.currentStar);
+
 			Choose(SpaCategory.Concealer);
-			SpaConcealerButton concealer = Tool<SpaConcealerButton>(plants, SpaCategory.Concealer);
-			EngineHost.Frame();
+			SpaConcealerButton concealer = Tool<SpaConcealerButton>(plants);
 			Rub(concealer);
 			Rub(concealer);
-			Assert.Equal(new[] { SpaCategory.Cleanser, SpaCategory.Mask, SpaCategory.Concealer }, done);
+			Assert.Equal(new[] { SpaCategory.Cleanser, SpaCategory.Mask, SpaCategory.Nosestrip, SpaCategory.Concealer }, done);
+			Assert.Equal(xp, record.CurSemesterPoint);
+			Assert.Equal(stars + 1, record.currentStar);
 			EngineHost.Stop();
 		}
 
