@@ -15,7 +15,8 @@
 // commas (full or short name, looked up in every loaded assembly). A leading '!' makes the object
 // start inactive. Serialized fields are not written in the file; the stand-in gives empty ones their
 // blank placeholders, except a field=value entry after the types, which sets that text, number, flag or
-// enum field of the line's components (e.g. a popup's key: m_PopupKey=ReportCard). An object named after a
+// enum field of the line's components (e.g. a popup's key: m_PopupKey=ReportCard), or an asset field to the
+// asset at that path (e.g. an animation's clip: m_Clip=scissors). An object named after a
 // reference field, written before the script's line, is the one that field refers to; for an array field,
 // that object's children are its elements.
 using System;
@@ -185,8 +186,8 @@ namespace UnityEngine
             return root ?? new GameObject(name, true);
         }
 
-        /// <summary>field=value: sets that serialized field (text, number, flag or enum) of the line's last
-        /// component that has it.</summary>
+        /// <summary>field=value: sets that serialized field (text, number, flag or enum, or an asset loaded
+        /// from that path) of the line's last component that has it.</summary>
         private static void SetField(List<Component> added, string setting, string prefabName)
         {
             int eq = setting.IndexOf('=');
@@ -201,6 +202,7 @@ namespace UnityEngine
                     if (f != null)
                     {
                         f.SetValue(added[i], f.FieldType.IsEnum ? Enum.Parse(f.FieldType, text)
+                            : typeof(Object).IsAssignableFrom(f.FieldType) ? Load(text, f.FieldType)
                             : Convert.ChangeType(text, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                         return;
                     }

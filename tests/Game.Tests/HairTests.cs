@@ -13,22 +13,6 @@ namespace Game.Tests
 		/// <summary>A point of the tool panel's frame on screen, where each drag starts.</summary>
 		private static readonly Vector3 FramePoint = new Vector3(512f, 84f, 0f);
 
-		/// <summary>What the models hold that the tools read, on their blank placeholders: the salon hair's clip
-		/// player and blow control, the dripping water's clip player, blow control and drops, the oil steamer's clip
-		/// player and the scissors model's, whose default clip is the snip.</summary>
-		private static void AddModelParts()
-		{
-			foreach (string model in new[] { "hairforsalon", "moveDropWater" })
-			{
-				GameObject placeholder = Resources.Load<GameObject>(model);
-				placeholder.AddComponent<Animation>();
-				placeholder.AddComponent<HairMoveAnimationControl>();
-			}
-			Resources.Load<GameObject>("moveDropWater").AddComponent<HairSalonDyeWaterHideControl>();
-			Resources.Load<GameObject>("salon_oil").AddComponent<Animation>();
-			Resources.Load<GameObject>("hair_scissors").AddComponent<Animation>().clip = Resources.Load<AnimationClip>("scissors");
-		}
-
 		/// <summary>A step's object on the panel, holding its tool: the icon moves with the finger (its trigger
 		/// point on it) and it looks for the tool frame's collider through the scene's UI camera.</summary>
 		private static T Step<T>(Transform panel, HairsalonCategory category, Collider frame, Camera uiCamera) where T : HairSalonBaseItem
@@ -56,11 +40,9 @@ namespace Game.Tests
 		}
 
 		/// <summary>Enters the salon with its scene scripts (the manager with the role control, the step panel with
-		/// each step's tool, the foam patches on the hair, the tool frame and the UI camera, the right panel); the
-		/// models hold the parts the tools read.</summary>
+		/// each step's tool, the foam patches on the hair, the tool frame and the UI camera, the right panel).</summary>
 		private static HairSalonAllItemView EnterSalon()
 		{
-			AddModelParts();
 			HairSalonAllItemView steps = null;
 			Boot.Enter(TallenorSceneID.Hairsalon, scene =>
 			{
