@@ -174,8 +174,7 @@ public class GameFinishedStarView : GameView
         int pCurLevel = 1;
 
         // Jazz and Latin clear pFlyStar and take the icon-only branch. Scenes outside the switch
-        // keep both flags true, so they also need pEndPosUI set, or flyIconUI and the other
-        // looked-up objects stay null and the star branch fails.
+        // have no style icon and clear pFlyIcon, so neither fly effect runs.
         bool pFlyStar = true ;
         bool pFlyIcon = true ;
 
@@ -270,6 +269,9 @@ public class GameFinishedStarView : GameView
             recordStateModel.danceLatinLevel += Mathf.FloorToInt(pToValue);
 			GameCenterData.Instance.SetReachSkillLevelAchievements(recordStateModel.danceLatinLevel);
 			pFlyStar = false ;
+			break;
+		default:
+			pFlyIcon = false ;
 			break;
 		}
 		if(pFlyStar && pFlyIcon)

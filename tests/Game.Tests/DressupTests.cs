@@ -97,12 +97,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void OnlyTheFirstUseOfAnItemDropsStarsAndAFullBarCompletesTheSceneWithItsXP()
+		public void OnlyTheFirstUseOfAnItemDropsStarsAndAFullBarCompletesTheSceneWithItsXPAndTheFirstTimeGoesOnToTheMap()
 		{
 			GameRecordStateModel record = Boot.Start();
+			record.FlowStep = 4;
 			int xp = TallenorRoot.GetInstance<GameGLDData>().m_EpisodePlanData.m_LevelProgressionXP_MU_DU_Hair;
 			int semesterPoints = record.CurSemesterPoint;
 			EnterDressup();
+			Boot.AddCameras();
 			GoldScoreBarView bar = Object.FindObjectOfType<GoldScoreBarView>();
 
 			Tap("ballet_leotards_001_001");
@@ -120,6 +122,9 @@ namespace Game.Tests
 			Assert.Equal(GoldScoreBarView.MaxValue, bar.value);
 			Assert.Equal(semesterPoints + xp, record.CurSemesterPoint);
 			Assert.Equal(1, record.currentStar);
+			Assert.Null(Object.FindObjectOfType<GameFinishedStarView>());
+			Assert.Equal(5, record.FlowStep);
+			Assert.Equal(TallenorSceneID.Map, TallenorRoot.GetInstance<GameGlobalData>().CurSceneID);
 			EngineHost.Stop();
 		}
 	}

@@ -208,6 +208,7 @@ namespace Game.Tests
 			int xp = record.CurSemesterPoint + TallenorRoot.GetInstance<GameGLDData>().m_EpisodePlanData.m_LevelProgressionXP_Doctor_SPA;
 			int stars = record.currentStar;
 			SpaPlantControl plants = EnterSpa();
+			Boot.AddCameras();
 			List<SpaCategory> done = new List<SpaCategory>();
 			TallenorRoot.GetInstance<SpaNextSignal>().AddListener(done.Add);
 
@@ -257,9 +258,11 @@ namespace Game.Tests
 			SpaConcealerButton concealer = Tool<SpaConcealerButton>(plants);
 			Rub(concealer);
 			Rub(concealer);
+			EngineHost.RunSeconds(2f);
 			Assert.Equal(new[] { SpaCategory.Cleanser, SpaCategory.Mask, SpaCategory.Nosestrip, SpaCategory.Concealer }, done);
 			Assert.Equal(xp, record.CurSemesterPoint);
 			Assert.Equal(stars + 1, record.currentStar);
+			Assert.Null(UnityEngine.Object.FindObjectOfType<GameFinishedStarView>());
 			EngineHost.Stop();
 		}
 
