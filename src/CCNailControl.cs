@@ -249,7 +249,7 @@ public class CCNailControl : MonoBehaviour
 
     public void RemoveRhinestone(int finger_index)
     {
-        RemoveItem(NailCategory.Pattern, finger_index);
+        RemoveItem(NailCategory.Rhinestone, finger_index);
         NailItemTag tag = GetItem(NailCategory.Shape, finger_index);
         if (tag == null) return;
 
