@@ -189,8 +189,9 @@ public class ClinicSceneManager : GameGenericSceneBase
         shapingRoleData.SetRoleData(clinicModel, gameGlobalData.GetRoleId(), false, false);
 
         // The hair texture is read before the role is changed, so the copy can use the same tint.
-        // This index access expects the current role to have at least one hair item.
-        Texture headTexture = m_CurRole.Dress.GetDressItemsByCategory("hair")[0].ItemRenderers[0].material.GetTexture("_MainTex");
+        // The texture is read only when the current role has at least one hair item.
+        List<TallenorDressItemModelSet> hairItems = m_CurRole.Dress.GetDressItemsByCategory("hair");
+        Texture headTexture = (hairItems != null && hairItems.Count > 0) ? hairItems[0].ItemRenderers[0].material.GetTexture("_MainTex") : null;
         clinicModel.transform.localPosition = new Vector3(0.335f, 0.324f, 0);
         animationData = new ClinicAnimationData();
         animationData.SetPoseEnable(true);
