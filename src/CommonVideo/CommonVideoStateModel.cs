@@ -23,6 +23,7 @@ namespace CommonVideo
         public TabTale.IStateData Clone()
         {
             CommonVideoStateData returnClone = new CommonVideoStateData();
+            returnClone.recordVideoList = new List<string>(recordVideoList);
             return returnClone;
         }
     }
