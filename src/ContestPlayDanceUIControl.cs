@@ -616,6 +616,7 @@ public class ContestPlayDanceUIControl : GameView
 					}
 				}
 				yield return new WaitForEndOfFrame();
+				timeRecord = (float)System.Math.Round(timeRecord + Time.deltaTime * 1.0f, 2);
 			}
 		}
 	}
