@@ -916,7 +916,7 @@ public class ContestRecordVideoManager : RecordVideoBase
             {
                 if (pEffctDataList[i].m_Time < videoTimeCount)
                 {
-                    PlayRecordEffect(pEffctDataList[i]);
+                    PlayRecordEffect(pEffctDataList[i], isBattler);
                     // RemoveAt works on the list taken from the scene data, not a copy, so fired
                     // effects are gone from that data and will not fire again if the same list is
                     // timed a second time.
@@ -947,8 +947,8 @@ public class ContestRecordVideoManager : RecordVideoBase
 
             pEffectInstence.InitEffectData(null);
 
-            // StartTimeCount calls this without the flag, so effects always follow the player's
-            // lead dancer here, also during the rival's turn.
+            // StartTimeCount passes the turn's flag, so effects follow the lead dancer of the side
+            // whose turn it is.
             if (!isBattler)
             {
                 pEffectInstence.Flower = playerRole.transform;
