@@ -23,6 +23,8 @@ public class CoverShootCameraControl : TabTale.GameView
 
     private Coroutine m_MoveCoroutine;
 
+    private Coroutine m_MoveInCoroutine;
+
     ZenmeNia.TallenorRoleEntity mainCharacter;
 
 	[Inject] public ZenmeNia.TallenorRoleControl roleControl { get; set; }
@@ -113,10 +115,15 @@ public class CoverShootCameraControl : TabTale.GameView
             StopCoroutine(m_MoveCoroutine);
             m_MoveCoroutine = null;
         }
+        if (m_MoveInCoroutine != null)
+        {
+            StopCoroutine(m_MoveInCoroutine);
+            m_MoveInCoroutine = null;
+        }
 
         SetFlowBone(index);
 
-        StartCoroutine(MoveInAction(index));
+        m_MoveInCoroutine = StartCoroutine(MoveInAction(index));
     }
 
     private void setPos(int index)
