@@ -42,8 +42,8 @@ public class DanceEffectPrefabFoot : DanceEffectPrefabBase
         base.Start();
         InitFollowerBone();
 
-        recordLastFlowerPosY = new float[flowerObject.Length];
-        forcePlayTime = new float[flowerObject.Length];
+        recordLastFlowerPosY = new float[flowerBone.Length];
+        forcePlayTime = new float[flowerBone.Length];
         for (int i = 0; i < recordLastFlowerPosY.Length; i++)
         {
             // Starting above ground makes a bone that begins on the floor count as landing on its
