@@ -125,10 +125,13 @@ public class DanceVideoFullScreenManager : GameView, IBackButtonListener
                 break;
         }
 
-        // Scenes other than Show and Contest leave the loading UI up and the back button ignored,
-        // since the coroutine ends before either is reset.
+        // Scenes other than Show and Contest have no video; the loading UI is hidden and back
+        // presses are handled so the view can still be closed.
         if (string.IsNullOrEmpty(pVideoPrefab))
         {
+            TallenorLoadingControl.HideLoadingUI();
+            uiParent.SetActive(true);
+            handleBackEvent = true;
             yield break;
         }
 
