@@ -182,6 +182,8 @@ public class DanceVideoPopupManager : GameView, IBackButtonListener
 
         if (string.IsNullOrEmpty(pVideoPrefab))
         {
+            TallenorLoadingControl.HideLoadingUI();
+            CloseVideo();
             yield break;
         }
 
