@@ -139,6 +139,11 @@ public class GYMHulaGame : GYMBaseGame
             StopCoroutine(startgame);
         }
         startgame = StartCoroutine(StartGame());
+        if (loopgame != null)
+        {
+            StopCoroutine(loopgame);
+        }
+        loopgame = StartCoroutine(Loop());
     }
     //结束游戏时
     public IEnumerator OverGame()
