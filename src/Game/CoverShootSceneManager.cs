@@ -78,6 +78,7 @@ namespace Game
                 _view.ClearImage();
                 _view.SetSelectedEnable(false);
             }
+            m_ShotViewDict[CoverPhotoID.CS_Cover_01].SetSelectedEnable(true);
         }
 
         protected override void Start()
