@@ -148,7 +148,8 @@ namespace Game
 
         public void PlayPhoneStand()
         {
-            m_PhoneAnimation.Play("stand");
+            if (m_PhoneAnimation != null)
+                m_PhoneAnimation.Play("stand");
             Animation.Play("stand");
         }
 
@@ -177,7 +178,8 @@ namespace Game
 
         public void PlayMessageStand()
         {
-            m_PhoneAnimation.Play("though");
+            if (m_PhoneAnimation != null)
+                m_PhoneAnimation.Play("though");
             Animation.Play("though");
         }
 
