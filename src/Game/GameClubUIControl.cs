@@ -63,10 +63,12 @@ namespace Game
                 }
                 else
                 {
-                    // If every remaining button has the same status as the last pick, this loop
-                    // never ends.
-                    while (m_CanShowActionBtns[m_CanShowActionBtns.Count - 1].ActionStatus == canSelectButton[index].ActionStatus)
+                    // If every remaining button has the same status as the last pick, the search
+                    // stops after one pass and keeps the current index.
+                    int tries = 0;
+                    while (tries < canSelectButton.Count && m_CanShowActionBtns[m_CanShowActionBtns.Count - 1].ActionStatus == canSelectButton[index].ActionStatus)
                     {
+                        tries++;
                         index++;
                         if (index >= canSelectButton.Count)
                         {
@@ -81,8 +83,8 @@ namespace Game
         }
 
         /// <summary>
-        /// The first three entries are the visible slots. A newly shown third button must differ in
-        /// status from the one just removed, so lagging entries rotate to the end.
+        /// The first three entries are the visible slots. A newly shown third button should differ in
+        /// status from the one just removed where possible, so lagging entries rotate to the end.
         /// </summary>
         public void ShowActionBtns(GameClubActionButton button = null)
         {
@@ -90,8 +92,10 @@ namespace Game
             GameClubActionButton changeButton = m_CanShowActionBtns[2];
             if (button != null)
             {
-                while (button.ActionStatus == changeButton.ActionStatus)
+                int tries = 0;
+                while (tries < m_CanShowActionBtns.Count - 2 && button.ActionStatus == changeButton.ActionStatus)
                 {
+                    tries++;
                     m_CanShowActionBtns.Remove(changeButton);
                     m_CanShowActionBtns.Add(changeButton);
                     changeButton = m_CanShowActionBtns[2];
