@@ -131,9 +131,9 @@ namespace Game
 				transform.Find ("Puppy_fireworks_001").GetComponent<ParticleSystem> ().Play (true);
 				TallenorAudio.PlaySound ("sound_effect/firework");
 			}
-			// This loop has no length guard, so a star count above m_Stars.Length would index past
-			// the array.
-			for (int i = 0; i < danceStudioData.m_CurStarCount; i ++) {
+			// This loop stops at m_Stars.Length, so a star count above the array size sends no
+			// extra XP stars.
+			for (int i = 0; i < danceStudioData.m_CurStarCount && i < m_Stars.Length; i ++) {
 				GameObject xpObj = TallenorLoad.Instantiate ("XPStar", m_ScaleParent.transform, TallenorLoad.TransStayOption.Non);
 				xpObj.transform.position = m_Stars [i].transform.position;
 				LeanTween.move (xpObj, m_TitleTxt.transform.position, .5f);
