@@ -68,9 +68,16 @@ namespace Game
                      })
                      .setOnComplete(() =>
                      {
-                         // Once finished, a vote triggers the delayed close.
+                         // Once finished, a vote (earlier or later) triggers the delayed close.
                          m_PlayFinish = true;
-                         m_Tip.SetActive(true);
+                         if (m_CanClosePop)
+                         {
+                             StartCoroutine(DelayClose());
+                         }
+                         else
+                         {
+                             m_Tip.SetActive(true);
+                         }
                      });
         }
 
