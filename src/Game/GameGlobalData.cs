@@ -291,7 +291,7 @@ namespace Game
 
         public static bool IsIphoneX()
         {
-            return Screen.width / Screen.height > (16.0f / 9.0f);
+            return (float)Screen.width / Screen.height > (16.0f / 9.0f);
         }
 
         public static bool IsSafeArea()
