@@ -109,6 +109,8 @@ namespace Game
         {
             if (recordVideoData.m_VideoImagePath == string.Empty)
             {
+                loadingImage.SetActive(false);
+                m_PlayBtn.SetActive(true);
                 yield break;
             }
 
