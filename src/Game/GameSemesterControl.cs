@@ -97,6 +97,7 @@ namespace Game
 			string xStr = GameLocalization.Get ("txt_lock_semester");
 			m_SemesterTxt.text = xStr.Replace ("XXX", recordStateModel.CurYearSemester.ToString ());
 			m_CurSemesterCount = gameGLDData.m_EpisodePlanData.GetCourse(recordStateModel.CurSemester).m_NextCourseNeedXP;
+			m_CurFillValueMax = 0;
 			m_SemesterBar.fillAmount = 0;
 			m_SemesterProcessTxt.text = string.Format ("{0}/{1}", 0, m_CurSemesterCount);
 
