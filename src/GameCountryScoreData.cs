@@ -24,11 +24,12 @@ public class GameCountryScoreData : IStateData
     }
 
     /// <summary>
-    /// Returns a new empty GameRankVideoData, not a copy of this list.
+    /// Returns a new GameCountryScoreData holding a copy of this list.
     /// </summary>
     public IStateData Clone()
     {
-        GameRankVideoData newData = new GameRankVideoData();
+        GameCountryScoreData newData = new GameCountryScoreData();
+        newData.countryDataList = new List<CountryData>(countryDataList);
         return newData;
     }
 }
