@@ -1666,7 +1666,7 @@ public class GameMapSceneManager : GameGenericSceneBase
 
     /// <summary>
     /// Touch is off and isFlyingReward is set for the whole animation. The Dress/Makeup early exit
-    /// when no building is found leaves both set and the prefab alive.
+    /// when no building is found restores both and removes the prefab.
     /// </summary>
     private IEnumerator ShowFlyRewardEffect(DailyRewardItemData pRewardData)
     {
@@ -1754,6 +1754,9 @@ public class GameMapSceneManager : GameGenericSceneBase
             if (pBuildingTrans == null)
             {
                 Debug.LogError("!!!!!!!!! " + pRewardData.sceneId);
+                Destroy(pFlyPrefab);
+                TallenorMainController.Instance.TouchEnable = true;
+                isFlyingReward = false;
                 yield break;
             }
             Vector3 pLocalPos = m_MapBuildingParent.transform.parent.InverseTransformPoint(pBuildingTrans.position);
