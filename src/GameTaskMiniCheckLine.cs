@@ -122,8 +122,8 @@ public class GameTaskMiniCheckLine : TallenorUINormalButton
         {
             greyBg.alpha = f;
             goBtnGreyBg.alpha = f;
+            contentText.color = Color.Lerp(textColor, disableColor, f);
         });
-        contentText.CrossFadeColor(textColor,0.5f,true,true);
     }
     
 }
