@@ -30,6 +30,7 @@ public class GymBalanceGame:GameView
 	/// Handle for PlayBalance, kept so a fail or TerminateGame can stop the loop.
 	/// </summary>
 	private Coroutine balanceCoroutine;
+	private Coroutine endGameCoroutine;
 	private bool isBalancing;
 	
 
@@ -100,7 +101,7 @@ public class GymBalanceGame:GameView
 	private IEnumerator OverGame()
 	{
 		StopCoroutine(StartGame());
-		StopCoroutine(EndGame());
+		if (endGameCoroutine != null) StopCoroutine(endGameCoroutine);
 
 		gymData.isCanCreateGymBtn = false;
 
@@ -142,7 +143,7 @@ public class GymBalanceGame:GameView
 				StopCoroutine(balanceCoroutine);
 				charaterAnimator.SetBool("BalanceFailed", true);
 				CameraRootAnimtor.SetBool("BalanceFailed",true);
-				StartCoroutine(EndGame());
+				endGameCoroutine = StartCoroutine(EndGame());
             }
 		}
 	}
