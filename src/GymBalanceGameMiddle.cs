@@ -26,6 +26,8 @@ public class GymBalanceGameMiddle : GameView {
     private bool isGaming;
 
     private Coroutine balanceCoroutine;
+    private Coroutine endCoroutine;
+    private Animator savedCameraRootAnimtor;
     private bool isBalancing;
 
 
@@ -52,6 +54,7 @@ public class GymBalanceGameMiddle : GameView {
         yield return new WaitForEndOfFrame();
 
         charaterAnimator = gymData.m_CharacterControl.gymAnimtion.animator;
+        if (CameraRootAnimtor == null) CameraRootAnimtor = savedCameraRootAnimtor;
 
         balanceCoroutine = StartCoroutine(PlayBalance());
 
@@ -88,7 +91,7 @@ public class GymBalanceGameMiddle : GameView {
 
     private IEnumerator OverGame() {
         StopCoroutine(StartGame());
-        StopCoroutine(EndGame());
+        if (endCoroutine != null) StopCoroutine(endCoroutine);
 
         gymData.isCanCreateGymBtn = false;
 
@@ -101,6 +104,7 @@ public class GymBalanceGameMiddle : GameView {
         yield return new WaitForEndOfFrame();
         charaterAnimator = null;
         // Both animators are cleared, so this view must be launched again before use.
+        if (CameraRootAnimtor != null) savedCameraRootAnimtor = CameraRootAnimtor;
         CameraRootAnimtor = null;
     }
 
@@ -134,7 +138,7 @@ public class GymBalanceGameMiddle : GameView {
                 StopCoroutine(balanceCoroutine);
                 charaterAnimator.SetBool("BalanceFailed", true);
                 CameraRootAnimtor.SetBool("BalanceFailed", true);
-                StartCoroutine(EndGame());
+                endCoroutine = StartCoroutine(EndGame());
             }
         }
     }
