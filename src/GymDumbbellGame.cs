@@ -24,6 +24,7 @@ public class GymDumbbellGame: GameView
 	
 
 	private bool isGaming;
+	private Coroutine endGameRoutine;
 	public GameObject countDown;
 
 	protected override void AddListeners()
@@ -87,7 +88,7 @@ public class GymDumbbellGame: GameView
 		{
 			yield return new WaitForEndOfFrame();
 			if (charaterAnimator == null)
-				break;
+				yield break;
 			asi = charaterAnimator.GetCurrentAnimatorStateInfo(0);
 		}
 		// Two waits, 1.767 s in total, let the fail clip play out before the flags reset.
@@ -103,7 +104,8 @@ public class GymDumbbellGame: GameView
 	private IEnumerator OverGame()
 	{
 		StopCoroutine(StartGame());
-		StopCoroutine(EndGame());
+		if (endGameRoutine != null)
+			StopCoroutine(endGameRoutine);
 
 		gymData.isCanCreateGymBtn = false;
 		
@@ -138,7 +140,7 @@ public class GymDumbbellGame: GameView
 			{
 				charaterAnimator.SetBool("DumbbellFailed", true);
 			dumbbellAnimator.SetBool("DumbbellFailed", true);
-				StartCoroutine(EndGame());
+				endGameRoutine = StartCoroutine(EndGame());
 			}
 		}
 	}
