@@ -26,6 +26,7 @@ public class GymJumpGame : GameView
 	private bool isGaming;
 
 	private Coroutine jumpCoroutine;
+	private Coroutine endGameCoroutine;
 	public GameObject countDown;
 	private bool isJumping;
 
@@ -108,7 +109,11 @@ public class GymJumpGame : GameView
 	private IEnumerator OverGame()
 	{
 		StopCoroutine(StartGame());
-		StopCoroutine(EndGame());
+		if (endGameCoroutine != null)
+		{
+			StopCoroutine(endGameCoroutine);
+			endGameCoroutine = null;
+		}
 
 		gymData.isCanCreateGymBtn = false;
 
@@ -143,7 +148,7 @@ public class GymJumpGame : GameView
 				StopCoroutine(jumpCoroutine);
 				charaterAnimator.SetBool("JumpFailed", true);
 				CameraRootAnimtor.SetBool("JumpFailed",true);
-				StartCoroutine(EndGame());
+				endGameCoroutine = StartCoroutine(EndGame());
             }
         }
     }
