@@ -107,13 +107,16 @@ public class GymStarProgressControl : GameView
                     tempValue = gymData.gymFitnessSkillData.requiredScoreFor2Stars - gymData.gymFitnessSkillData.requiredScoreFor1Star;
                     //计算第三区间的值
                     value = value - tempValue;
-                    // A gain that passes the third-star score leaves targetProgress unchanged
-                    // here.
+                    // A gain that passes the third-star score fills the bar.
                     if (value + gymData.gymFitnessSkillData.requiredScoreFor2Stars < gymData.gymFitnessSkillData.requiredScoreFor3Stars)
                     {
                         ratio = 25f / (gymData.gymFitnessSkillData.requiredScoreFor3Stars - gymData.gymFitnessSkillData.requiredScoreFor2Stars);
                         targetProgress = step2 + value * ratio;
                         targetProgress = Mathf.Clamp(targetProgress, targetProgress, max);
+                    }
+                    else
+                    {
+                        targetProgress = max;
                     }
                 }
             }
