@@ -85,10 +85,10 @@ public class HairSalonColorButton : TallenorScrollDragButton
         else if (sort_index % 3 == 2)
         {
             lid.lockType = TallenorLockType.Non;
-            // Here the term index is sort_index - 2, not a division by three. Example: sort_index
-            // 5 gives 3, which is term 13.
-            semLockIndex = sort_index-2;
-            // Any index past the last entry is clamped to it, so sort_index 8 and above all wait
+            // Here the term index is sort_index divided by three. Example: sort_index
+            // 5 gives 1, which is term 7.
+            semLockIndex = sort_index / 3;
+            // Any index past the last entry is clamped to it, so sort_index 17 and above all wait
             // for term 18.
             if (semLockIndex > semesterList.Count - 1)
             {
