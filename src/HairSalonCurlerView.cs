@@ -58,6 +58,7 @@ public class HairSalonCurlerView :  HairSalonBaseItem
     {
         if(enableDrag == false) return;
         base.OnCCDragMove (eventData);
+        if(itemObj == null) return;
         // While the hit check succeeds, the 2D icon shows and the 3D model hides. Otherwise the
         // model replaces the icon.
         if(IsOutFrame()){
