@@ -74,6 +74,8 @@ public class HairsalonWaterItem : GameView
 
                 return true;
             }
+
+            break;
         } 
 
 
@@ -101,7 +103,7 @@ public class HairsalonWaterItem : GameView
             hasShowWater = true;
             // 显示水效果
             LeanTween.alpha(m_paoRect, 0, 1);
-            LeanTween.alpha(m_waterRect, 0, 1).setOnComplete(()=> {
+            LeanTween.alpha(m_waterRect, 1, 1).setOnComplete(()=> {
                 m_pao.gameObject.SetActive(false);
 
                 if(onComplete != null)
