@@ -69,6 +69,11 @@ public class MakeupGestureMove : MonoBehaviour {
         if (hand != null)
         {
             StopCoroutine(hand);
+            if (LeanTween.isTweening(gameObject))
+            {
+                LeanTween.cancel(gameObject);
+                transform.position = oriPos;
+            }
         }
         hand = StartCoroutine(PlayAnimation(_yield));
     }
