@@ -257,6 +257,11 @@ public class MakeupGuideControl : GameView
 
     private void OnSceneUP(FingerUpEvent downEvent)
     {
+        if (makeupGlobalData.sceneFinished)
+        {
+            return;
+        }
+
         hand = StartCoroutine(StartKeepTime());
     }
 
