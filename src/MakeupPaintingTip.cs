@@ -27,7 +27,7 @@ public class MakeupPaintingTip : GameView
 
     private void OnDisable()
     {
-        GetComponentInChildren<MeshRenderer>().enabled = false;
+        GetComponentInChildren<MeshRenderer>(true).enabled = false;
     }
 
     private void Update()
