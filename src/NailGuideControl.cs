@@ -135,8 +135,9 @@ public class NailGuideControl : MonoBehaviour
             return;
 
         m_AccessoryGuide.ShowTip();
-        // Adds a fixed (6, 22) offset on every show, so repeated shows keep moving the guide
-        // further.
+        // Resets to the bracelet collider, then adds a fixed (6, 22) offset, so repeated shows
+        // land in the same place.
+        InitAccessoryPosition();
         m_AccessoryGuide.transform.AddLocal(new Vector3(6f, 22f, 0));
     }
 
