@@ -98,7 +98,7 @@ public class NailSceneManager : GameGenericSceneBase
             List<TallenorDressItemModelSet> tempItem = m_CurRole.Dress.GetDressItemsByCategory(item);
             if(tempItem != null)
             {
-                needHideDress.Add(tempItem);
+                needHideDress.Add(tempItem.FindAll(d => d.IsActive));
             }
         }
 
