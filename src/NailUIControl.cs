@@ -385,6 +385,7 @@ public class NailUIControl : GameView
             m_StateButton.gameObject.SetActive(true);
             if (m_State == NailButtonState.Guide) {
                 m_State = NailButtonState.Hand;
+                m_TapEnable = false;
             }
 
             if (m_State == NailButtonState.Finger) {
@@ -392,6 +393,7 @@ public class NailUIControl : GameView
             }
         } else {
             m_State = NailButtonState.Hand;
+            m_TapEnable = false;
             m_StateButton.SetState(NailButtonState.Finger);
             m_StateButton.gameObject.SetActive(false);
         }
@@ -483,6 +485,7 @@ public class NailUIControl : GameView
     {
         if (m_State == NailButtonState.Guide) {
             m_State = NailButtonState.Hand;
+            m_TapEnable = false;
         }
 
         // Ring and Bracelets have no finger zoom, so their state button stays hidden.
