@@ -480,6 +480,7 @@ public class PlayDanceUiControl : GameView
         LeanTween.cancel(effectUiGride.gameObject);
         // The pending auto-hide is cancelled so it cannot fire a second slide-down later.
         LeanTween.cancel(hideEffectPanelId);
+        effectPanelEnable = false;
         LeanTween.moveLocalY(effectUiGride.gameObject, -115, 0.5f).setEase(LeanTweenType.easeInBack);
     }
 
@@ -487,9 +488,10 @@ public class PlayDanceUiControl : GameView
     {
         LeanTween.cancel(hideEffectPanelId);
         // Every call restarts the 4 second countdown, so the panel hides 4 seconds after the last
-        // interaction; effectPanelEnable is not cleared here.
+        // interaction; effectPanelEnable is cleared when it fires.
         hideEffectPanelId = LeanTween.delayedCall(4f, (f) =>
         {
+            effectPanelEnable = false;
             LeanTween.moveLocalY(effectUiGride.gameObject, -115, 0.5f).setEase(LeanTweenType.easeInBack);
         }).uniqueId;
     }
