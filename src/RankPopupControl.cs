@@ -261,6 +261,7 @@ public class RankPopupControl : GameView, IBackButtonListener
 		yield return new WaitForEndOfFrame();
 		m_ScrollRect.onValueChanged.AddListener(OnScrollValueChange);
 		m_ScrollRect.enabled = true;
+		InitCellInfo();
 		InitAction();
 	}
 
