@@ -39,7 +39,10 @@ public class ShowDragMedalUIView : GameView, IPointerDownHandler, IPointerUpHand
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        transform.localScale = Vector3.one * 0.3f;
+        if (transform.localScale != Vector3.zero)
+        {
+            transform.localScale = Vector3.one * 0.3f;
+        }
         if (OnPressCallBack != null)
         {
             OnPressCallBack(false);
