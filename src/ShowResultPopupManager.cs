@@ -108,19 +108,23 @@ public class ShowResultPopupManager : GameView, IBackButtonListener
 		Text[] pScoreTexts = new Text[]{ styleScoreText, fitnessScoreText, danceScoreText };
 
 		int pFinalScoreValue = 0;
+		float pFinalScoreFloat = 0;
 		for (int i = 0; i < 3; i++)
 		{
 			int pTempValue = 0;
+			float pTempFloat = 0;
 			TallenorAudio.PlayOnTarget (gameObject, GameAudioData.scoreRolling, true);
 			while (pTempValue < pScoreValues[i])
 			{
 				yield return new WaitForEndOfFrame();
 				// Scores rise about 100 points per second, so a 60 takes roughly 0.6 seconds.
 				float pAddSpeed = Time.deltaTime * 100;
-				pTempValue = (int)Mathf.Clamp (pTempValue + pAddSpeed, 0, pScoreValues[i]);
+				pTempFloat = Mathf.Clamp (pTempFloat + pAddSpeed, 0, pScoreValues[i]);
+				pTempValue = (int)pTempFloat;
 				SetScoreToUi (pScoreImages[i], pScoreTexts[i], pTempValue);
 				// Total is clamped to the sum of the three scores so it ends exactly on that sum.
-				pFinalScoreValue = (int)Mathf.Clamp (pFinalScoreValue + pAddSpeed, 0, pTotalScoreValue);
+				pFinalScoreFloat = Mathf.Clamp (pFinalScoreFloat + pAddSpeed, 0, pTotalScoreValue);
+				pFinalScoreValue = (int)pFinalScoreFloat;
 				SetScoreToUi (null, finalScoreText, pFinalScoreValue, true);
 			}
 			TallenorAudio.StopOnTarget (gameObject);
