@@ -87,6 +87,10 @@ public class SpaCleanserButton : SpaDragButton
     protected override void OnCCDragEnd(PointerEventData eventData)
     {
         base.OnCCDragEnd(eventData);
+        if (m_MakeupKit != null)
+        {
+            m_MakeupKit.PaintEnd();
+        }
         PlayAudioEffect(false);
         if (m_Shadow != null)
         {
