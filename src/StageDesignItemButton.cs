@@ -114,8 +114,8 @@ public class StageDesignItemButton : ZenmeNia.TallenorUINormalButton
 
     private void OnStageItemSelectEvent(StageItemData pClickItem)
     {
-        // A null item selects every button, otherwise only the one whose generated itemId matches.
-        SetSelectStatus(pClickItem == null || pClickItem.itemId == selfData.itemId);
+        // A null item clears every button, otherwise only the one whose generated itemId matches is selected.
+        SetSelectStatus(pClickItem != null && pClickItem.itemId == selfData.itemId);
     }
 
     [Inject]
