@@ -183,14 +183,19 @@ namespace Game.Tests
 			Assert.False(Shown(steps, HairsalonCategory.Scissors));
 			Assert.True(Shown(steps, HairsalonCategory.Shampoo));
 
-			// Foam is raised on each patch, rinsed off, then its drops dried.
-			Vector3[] patches = Array.ConvertAll(UnityEngine.Object.FindObjectsOfType<HairsalonWaterItem>(), patch => CCTool.GetUIToScreenPos(patch.transform.position));
+			// Foam is raised on each patch by holding the shampoo there, rinsed off to show the water, then its
+			// drops dried.
+			HairsalonWaterItem[] items = UnityEngine.Object.FindObjectsOfType<HairsalonWaterItem>();
+			Vector3[] patches = Array.ConvertAll(items, patch => CCTool.GetUIToScreenPos(patch.transform.position));
+			Drag(steps, HairsalonCategory.Shampoo, 1, patches);
+			Assert.DoesNotContain(items, patch => patch.hasShowPao);
 			Drag(steps, HairsalonCategory.Shampoo, 12, patches);
 			EngineHost.RunSeconds(2f);
 			Assert.True(Shown(steps, HairsalonCategory.Shower));
 			Drag(steps, HairsalonCategory.Shower, 12, patches);
 			EngineHost.RunSeconds(2f);
 			Assert.True(Shown(steps, HairsalonCategory.Direr));
+			Assert.All(items, patch => Assert.Equal(1f, patch.m_water.color.a));
 			Drag(steps, HairsalonCategory.Direr, 30, patches);
 			EngineHost.RunSeconds(2f);
 			Assert.False(Shown(steps, HairsalonCategory.Direr));
