@@ -89,10 +89,9 @@ namespace Game.Tests
 			EngineHost.RunSeconds(1f);
 		}
 
-		private static NailItemButton OpenPatternsAndFind(string key)
+		private static NailItemButton OpenCategoryAndFind(NailCategory category, string key)
 		{
-			NailCategoryButton patterns = Array.Find(UnityEngine.Object.FindObjectsOfType<NailCategoryButton>(), b => b.category == NailCategory.Pattern);
-			Boot.Tap(patterns);
+			Boot.Tap(Array.Find(UnityEngine.Object.FindObjectsOfType<NailCategoryButton>(), b => b.category == category));
 			EngineHost.RunSeconds(3f);
 			return Array.Find(UnityEngine.Object.FindObjectsOfType<NailItemButton>(), b => b.name == key);
 		}
@@ -108,7 +107,7 @@ namespace Game.Tests
 			string dataFolder = Boot.NewDataFolder();
 			Boot.Start(dataFolder);
 			OpenNailSalon();
-			NailItemButton pattern = OpenPatternsAndFind(RvPatternKey);
+			NailItemButton pattern = OpenCategoryAndFind(NailCategory.Pattern, RvPatternKey);
 			RequestRewardedAdsSignal videoRequest = TallenorRoot.GetInstance<RequestRewardedAdsSignal>();
 			int requests = 0;
 			videoRequest.AddListener(data => requests++);
@@ -125,7 +124,7 @@ namespace Game.Tests
 
 			Boot.Start(dataFolder);
 			OpenNailSalon();
-			Assert.True(IsLocked(OpenPatternsAndFind(RvPatternKey)));
+			Assert.True(IsLocked(OpenCategoryAndFind(NailCategory.Pattern, RvPatternKey)));
 			EngineHost.Stop();
 		}
 
@@ -199,6 +198,24 @@ namespace Game.Tests
 
 			DragOnto(shape, finger);
 			Assert.Equal(1, stars);
+			EngineHost.Stop();
+		}
+
+		[Fact]
+		public void PatternDraggedOntoARhinestoneNailTakesTheRhinestoneOff()
+		{
+			Boot.Start();
+			AddHandBones();
+			OpenNailSalon();
+			CCNailControl nails = UnityEngine.Object.FindObjectOfType<CCNailControl>();
+
+			NailItemButton rhinestone = OpenCategoryAndFind(NailCategory.Rhinestone, "Nail Salon_Rhinestone_001");
+			DragOnto(rhinestone, nails.ColliderControl.GetColliderTag(NailCategory.Rhinestone, 2).transform);
+			Assert.Equal(rhinestone.Data.texture_index, nails.GetItem(NailCategory.Rhinestone, 2).texture_index);
+			NailItemButton pattern = OpenCategoryAndFind(NailCategory.Pattern, "Nail Salon_Pattern_001");
+			DragOnto(pattern, nails.ColliderControl.GetColliderTag(NailCategory.Pattern, 2).transform);
+			Assert.Equal(pattern.Data.texture_index, nails.GetItem(NailCategory.Pattern, 2).texture_index);
+			Assert.Null(nails.GetItem(NailCategory.Rhinestone, 2));
 			EngineHost.Stop();
 		}
 	}
