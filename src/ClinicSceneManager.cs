@@ -202,14 +202,13 @@ public class ClinicSceneManager : GameGenericSceneBase
         // The red overlays are added before the early return, so they are present even when the
         // role has no hair.
         AddHeadredEffect();
-        List<TallenorDressItemModelSet> l = m_CurRole.Dress.GetDressItemsByCategory("hair");
-        if (l == null || l.Count == 0)
+        if (hairItems == null || hairItems.Count == 0)
         {
             return;
         }
         else
         {
-            TallenorDressItemModelSet set = l[0];
+            TallenorDressItemModelSet set = hairItems[0];
             clinicModel.Dress.AddDressItem(set.ItemHolder.id, null);
             clinicModel.Dress.GetDressItemsByCategory("hair")[0].ItemRenderers[0].material.SetTexture("_MainTex", headTexture);
         }
