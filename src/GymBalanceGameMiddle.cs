@@ -27,7 +27,6 @@ public class GymBalanceGameMiddle : GameView {
 
     private Coroutine balanceCoroutine;
     private Coroutine endCoroutine;
-    private Animator savedCameraRootAnimtor;
     private bool isBalancing;
 
 
@@ -54,7 +53,6 @@ public class GymBalanceGameMiddle : GameView {
         yield return new WaitForEndOfFrame();
 
         charaterAnimator = gymData.m_CharacterControl.gymAnimtion.animator;
-        if (CameraRootAnimtor == null) CameraRootAnimtor = savedCameraRootAnimtor;
 
         balanceCoroutine = StartCoroutine(PlayBalance());
 
@@ -103,9 +101,8 @@ public class GymBalanceGameMiddle : GameView {
 
         yield return new WaitForEndOfFrame();
         charaterAnimator = null;
-        // Both animators are cleared, so this view must be launched again before use.
-        if (CameraRootAnimtor != null) savedCameraRootAnimtor = CameraRootAnimtor;
-        CameraRootAnimtor = null;
+        // The character animator is cleared, so this view must be launched again before use; the
+        // camera animator is the view's own and stays for the next launch.
     }
 
     /// <summary>
