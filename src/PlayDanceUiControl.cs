@@ -447,7 +447,6 @@ public class PlayDanceUiControl : GameView
         if (effectPanelEnable)
         {
             HideEffectPanel();
-            effectPanelEnable = false;
             return;
         }
         effectPanelEnable = true;
