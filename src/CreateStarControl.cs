@@ -131,6 +131,7 @@ public class CreateStarControl : GameView
         _star.transform.localScale = Vector3.one;
         _star.transform.localPosition = position;
         _star.transform.SetAsLastSibling();
+        AddStatusValue(starValue);
     }
 
 	public void AddStatusValue(int pAddValue)

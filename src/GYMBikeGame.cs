@@ -104,14 +104,13 @@ public class GYMBikeGame : GYMBaseGame
 
 	private IEnumerator StartGame()
 	{
-		// Buttons may spawn from here on, even if the game is already over; the isOver check comes
-		// after these assignments.
-		isGaming = true;
-		gymData.isCanCreateGymBtn = true;
+		// Once the game is over, buttons stay off.
 		if (isOver)
 		{
 			yield break;
 		}
+		isGaming = true;
+		gymData.isCanCreateGymBtn = true;
 		if (itemAnimator != null)
 		{
 			charaterAnimator.Play("tire_up", 0, 0f);

@@ -201,11 +201,9 @@ public class HairsalonWaterItem : GameView
 
     bool IsInRect(Vector3 trigger, float x = 1, float y = 1)
     {
-        // x is checked as a distance both ways, but y is signed: any touch below the patch's y
-        // plus the range counts as a hit.
         if (Mathf.Abs(rect.position.x - trigger.x) < x)
         {
-            if (rect.position.y - trigger.y < y)
+            if (Mathf.Abs(rect.position.y - trigger.y) < y)
             {
                 return true;
             }

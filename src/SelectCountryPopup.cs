@@ -64,7 +64,7 @@ public class SelectCountryPopup : TallenorGenericPopupBase
         m_FansText.text = recordStateModel.CharacterFans.ToString();
         if (recordStateModel.FirstChooseCountry)
         {
-            TallenorSprite.SetSprite(m_HeadIcon,gameGlobalData.curRoleInfos.name);
+            TallenorSprite.SetSprite(m_HeadIcon,gameGlobalData.curRoleInfos.roleID.ToString());
             m_HeadIcon.GetComponent<RectTransform>().sizeDelta = new Vector2(88f,88f);
         }
         else

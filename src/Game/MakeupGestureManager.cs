@@ -35,14 +35,26 @@ namespace Game
             get;
             set;
         }
+        [Inject]
+        public MakeupCategoryClickSignal m_CategoryBtnClickSignal
+        {
+            get;
+            set;
+        }
 
         protected override void AddListeners()
         {
             base.AddListeners();
+            m_CategoryBtnClickSignal.AddListener(getMakeupCategoryButton);
+            m_DownSingal.AddListener(OnSceneDown);
+            m_UpEventSingal.AddListener(OnSceneUP);
         }
         protected override void RemoveListeners()
         {
             base.RemoveListeners();
+            m_CategoryBtnClickSignal.RemoveListener(getMakeupCategoryButton);
+            m_DownSingal.RemoveListener(OnSceneDown);
+            m_UpEventSingal.RemoveListener(OnSceneUP);
         }
 
         #endregion
@@ -112,11 +124,12 @@ namespace Game
         }
 
         /// <summary>
-        /// Uses the same nearest-by-Y rule as MakeupGuideControl, measured from this object.
-        /// itemDataList must be assigned before use, and an empty list returns null.
+        /// Uses the same nearest-by-Y rule as MakeupGuideControl, measured from this object. An
+        /// empty list returns null.
         /// </summary>
         private Transform InitStartPosition()
         {
+            itemDataList = GetComponentInParent<GameMakeupUIControl>().ButtonList;
             float minDistance = 1000000;
             Transform nearestPos = null;
             foreach (MakeupItemButton tempitemDataList in itemDataList)

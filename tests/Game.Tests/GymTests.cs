@@ -114,6 +114,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ABikeGameEndedDuringItsCountdownSpawnsNoCircles()
+		{
+			Boot.Start();
+			GymData gymData = EnterGym(GYMType.Bike);
+			Object.FindObjectOfType<GYMBikeGame>().TerminateGame();
+			Play(gymData, false);
+
+			Assert.False(gymData.isCanCreateGymBtn);
+			Assert.Equal(0, Boot.Get<int>(Object.FindObjectOfType<GymDanceButtonController>(), "maxCount"));
+			EngineHost.Stop();
+		}
+
+		[Fact]
 		public void MissingEveryCircleGivesTheTryAgainPopupWhichReplaysTheGame()
 		{
 			Boot.Start();

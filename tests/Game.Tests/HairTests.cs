@@ -189,6 +189,8 @@ namespace Game.Tests
 			Vector3[] patches = Array.ConvertAll(items, patch => CCTool.GetUIToScreenPos(patch.transform.position));
 			Drag(steps, HairsalonCategory.Shampoo, 1, patches);
 			Assert.DoesNotContain(items, patch => patch.hasShowPao);
+			Drag(steps, HairsalonCategory.Shampoo, 12, Array.ConvertAll(items, patch => CCTool.GetUIToScreenPos(patch.transform.position + Vector3.up)));
+			Assert.DoesNotContain(items, patch => patch.hasShowPao);
 			Drag(steps, HairsalonCategory.Shampoo, 12, patches);
 			EngineHost.RunSeconds(2f);
 			Assert.True(Shown(steps, HairsalonCategory.Shower));

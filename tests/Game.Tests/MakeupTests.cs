@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using TabTale;
 using Xunit;
 using ZenmeNia;
@@ -93,6 +94,31 @@ namespace Game.Tests
 			Tap(Object.FindObjectOfType<MakeupClearButton>());
 			Assert.True(Selected("makeup_lipstick_000"));
 			Assert.False(Selected("makeup_lipstick_006"));
+			EngineHost.Stop();
+		}
+
+		[Fact]
+		public void TheGestureHandAimsAtTheChosenCategoryStopsOnATouchAndRestartsFromTheNearestItem()
+		{
+			Boot.Start();
+			EnterMakeup();
+			GameObject guide = Boot.Child(GameObject.Find("Makeup"), "GestureGuide");
+			GameObject hand = Boot.Child(guide, "makeupGestureMove");
+			hand.AddComponent<Image>();
+			MakeupGestureMove move = hand.AddComponent<MakeupGestureMove>();
+			Boot.Child(guide, "m_LipPos").transform.position = new Vector3(0.5f, -1f, 0f);
+			guide.AddComponent<MakeupGestureManager>();
+			EngineHost.RunFrames(2);
+
+			Tap(Find<MakeupCategoryButton>("Lipstick"));
+			Assert.Equal(new Vector3(0.5f, -1f, 0f), move.m_ToPos);
+			EngineHost.RunSeconds(4.5f);
+			Assert.True(hand.GetComponent<Image>().enabled);
+			TallenorRoot.GetInstance<DownEventSignal>().Dispatch(new FingerDownEvent());
+			Assert.False(hand.GetComponent<Image>().enabled);
+			TallenorRoot.GetInstance<UpEventSignal>().Dispatch(new FingerUpEvent());
+			EngineHost.RunSeconds(3.1f);
+			Assert.Contains(Object.FindObjectOfType<GameMakeupUIControl>().ButtonList, item => item.transform.position == hand.transform.position);
 			EngineHost.Stop();
 		}
 

@@ -179,6 +179,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheCoverShootStarsDropTheWholeFanReward()
+		{
+			Boot.Start();
+			OpenCoverShoot();
+			GameObject canvas = new GameObject("StarCanvas");
+			canvas.AddComponent<Canvas>();
+			Boot.Child(canvas, "Stars").AddComponent<CreateStarControl>();
+			EngineHost.RunFrames(2);
+			int fans = 0;
+			TallenorRoot.GetInstance<CSCreateStarSignal>().Dispatch(5, 47, value => fans += value);
+			EngineHost.RunSeconds(3f);
+			Assert.Equal(47, fans);
+			EngineHost.Stop();
+		}
+
+		[Fact]
 		public void ShapeDraggedOntoAFingerChangesThatNailAndGivesItsStarsOnce()
 		{
 			Boot.Start();

@@ -2,6 +2,7 @@ using System;
 using Game;
 using TabTale;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using ZenmeNia;
 
@@ -64,13 +65,15 @@ namespace Game.Tests
 			EngineHost.Stop();
 		}
 
-		private static void ChooseCountry(string name)
+		/// <summary>Picks the country in the popup and returns the popup's head icon.</summary>
+		private static Image ChooseCountry(string name)
 		{
 			SelectCountryPopup popup = TallenorLoad.Instantiate<SelectCountryPopup>("SelectCountryPopup", TallenorMainController.Canvas_UI.transform);
 			EngineHost.RunFrames(2);
 			Boot.Tap(Array.Find(popup.GetComponentsInChildren<SelectCountryItemButton>(), b => b.CountryName == name));
 			Boot.Tap(popup.transform.Find("SelectOk").GetComponent<TallenorUINormalButton>());
 			EngineHost.RunSeconds(1f);
+			return Boot.Get<Image>(popup, "m_HeadIcon");
 		}
 
 		[Fact]
@@ -80,7 +83,10 @@ namespace Game.Tests
 			GameCountryScoreStateModel scores = TallenorRoot.GetInstance<GameCountryScoreStateModel>();
 			record.FlowStep = 7;
 			MapTests.EnterMap();
-			ChooseCountry("Albania");
+			GameRoleDB role = TallenorRoot.GetInstance<GameGlobalData>().curRoleInfos;
+			role.name = "Zoe";
+			// The first choice shows the role's own head icon, whatever the player named her.
+			Assert.Equal(role.roleID.ToString(), ChooseCountry("Albania").sprite.name);
 			Assert.Equal("Albania", record.CountryName);
 			Assert.Equal("Flags/al", record.CountryIconName);
 			Assert.False(record.FirstChooseCountry);
