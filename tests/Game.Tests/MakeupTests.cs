@@ -104,7 +104,7 @@ namespace Game.Tests
 			EnterMakeup();
 			GameObject guide = Boot.Child(GameObject.Find("Makeup"), "GestureGuide");
 			GameObject hand = Boot.Child(guide, "makeupGestureMove");
-			hand.AddComponent<Image>();
+			Image image = hand.AddComponent<Image>();
 			MakeupGestureMove move = hand.AddComponent<MakeupGestureMove>();
 			Boot.Child(guide, "m_LipPos").transform.position = new Vector3(0.5f, -1f, 0f);
 			guide.AddComponent<MakeupGestureManager>();
@@ -113,9 +113,9 @@ namespace Game.Tests
 			Tap(Find<MakeupCategoryButton>("Lipstick"));
 			Assert.Equal(new Vector3(0.5f, -1f, 0f), move.m_ToPos);
 			EngineHost.RunSeconds(4.5f);
-			Assert.True(hand.GetComponent<Image>().enabled);
+			Assert.True(image.enabled);
 			TallenorRoot.GetInstance<DownEventSignal>().Dispatch(new FingerDownEvent());
-			Assert.False(hand.GetComponent<Image>().enabled);
+			Assert.False(image.enabled);
 			TallenorRoot.GetInstance<UpEventSignal>().Dispatch(new FingerUpEvent());
 			EngineHost.RunSeconds(3.1f);
 			Assert.Contains(Object.FindObjectOfType<GameMakeupUIControl>().ButtonList, item => item.transform.position == hand.transform.position);
